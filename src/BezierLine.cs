@@ -161,7 +161,7 @@ public class BezierLine : MonoBehaviour {
                       true);
                     break;
             }
-			PxTapGameControl.instance.UpdateUI();
+			PxTapGameControl.instance.UpdateUI(null, null);
 		}
 		
 		// On the arrival frame NowTime was just reset, so the object is placed at the curve start

@@ -139,7 +139,7 @@ public class FriendSkill : MonoBehaviour
 		// Boost length is 15 + 15 x level seconds, e.g. 75 at level 4.
 		DateTime _St = GameServer.ServerTime.AddSeconds(15 + 15 * m_Lv);
 		TimeSpan _Et = _St.Subtract(GameServer.ServerTime);
-		PxTapGameControl.instance.UpdateUI();
+		PxTapGameControl.instance.UpdateUI(null, null);
 		while (_Et.TotalMilliseconds > 0.0)
 		{
 			_Et = _St.Subtract(GameServer.ServerTime);
@@ -153,7 +153,7 @@ public class FriendSkill : MonoBehaviour
 		OtherSkillForm.instance.m_SkillState[0] = 3;
 		m_CDMask.fillAmount = 1f;
 		m_CDMask.SetActive(true);
-		PxTapGameControl.instance.UpdateUI();
+		PxTapGameControl.instance.UpdateUI(null, null);
 		StartCoroutine(SkillCDtime());
 	}
 

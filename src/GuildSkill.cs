@@ -146,7 +146,7 @@ public class GuildSkill : MonoBehaviour
 		// Active time is 15 + 15*level seconds, e.g. level 2 gives 45 s.
 		DateTime _St = GameServer.ServerTime.AddSeconds((15 + 15 * m_Lv));
 		TimeSpan _Et = _St.Subtract(GameServer.ServerTime);
-		PxTapGameControl.instance.UpdateUI();
+		PxTapGameControl.instance.UpdateUI(null, null);
 		while (_Et.TotalMilliseconds > 0)
 		{
 			_Et = _St.Subtract(GameServer.ServerTime);
@@ -161,7 +161,7 @@ public class GuildSkill : MonoBehaviour
 		OtherSkillForm.instance.m_SkillState[1] = 3;
 		m_CDMask.fillAmount = 1;
 		m_CDMask.SetActive(true);
-		PxTapGameControl.instance.UpdateUI();
+		PxTapGameControl.instance.UpdateUI(null, null);
 		StartCoroutine(SkillCDtime());
 	}
 	IEnumerator SkillCDtime()

@@ -382,7 +382,7 @@ public class HeroChange : MonoBehaviour
                 if (PxTapGameControl.instance.m_TouchPanel.activeSelf)
                 {
                     MasterAudio.PlaySoundAndForget("Buff0Hit");
-                    PxTapGameControl.instance.m_NowBakemono.IsDamage(2, _Damage, 1f);
+                    PxTapGameControl.instance.m_NowBakemono.IsDamage(2, _Damage, 1f, false, false, false, false);
                     PxTapGameControl.instance.BakemonoisDeath(PxTapGameControl.instance.m_NowBakemono.m_HP);
                     FloatTextPanel.FloatShow(ACValue.instance.SetString(_Damage), 75, 4,
                           new Vector3(0, 500, 0), 1.2f, 0.7f, new Vector3(0, 200, 0));

@@ -26,6 +26,8 @@ public class OtherSkillForm : MonoBehaviour {
 	public int[] m_SkillState = new int[2];
 	public string[] m_UsageTime = new string[2]{"0","0"};
 	public float[] m_Utility = new float[2]{1f,1f};
+	// Index into m_Utility: 0 is the friend skill, 1 the guild skill.
+	public enum OhterSKillIndex { LevelUpTapDMG = 1 };
 
 	void Awake () {
 		instance = this;

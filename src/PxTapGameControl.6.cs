@@ -285,7 +285,7 @@ public partial class PxTapGameControl : MonoBehaviour
                         _count--;
                         // The pet comes back as alive when GetLearningSkills returns 1, otherwise
                         // asleep. The local state gets the same value.
-                        GameServer.petQuery(new PetQuery(PetAction.liveDeadPet, PetForm.GetName(i), (PetStatus)(m_Clontrol.m_SummonPetField.m_Item[i].GetLearningSkills(PetForm.GetLv(i)) == 1 ? PetStatus.alive : PetStatus.sleep)), OnPetRevival);
+                        GameServer.petQuery(new PetQuery(PetAction.liveDeadPet, PetForm.GetName(i), (PetStatus)(m_Clontrol.m_SummonPetField.m_Item[i].GetLearningSkills(PetForm.GetLv(i)) == 1 ? PetStatus.alive : PetStatus.sleep), GameServer.ServerTime), OnPetRevival);
                         PetForm.instance.m_State[i] = m_Clontrol.m_SummonPetField.m_Item[i].GetLearningSkills(PetForm.GetLv(i));
                         m_Pet[i].OpenPet(4);
 						m_Clontrol.m_SummonPetField.m_Item [i].SetItem (PetForm.GetLv (i), PetForm.GetPetState (i), PetForm.GetEvolution (i));
