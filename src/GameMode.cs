@@ -1,0 +1,6 @@
+/// <summary>
+/// The kind of multiplayer game being joined.
+/// </summary>
+public enum GameMode {
+	CustomMatch
+}

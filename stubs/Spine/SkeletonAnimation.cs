@@ -1,0 +1,57 @@
+// Stand-in for Spine's Unity runtime: plays nothing, keeps the animation and colour asked for.
+using UnityEngine;
+using Spine.Unity;
+
+namespace Spine
+{
+	// Views of a SkeletonAnimation's own fields, so a cloned component shares nothing.
+	public class Skeleton
+	{
+		SkeletonAnimation m_Owner;
+
+		internal Skeleton(SkeletonAnimation owner) { m_Owner = owner; }
+
+		public void SetColor(Color color) { m_Owner.m_Color = color; }
+	}
+
+	public class AnimationState
+	{
+		string m_Name;
+
+		internal AnimationState(string name) { m_Name = name; }
+
+		public TrackEntry GetCurrent(int trackIndex)
+		{
+			return trackIndex == 0 && !string.IsNullOrEmpty(m_Name) ? new TrackEntry(m_Name) : null;
+		}
+	}
+
+	public class TrackEntry
+	{
+		string m_Name;
+
+		internal TrackEntry(string name) { m_Name = name; }
+
+		// There are no frames to play, so a clip is over as soon as it is set.
+		public bool IsComplete { get { return true; } }
+
+		public override string ToString() { return m_Name; }
+	}
+}
+
+namespace Spine.Unity
+{
+	public class SkeletonAnimation : Behaviour
+	{
+		public bool loop;
+		public string AnimationName;
+		public Color m_Color = Color.white;
+
+		public Skeleton skeleton { get { return new Skeleton(this); } }
+		public AnimationState AnimationState { get { return new AnimationState(AnimationName); } }
+	}
+
+	public class SkeletonAnimator : Behaviour
+	{
+	}
+}
