@@ -17,7 +17,17 @@ public static class Scene
         typeof(EquipmentForm), typeof(SoulEquipmentForm), typeof(PetForm), typeof(PaperDollForm),
         typeof(MovePath), typeof(FloatTextPanel), typeof(SprayCGValue), typeof(LevelSceneBG),
         typeof(LevelBakemono), typeof(UI_Control), typeof(PXHUD), typeof(NewAtvice), typeof(NewMail),
-        typeof(StoryControl), typeof(TeachTask), typeof(GuildControl), typeof(PxTapGameControl),
+        typeof(StoryControl), typeof(TeachTask), typeof(GuildControl), typeof(WoolControl), typeof(CameraShake),
+        typeof(HeroCharacter), typeof(EquipmentEran), typeof(PetEary), typeof(MjGameControl), typeof(PxTapGameControl),
+    };
+
+    // Parts of a row or panel that each holder has its own of, never shared.
+    static readonly HashSet<Type> s_Parts = new HashSet<Type>
+    {
+        typeof(CheckinButt), typeof(GuildMemberItem), typeof(GuildListItem), typeof(MailButton), typeof(MjRoomItem),
+        typeof(SoulEquipmentItem), typeof(EquipmentItem), typeof(PaperDollItem), typeof(HeroSkillItem), typeof(PetItem),
+        typeof(AFItem), typeof(TrophyBossButt), typeof(BuyLevelBtn), typeof(ShopItem), typeof(HeroItem),
+        typeof(HeroReincarnItem),
     };
 
     // Scripts that live on prefabs, loaded or cloned at run time, never in the scene itself.
@@ -36,6 +46,30 @@ public static class Scene
         { "PXHUD.m_CoinValue", 3 }, { "PXHUD.m_GemValue", 3 }, { "PXHUD.m_AFValue", 2 },
         { "PxTapGameControl.m_BossBirthPos", 1 }, { "PxTapGameControl.m_VipIcon", 1 },
         { "HeroSkill.m_BuffIcon", 5 }, { "HeroSkill.m_BuffSkill", 5 }, { "HeroSkill.m_BuffTimeTxt", 5 },
+        { "ArtifactShow.m_AFIconObj", 30 }, { "CharacterSkillField.m_HeroSkillItem", 6 },
+        { "EquipmentField.m_LevelUPBtn", 3 }, { "EquipmentField.m_ValueTxt", 6 }, { "FloatTextPanel.m_DmgColors", 8 },
+        { "HeroAllSkill.m_SkillCD", 6 }, { "HeroAllSkill.m_SkillIcon", 6 }, { "HeroAllSkill.m_SkillName", 6 },
+        { "HeroAllSkill.m_SkillText", 6 }, { "HeroAllSkill.m_SkillUD", 6 }, { "HeroChange.m_ChangeCoolDownMask", 5 },
+        { "HeroChange.m_ChangeLock", 5 }, { "HeroChange.m_HeroTexture", 5 }, { "HeroChange.m_ChangeHeroBtn", 5 },
+        { "HeroCharacter.m_Hero", 5 }, { "OtherItemField.m_CashItem", 7 }, { "OtherItemField.m_Progress", 4 },
+        { "OtherItemField.m_ProgressBar", 4 }, { "OtherItemField.m_ProgressTxt", 4 }, { "PXHUD.m_CharacterDMG", 1 },
+        { "PXHUD.m_PetAllDps", 1 }, { "PXHUD.m_PlayerName", 1 }, { "PetDeath.m_PetName", 3 },
+        { "UI_Control.m_BakemonoNewAttackUI", 3 }, { "WeekBossPanel.m_BossBtn", 6 }, { "WeekBossPanel.m_BossName", 6 },
+        { "WeekBossPanel.m_BossHP", 6 }, { "WoolControl.m_Wools", 10 }, { "DailyBossTask.m_Item", 5 },
+        { "StoryControl.m_DialogueCharacters", 2 }, { "StoryControl.m_DialoguePet", 2 }, { "StoryControl.m_DialogueSheep", 2 },
+        { "EquipmentShop.m_Item", 3 }, { "NewAttackItem.m_ItemBtnLock", 3 }, { "NewAttackItem.m_ItemBtns", 3 },
+        { "OfflineAttack.m_ItemObj", 3 }, { "OfflineAttack.m_ItemTxt", 2 }, { "ServerBuffActivity.m_BuffTxt", 3 },
+        { "ServerBuffActivity.m_Item", 3 }, { "MailPanel.Icons", 15 }, { "MailController.buttons", 1 },
+        { "HeroSoulEquipmentStock.m_PageSwitchBtn", 3 }, { "HeroSoulEquipmentStock.m_SolEmItems", 1 },
+        { "HeroEquipmentStock.m_EqBtn", 7 }, { "PaperDollPanel.m_AnimSelectsArrow", 2 }, { "PaperDollPanel.m_ItemListObj", 1 },
+        { "SpriteNumber.m_Number", 1 },
+    };
+
+    // The scene's tagged way points that MovePath was set up from: name, tag, count.
+    static readonly string[,] s_Points =
+    {
+        { "SheepMovePoint", "MovePoint0", "6" }, { "EmDecorativeRange", "MovePoint1", "4" },
+        { "SolSheepMovePoint", "MovePoint2", "4" }, { "HeroSheepMovePoint", "MovePoint3", "4" },
     };
 
     static readonly Dictionary<Type, Component> s_One = new Dictionary<Type, Component>();
@@ -51,8 +85,38 @@ public static class Scene
         game.m_PetList = new GameObject("PetList").transform;
         game.m_TouchPanel.name = "Touch_Panel";
         game.m_TouchPanel.AddComponent<BoxCollider>();
+        FloatTextPanel floats = (FloatTextPanel)s_One[typeof(FloatTextPanel)];
+        floats.m_MaxCount = 20;
+        floats.m_TextObj.SetActive(false);
+        floats.m_TextObj.AddComponent<UILabel>();
+        floats.m_TextObj.AddComponent<FloatText>();
+        // The boss panels share one parent, which the game opens and closes.
+        GameObject bosses = new GameObject("BossPanel");
+        bosses.SetActive(false);
+        foreach (Type t in new[] { typeof(DailyBossTask), typeof(WeekBossPanel), typeof(ActivityBossPanel) })
+        {
+            One(t).transform.SetParent(bosses.transform, false);
+        }
+        MovePath paths = (MovePath)s_One[typeof(MovePath)];
+        paths.m_PetSheepMovePoints = Points(0);
+        paths.m_PastureRange = Points(1);
+        paths.m_BakemonoRange = Points(2);
+        paths.m_HeroSheepMovePoints = Points(3);
 
         foreach (Type t in s_Active) { s_One[t].gameObject.SetActive(true); }
+    }
+
+    static Transform[] Points(int kind)
+    {
+        Transform[] points = new Transform[int.Parse(s_Points[kind, 2])];
+        for (int i = 0; i < points.Length; i++)
+        {
+            GameObject go = new GameObject(s_Points[kind, 0] + " (" + (i + 1) + ")");
+            go.tag = s_Points[kind, 1];
+            go.transform.position = new Vector3(-3f + 6f * i / Math.Max(1, points.Length - 1), -2f + kind, 0f);
+            points[i] = go.transform;
+        }
+        return points;
     }
 
     /// <summary>The scene's one object holding a script of that type, made on first need.</summary>
@@ -86,25 +150,37 @@ public static class Scene
                 object value = f.GetValue(c);
                 if (IsScript(ft) && (value == null || !(UnityEngine.Object)value))
                 {
-                    f.SetValue(c, One(ft));
+                    f.SetValue(c, s_Parts.Contains(ft) ? Part(c, f.Name, ft) : One(ft));
                 }
                 else if (ft == typeof(GameObject))
                 {
+                    GameObject filled = value as GameObject;
+                    // A button in the scene is a sprite with a collider.
+                    if (filled != null && IsButton(f.Name) && filled.GetComponent<UISprite>() == null)
+                    {
+                        filled.AddComponent<UISprite>();
+                        filled.AddComponent<BoxCollider>();
+                    }
                     Type panel = PanelType(f.Name);
                     if (panel != null && panel != c.GetType())
                     {
-                        GameObject filled = value as GameObject;
                         if (filled != null && filled.transform.parent == c.transform) { UnityEngine.Object.DestroyImmediate(filled); }
                         f.SetValue(c, One(panel).gameObject);
                     }
                 }
-                else if (ft.IsArray && value == null)
+                else if (ft.IsArray && (value == null || ((Array)value).Length == 0))
                 {
                     int n;
                     if (s_Lengths.TryGetValue(ct.Name + "." + f.Name, out n)) { f.SetValue(c, Rows(c, f, ft.GetElementType(), n)); }
                 }
             }
         }
+    }
+
+    static bool IsButton(string field)
+    {
+        return field.EndsWith("Btn") || field.EndsWith("But") || field.EndsWith("Butt") || field.EndsWith("Button")
+            || field.Contains("Btn") || field.Contains("Button");
     }
 
     /// <summary>A scene script named like the field (m_ and a UI ending aside), if there is one.</summary>
@@ -115,21 +191,37 @@ public static class Scene
         return t != null && IsScript(t) ? t : null;
     }
 
+    /// <summary>A part of its own for the holder: a child object with the script.</summary>
+    static Component Part(Component holder, string name, Type t, GameObject go = null)
+    {
+        if (go == null)
+        {
+            go = new GameObject(name);
+            go.transform.SetParent(holder.transform, false);
+        }
+        Component c = go.AddComponent(t);
+        Join(c);
+        return c;
+    }
+
     static Array Rows(Component owner, FieldInfo f, Type element, int n)
     {
         Array rows;
         // Two arrays of the same script rows with one length are the same rows (the hero skills).
         if (IsScript(element) && s_Rows.TryGetValue(element, out rows) && rows.Length == n) { return rows; }
         rows = Array.CreateInstance(element, n);
+        if (!typeof(UnityEngine.Object).IsAssignableFrom(element)) { return rows; }
         for (int i = 0; i < n; i++)
         {
             GameObject go = new GameObject(f.Name + i);
             go.transform.SetParent(owner.transform, false);
             if (element == typeof(GameObject)) { rows.SetValue(go, i); continue; }
             if (element == typeof(Transform)) { rows.SetValue(go.transform, i); continue; }
-            Component row = go.AddComponent(element);
+            Component row = IsScript(element) ? Part(owner, f.Name + i, element, go) : go.AddComponent(element);
             rows.SetValue(row, i);
-            if (IsScript(element)) { Join(row); }
+            // A row knows its place where it has a number field for it.
+            FieldInfo number = element.GetField("m_Number") ?? element.GetField("m_SkillNumber");
+            if (number != null && number.FieldType == typeof(int)) { number.SetValue(row, i); }
         }
         if (IsScript(element)) { s_Rows[element] = rows; }
         return rows;

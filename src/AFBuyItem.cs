@@ -47,7 +47,6 @@ public class AFBuyItem : MonoBehaviour {
 			return;
 		}
 		m_SpendLabel.text = Price(_af).ToString();
-		NguiUtil.SetColor(GetComponent<UISprite>(), PXSave.canAfford(InGameCurrency.TransCrystal, Price(_af)) ? Color.white : Color.gray);
 	}
 
 	void OnClick() {

@@ -18,7 +18,6 @@ public class CashItem : MonoBehaviour {
 
 	public void SetCashItem() {
 		m_PriceTxt.text = m_Gem.ToString("N0");
-		NguiUtil.SetColor(m_Btn.GetComponent<UISprite>(), PXSave.canAfford(InGameCurrency.gem, m_Gem) ? Color.white : Color.gray);
 	}
 
 	void OnBuyClick(GameObject i_go) {

@@ -36,7 +36,11 @@ namespace UnityEngine
 			foreach (FieldInfo f in Fields(c.GetType()))
 			{
 				Type t = f.FieldType;
-				if (!Serialized(f) || f.IsDefined(typeof(HideInInspector), true) || f.GetValue(c) != null || t.IsAbstract) continue;
+				if (!Serialized(f) || f.GetValue(c) != null || t.IsAbstract) continue;
+				// Unity never leaves a serialized array or list null: unset, it is empty.
+				if (t.IsArray && t.GetArrayRank() == 1 && Serializable(t)) { f.SetValue(c, Array.CreateInstance(t.GetElementType(), 0)); continue; }
+				if (t.IsGenericType && t.GetGenericTypeDefinition() == typeof(List<>) && Serializable(t)) { f.SetValue(c, Activator.CreateInstance(t)); continue; }
+				if (f.IsDefined(typeof(HideInInspector), true)) continue;
 				if (t != typeof(GameObject) && !(typeof(Component).IsAssignableFrom(t) && !typeof(MonoBehaviour).IsAssignableFrom(t))) continue;
 				var child = new GameObject(f.Name);
 				child.m_IsPrefab = c.gameObject.m_IsPrefab;
