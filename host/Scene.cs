@@ -6,7 +6,7 @@ using System.Collections.Generic;
 using System.Reflection;
 using UnityEngine;
 
-public static class Scene
+public static partial class Scene
 {
     // Active at start, woken in this order: the pool before PxTapGameControl, the forms before
     // anything touches PXSave.instance.
@@ -44,7 +44,7 @@ public static class Scene
         { "UI_Control.m_HeroSkill", 6 }, { "FlyReward.m_HeroSkill", 6 }, { "PxTapGameControl.m_FlyReward", 2 },
         { "SummonPetField.m_Item", 33 }, { "ArtifactField.m_AFItem", 30 }, { "BuyLevelxN.m_Btn", 4 },
         { "PXHUD.m_CoinValue", 3 }, { "PXHUD.m_GemValue", 3 }, { "PXHUD.m_AFValue", 2 },
-        { "PxTapGameControl.m_BossBirthPos", 1 }, { "PxTapGameControl.m_VipIcon", 1 },
+        { "PxTapGameControl.m_BossBirthPos", 2 }, { "PxTapGameControl.m_VipIcon", 1 },
         { "HeroSkill.m_BuffIcon", 5 }, { "HeroSkill.m_BuffSkill", 5 }, { "HeroSkill.m_BuffTimeTxt", 5 },
         { "ArtifactShow.m_AFIconObj", 30 }, { "CharacterSkillField.m_HeroSkillItem", 6 },
         { "EquipmentField.m_LevelUPBtn", 3 }, { "EquipmentField.m_ValueTxt", 6 }, { "FloatTextPanel.m_DmgColors", 8 },
@@ -85,9 +85,16 @@ public static class Scene
         game.m_PetList = new GameObject("PetList").transform;
         game.m_TouchPanel.name = "Touch_Panel";
         game.m_TouchPanel.AddComponent<BoxCollider>();
+        // The monsters walk in from the upper right or, by way of the top, the upper left.
+        game.m_BossBirthPos[0].transform.position = new Vector3(6f, 10f, 0f);
+        game.m_BossBirthPos[1].transform.position = new Vector3(-6f, 12f, 0f);
+        game.m_BossExitPos.transform.position = new Vector3(-8f, 10f, 0f);
+        game.m_HpbarAlphaCurve = new AnimationCurve(new Keyframe(0f, 0f), new Keyframe(1f, 1f));
+        game.m_Clontrol.m_BakemonoHPUI.AddComponent<UIWidget>();
+        // The intro's background sprite.
+        game.m_NewAccountStory.gameObject.AddComponent<UISprite>();
         FloatTextPanel floats = (FloatTextPanel)s_One[typeof(FloatTextPanel)];
         floats.m_MaxCount = 20;
-        floats.m_TextObj.SetActive(false);
         floats.m_TextObj.AddComponent<UILabel>();
         floats.m_TextObj.AddComponent<FloatText>();
         // The boss panels share one parent, which the game opens and closes.
@@ -103,8 +110,24 @@ public static class Scene
         paths.m_BakemonoRange = Points(2);
         paths.m_HeroSheepMovePoints = Points(3);
 
+        SetupAttacks(); SetupHero(); SetupPets(); SetupRelics(); SetupEquipment(); SetupSoul();
+        SetupStory(); SetupBosses(); SetupSave(); SetupSocial(); SetupRooms();
+
         foreach (Type t in s_Active) { s_One[t].gameObject.SetActive(true); }
     }
+
+    // Each job's own wiring, in host/Scene.<Job>.cs.
+    static partial void SetupAttacks();
+    static partial void SetupHero();
+    static partial void SetupPets();
+    static partial void SetupRelics();
+    static partial void SetupEquipment();
+    static partial void SetupSoul();
+    static partial void SetupStory();
+    static partial void SetupBosses();
+    static partial void SetupSave();
+    static partial void SetupSocial();
+    static partial void SetupRooms();
 
     static Transform[] Points(int kind)
     {

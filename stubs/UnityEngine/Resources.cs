@@ -12,8 +12,8 @@ namespace UnityEngine
 		internal static void Reset() { s_Loaded.Clear(); }
 
 		public static T Load<T>(string path) where T : Object { return (T)Load(path, typeof(T)); }
-		// An untyped load is a text asset where a text file exists, else an image.
-		public static Object Load(string path) { return Load(path, Text(path) != null ? typeof(TextAsset) : typeof(Texture2D)); }
+		// Untyped, only a text asset can be told apart from a missing one.
+		public static Object Load(string path) { return Load(path, typeof(TextAsset)); }
 		public static Object Load(string path, Type type)
 		{
 			Object o;
