@@ -1,0 +1,47 @@
+using System;
+using System.Diagnostics;
+using System.IO;
+
+namespace Game.Tests
+{
+    /// <summary>Runs the start as a player would: its own scene, fed typed commands.</summary>
+    public sealed class GameRun : IDisposable
+    {
+        /// <summary>A new player's first start: the intro scroll and story 0 skipped, the first monster in.</summary>
+        public const string PastIntro = "wait 3\nclick m_SkipBtn\nwait 3\nclick m_DialogSkipBtn\nwait 8\n";
+
+        public readonly string DataPath = Path.Combine(Path.GetTempPath(), "game-test-" + Guid.NewGuid().ToString("N"));
+
+        public GameRun()
+        {
+            Directory.CreateDirectory(DataPath);
+        }
+
+        /// <summary>Starts the game, sends the commands and quit, and returns what it printed.</summary>
+        public string Play(string commands, string clock = null)
+        {
+            ProcessStartInfo info = new ProcessStartInfo("dotnet", "\"" + Path.Combine(AppContext.BaseDirectory, "Game.dll") + "\"");
+            info.RedirectStandardInput = true;
+            info.RedirectStandardOutput = true;
+            info.RedirectStandardError = true;
+            info.UseShellExecute = false;
+            info.WorkingDirectory = DataPath;
+            info.Environment["GAME_DATA"] = DataPath;
+            if (clock != null) { info.Environment["GAME_CLOCK"] = clock; }
+            using (Process p = Process.Start(info))
+            {
+                p.StandardInput.Write(commands.Replace("\r", "") + "\nquit\n");
+                p.StandardInput.Close();
+                System.Threading.Tasks.Task<string> err = p.StandardError.ReadToEndAsync();
+                string output = p.StandardOutput.ReadToEnd();
+                if (!p.WaitForExit(120000)) { p.Kill(); }
+                return output + err.Result;
+            }
+        }
+
+        public void Dispose()
+        {
+            try { Directory.Delete(DataPath, true); } catch (IOException) { }
+        }
+    }
+}

@@ -1,0 +1,35 @@
+using System.Text.RegularExpressions;
+using Xunit;
+
+namespace Game.Tests
+{
+    public class StartTests
+    {
+        [Fact]
+        public void BootShowsHudAndFirstMonster()
+        {
+            using (GameRun game = new GameRun())
+            {
+                string output = game.Play(GameRun.PastIntro + "show");
+                Assert.Contains("PXHUD/m_CoinValue0: 0", output);
+                Assert.Contains("UI_Control/m_LevelLabel: 1", output);
+                Assert.Matches(@"UI_Control/m_BakemonoHP: \d+ HP", output);
+                Assert.DoesNotContain("exception", output);
+            }
+        }
+
+        [Fact]
+        public void TapsKillTheMonsterAndPayCoins()
+        {
+            using (GameRun game = new GameRun())
+            {
+                string output = game.Play(GameRun.PastIntro + "tap\nshow UI_Control\nshow FloatTextPanel\n"
+                    + string.Concat(System.Linq.Enumerable.Repeat("tap\n", 40)) + "wait 3\nshow PXHUD\nshow UI_Control");
+                Assert.Matches(@"FloatTextPanel/m_TextObj[^:]*: \d", output);
+                Assert.Contains("UI_Control/m_LevelPointLabel: 1 / 10", output);
+                Match coins = Regex.Match(output, @"PXHUD/m_CoinValue0: (\d+)");
+                Assert.True(coins.Success && int.Parse(coins.Groups[1].Value) > 0, output);
+            }
+        }
+    }
+}
