@@ -152,6 +152,7 @@ public static partial class Scene
         c = go.AddComponent(t);
         s_One[t] = c;
         Join(c);
+        Nest(c);
         return c;
     }
 
@@ -200,6 +201,25 @@ public static partial class Scene
         }
     }
 
+    /// <summary>A label named after a button or object field (m_BossBut, m_BossButtxt) sits on it.</summary>
+    static void Nest(Component c)
+    {
+        FieldInfo[] fields = c.GetType().GetFields(BindingFlags.Instance | BindingFlags.Public);
+        foreach (FieldInfo label in fields)
+        {
+            UILabel text = label.FieldType == typeof(UILabel) ? label.GetValue(c) as UILabel : null;
+            if (text == null || text.transform.parent != c.transform) { continue; }
+            FieldInfo best = null;
+            foreach (FieldInfo f in fields)
+            {
+                if (f.FieldType == typeof(GameObject) && f.Name.Length >= 4 && label.Name.StartsWith(f.Name) && label.Name != f.Name
+                    && (best == null || f.Name.Length > best.Name.Length)) { best = f; }
+            }
+            GameObject holder = best == null ? null : best.GetValue(c) as GameObject;
+            if (holder != null && holder.transform.parent == c.transform) { text.transform.SetParent(holder.transform, false); }
+        }
+    }
+
     static bool IsButton(string field)
     {
         return field.EndsWith("Btn") || field.EndsWith("But") || field.EndsWith("Butt") || field.EndsWith("Button")
@@ -224,6 +244,7 @@ public static partial class Scene
         }
         Component c = go.AddComponent(t);
         Join(c);
+        Nest(c);
         return c;
     }
 
