@@ -44,11 +44,15 @@ public static class Commands
                 EngineLoop.Frame();
                 break;
             case "swipe":
-                // From the touch panel onto the named object.
-                EngineLoop.Swipe(Need("Touch_Panel"), Need(arg));
+                // From the touch panel, or the first named object, onto the last named object.
+                string[] ends = arg.Split(' ');
+                EngineLoop.Swipe(Need(ends.Length > 1 ? ends[0] : "Touch_Panel"), Need(ends[ends.Length - 1]));
                 break;
             case "click":
                 go = Need(arg);
+                // A disabled collider takes no touch: NGUI's raycast misses it.
+                Collider hit = go.GetComponent<Collider>();
+                if (hit != null && !hit.enabled) { EngineLoop.Frame(); break; }
                 go.SendMessage("OnPress", true, SendMessageOptions.DontRequireReceiver);
                 go.SendMessage("OnPress", false, SendMessageOptions.DontRequireReceiver);
                 go.SendMessage("OnClick", SendMessageOptions.DontRequireReceiver);

@@ -23,9 +23,12 @@ public static class Program
         EngineLoop.ResourcesPath = Path.Combine(AppContext.BaseDirectory, "Resources");
         EngineLoop.SceneLoader = name => { if (name == "loading") { Boot(); } };
 
+        Multiplayer.RoomServer.Start();
         Boot();
         TextReader input = args.Length > 0 ? File.OpenText(args[0]) : Console.In;
         Commands.Run(input);
+        // Leaving the app: the scripts lose focus, as on a phone (the game saves then).
+        foreach (GameObject root in EngineLoop.Roots) { root.BroadcastMessage("OnApplicationFocus", false, SendMessageOptions.DontRequireReceiver); }
         return 0;
     }
 

@@ -17,7 +17,7 @@ public static partial class Scene
         typeof(EquipmentForm), typeof(SoulEquipmentForm), typeof(PetForm), typeof(PaperDollForm),
         typeof(MovePath), typeof(FloatTextPanel), typeof(SprayCGValue), typeof(LevelSceneBG),
         typeof(LevelBakemono), typeof(UI_Control), typeof(PXHUD), typeof(NewAtvice), typeof(NewMail),
-        typeof(StoryControl), typeof(TeachTask), typeof(GuildControl), typeof(WoolControl), typeof(CameraShake),
+        typeof(StoryControl), typeof(TeachTask), typeof(WoolControl), typeof(CameraShake),
         typeof(HeroCharacter), typeof(EquipmentEran), typeof(PetEary), typeof(MjGameControl), typeof(PxTapGameControl),
     };
 
@@ -27,7 +27,7 @@ public static partial class Scene
         typeof(CheckinButt), typeof(GuildMemberItem), typeof(GuildListItem), typeof(MailButton), typeof(MjRoomItem),
         typeof(SoulEquipmentItem), typeof(EquipmentItem), typeof(PaperDollItem), typeof(HeroSkillItem), typeof(PetItem),
         typeof(AFItem), typeof(TrophyBossButt), typeof(BuyLevelBtn), typeof(ShopItem), typeof(HeroItem),
-        typeof(HeroReincarnItem),
+        typeof(HeroReincarnItem), typeof(BezierLine),
     };
 
     // Scripts that live on prefabs, loaded or cloned at run time, never in the scene itself.
@@ -61,7 +61,7 @@ public static partial class Scene
         { "OfflineAttack.m_ItemObj", 3 }, { "OfflineAttack.m_ItemTxt", 2 }, { "ServerBuffActivity.m_BuffTxt", 3 },
         { "ServerBuffActivity.m_Item", 3 }, { "MailPanel.Icons", 15 }, { "MailController.buttons", 1 },
         { "HeroSoulEquipmentStock.m_PageSwitchBtn", 3 }, { "HeroSoulEquipmentStock.m_SolEmItems", 1 },
-        { "HeroEquipmentStock.m_EqBtn", 7 }, { "PaperDollPanel.m_AnimSelectsArrow", 2 }, { "PaperDollPanel.m_ItemListObj", 1 },
+        { "HeroEquipmentStock.m_EqBtn", 8 }, { "PaperDollPanel.m_AnimSelectsArrow", 2 }, { "PaperDollPanel.m_ItemListObj", 1 },
         { "SpriteNumber.m_Number", 1 },
     };
 
@@ -71,6 +71,9 @@ public static partial class Scene
         { "SheepMovePoint", "MovePoint0", "6" }, { "EmDecorativeRange", "MovePoint1", "4" },
         { "SolSheepMovePoint", "MovePoint2", "4" }, { "HeroSheepMovePoint", "MovePoint3", "4" },
     };
+
+    // The areas: the pasture, the decoration range, the soul sheep's corner of the pasture, the hero sheep's field.
+    static readonly float[,] s_Rings = { { 0f, 3.5f, 8f, 4f }, { 0f, 3.5f, 9f, 5f }, { 6f, 6f, 1.5f, 1.5f }, { 0f, -12f, 8f, 6f } };
 
     static readonly Dictionary<Type, Component> s_One = new Dictionary<Type, Component>();
     static readonly Dictionary<Type, Array> s_Rows = new Dictionary<Type, Array>();
@@ -136,7 +139,10 @@ public static partial class Scene
         {
             GameObject go = new GameObject(s_Points[kind, 0] + " (" + (i + 1) + ")");
             go.tag = s_Points[kind, 1];
-            go.transform.position = new Vector3(-3f + 6f * i / Math.Max(1, points.Length - 1), -2f + kind, 0f);
+            // Each kind's points ring its area (centre x, y, radii x, y in s_Rings), so the areas are polygons.
+            double angle = 2 * Math.PI * i / points.Length;
+            go.transform.position = new Vector3(s_Rings[kind, 0] + s_Rings[kind, 2] * (float)Math.Cos(angle),
+                s_Rings[kind, 1] + s_Rings[kind, 3] * (float)Math.Sin(angle), 0f);
             points[i] = go.transform;
         }
         return points;

@@ -42,6 +42,7 @@ namespace UnityEngine.Serialization
 	public sealed class FormerlySerializedAsAttribute : Attribute { public FormerlySerializedAsAttribute(string oldName) { } }
 }
 
+// Only named by a using.
 namespace UnityEngine.UI
 {
 }

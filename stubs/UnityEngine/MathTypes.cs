@@ -1,4 +1,4 @@
-// Stand-in for Unity's math types: Vector2/3/4, Quaternion, Color, Color32, Rect, Mathf and Random.
+// Stand-in for Unity's math types: Vector2/3/4, Quaternion, Color, Color32, Mathf and Random.
 using System;
 
 namespace UnityEngine

@@ -1,0 +1,50 @@
+using System.IO;
+using System.Linq;
+using Xunit;
+
+namespace Game.Tests
+{
+    public class AttackTests
+    {
+        // One kill: more taps than a first-level sheep has hit points; the rest land while the next walks in.
+        static readonly string Kill = string.Concat(Enumerable.Repeat("tap\n", 40)) + "wait 3\n";
+
+        [Fact]
+        public void SlideStyleSwipeHitsTheBoss()
+        {
+            using (GameRun g = new GameRun())
+            {
+                g.Play(GameRun.PastIntro, clock: "2026-12-13T18:00:00");
+                // The second day's check-in unlocks the first slide style, picked in the hero panel.
+                string output = g.Play("wait 3\nclick m_DialogSkipBtn\nwait 8\n" + Kill
+                    + "click m_ChUIMenuBut\nclick SlideAttack/m_ItemListBtn\nwait 1\nclick SlideAttack/m_ItemList/m_ItemBtns0\nwait 1\n"
+                    + "show SlideAttack\nclick m_ChUIMenuBut\n" + string.Concat(Enumerable.Repeat(Kill, 9))
+                    + "wait 6\nshow FloatTextPanel\nsound\n"
+                    + string.Concat(Enumerable.Repeat("swipe SlideAttack1(Clone) SlideAttack1(Clone)/m_Aims\nwait 1\n", 5))
+                    + "sound\nshow UI_Control\n", clock: "2026-12-14T18:00:00");
+                Assert.Contains("SlideAttack/m_ItemName: Slide1", output);
+                Assert.Contains("FloatTextPanel/m_EffectTxt: ", output);
+                // The first style hits on the fifth swipe, and the boss falls.
+                Assert.Contains("NasBoom", output);
+                Assert.Contains("UI_Control/m_LevelLabel: 2", output);
+            }
+        }
+
+        [Fact]
+        public void FlyingSheepPaysOut()
+        {
+            using (GameRun g = new GameRun())
+            {
+                g.Play(GameRun.PastIntro);
+                // A returning player past the fifth tutorial mission, after which the reward sheep fly.
+                string state = Path.Combine(g.DataPath, "GameServer.json");
+                File.WriteAllText(state, File.ReadAllText(state).Replace("\"NoviceTeach\":0", "\"NoviceTeach\":5"));
+                string output = g.Play("wait 100\n" + string.Concat(Enumerable.Repeat("tap m_FlyReward0/m_Bakemono\nshow UI_Control\nwait 2\n", 18))
+                    + "click RewardPanel/m_SeeBtn\nwait 1\nclick RewardPanel/m_CollectBtn\nwait 3\nsound\nshow\n");
+                Assert.Contains("Touchmoney", output);
+                // Coins, gems (from the ad offer) or a boosted skill's timer.
+                Assert.Matches("m_CoinValue0: [1-9]|m_GemValue0: [1-9]|m_BuffTimeTxt\\d: \\d\\d:\\d\\d", output);
+            }
+        }
+    }
+}

@@ -1,0 +1,58 @@
+using Xunit;
+
+namespace Game.Tests
+{
+    public class EquipmentTests
+    {
+        // The welcome mail's 100 gems, then WP701 from the gem shop for all of them.
+        const string BuyWP701 = GameRun.PastIntro + "click NewMail\nwait 1\nclick collectButton\nwait 1\n"
+            + "click GemShopBtn\nwait 1\nclick Shop/m_Grid/m_Item/Button\nclick m_YesBtn\nwait 1\n";
+        const string OpenStock7xx = "click m_EmUIMenuBut\nclick EquipmentField/m_ListBtn\nclick m_StockBtn\nwait 1\n"
+            + "click HeroEquipmentStock/m_ListBtn\nwait 1\nclick Em7xxBtn\nwait 1\nclick HeroEquipmentStock/m_Grid/m_EqItem\n";
+
+        [Fact]
+        public void BoughtItemIsStoredAndPlacedOnTheMapStaysAfterRestart()
+        {
+            using (GameRun game = new GameRun())
+            {
+                string output = game.Play(BuyWP701 + OpenStock7xx + "show\nclick m_FBShareBtn\nclick EditorBtn\nwait 1\nclick ApplyBtn\nwait 5");
+                Assert.Contains("NOTICE: earn【WP701】", output);
+                Assert.Contains("EquipmentField/m_ValueTxt0: cohtap032+10%", output);
+                Assert.Contains("HeroEquipmentStock/m_EmInfo/NameTxt: WP701", output);
+                Assert.DoesNotContain("DeleteBtn/Label", output);
+                output = game.Play("wait 3\n" + OpenStock7xx + "show HeroEquipmentStock");
+                Assert.Contains("HeroEquipmentStock/m_EmInfo/DeleteBtn/Label: Delete", output);
+                Assert.DoesNotContain("exception", output);
+            }
+        }
+
+        [Fact]
+        public void BonusPointSetRaisesLevelAndResetInCooldownAsksForGems()
+        {
+            using (GameRun game = new GameRun())
+            {
+                string output = game.Play(BuyWP701 + "click m_EmUIMenuBut\nclick EquipmentField/m_ListBtn\nclick m_LevelUPBtn2\nwait 1\n"
+                    + "click EquipmentLevelUPItem/m_AddBtn\nclick EquipmentLevelUP/m_SetBtn\nwait 1\nshow EquipmentLevelUP\nshow EquipmentField\n"
+                    + "click EquipmentLevelUP/m_ResetBtn\nshow ConfirmationWindow\nclick m_YesBtn");
+                Assert.Contains("EquipmentLevelUPItem/m_LvTxt: Lv.1(+1)", output);
+                Assert.Contains("EquipmentField/m_ValueTxt0: cohtap032+20%", output);
+                Assert.Contains("ConfirmationWindow/m_CostTxt: 10 gem", output);
+                Assert.Contains("NOTICE: cannotAffordGem", output);
+            }
+        }
+
+        [Fact]
+        public void CashItemStartsItsTimerAndShopRefusesWithoutGems()
+        {
+            using (GameRun game = new GameRun())
+            {
+                string output = game.Play(GameRun.PastIntro + "click NewMail\nwait 1\nclick collectButton\nwait 1\n"
+                    + "click m_OtUIMenuBut\nclick OtherItemField/m_CashItem2/m_Btn\nclick m_YesBtn\nwait 2\nshow OtherItemField\n"
+                    + "click GemShopBtn\nwait 1\nclick Shop/m_Grid/m_Item/Button");
+                Assert.Matches(@"m_ProgressBar0/m_ProgressTxt0: waitAction00:01:5\d", output);
+                Assert.Contains("OtherItemField/m_GemValue: 80", output);
+                Assert.Contains("NOTICE: cannotAffordGem", output);
+            }
+        }
+    }
+}

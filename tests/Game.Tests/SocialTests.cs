@@ -1,0 +1,110 @@
+using Xunit;
+
+namespace Game.Tests
+{
+    public class SocialTests
+    {
+        // A Monday: the week's first ranking event is on.
+        const string Monday = "2026-12-14T10:00:00";
+        // Opens the mailbox, collects the welcome mail's 100 gems.
+        const string CollectMail = "click NewMail\nwait 1\nclick collectButton\nwait 1\n";
+        // Enters the ranking event, which starts with a reincarnation.
+        const string EnterRank = "click m_LeaderboardBtn\nwait 1\nclick GotoRank\nwait 1\nclick HeroReincarn/m_Confirm\nwait 5\n";
+
+        [Fact]
+        public void MailIsReadCollectedAndDeleted()
+        {
+            using (GameRun game = new GameRun())
+            {
+                string output = game.Play(GameRun.PastIntro + "click NewMail\nwait 1\nshow MailPanel\nclick collectButton\nwait 1\n"
+                    + "show MailPanel\nshow PXHUD/m_GemValue0\nclick delButton\nclick m_YesBtn\nwait 1\nshow MailPanel");
+                string[] shows = output.Split("MailPanel/mailbodyLabel");
+                Assert.Equal(4, shows.Length);
+                Assert.Contains("Welcome, shepherd!", shows[1]);
+                Assert.Contains("attachmentLabel: attach:\\ngem x100", shows[1]);
+                Assert.Contains("collectLabel: collected", shows[2]);
+                Assert.Contains("PXHUD/m_GemValue0: 100", shows[2]);
+                Assert.Contains("subject: News", shows[3]);
+                Assert.DoesNotContain("Welcome to", shows[3]);
+            }
+        }
+
+        [Fact]
+        public void VipRewardIsCollectedOnce()
+        {
+            using (GameRun game = new GameRun())
+            {
+                string output = game.Play(GameRun.PastIntro + "click m_DailyBtn\nwait 1\nshow VIPButt\nclick VIPButt/Btn\nwait 1\n"
+                    + "click VIPButt/Btn\nwait 1\nshow VIPButt\nshow PXHUD/m_GemValue0", Monday);
+                Assert.Contains("VIPButt/Progress: 30 / 30", output);
+                Assert.Contains("VIPButt/Progress: collected", output);
+                Assert.Contains("PXHUD/m_GemValue0: 20", output);
+            }
+        }
+
+        [Fact]
+        public void RankEventStartsWithReincarnationAndSaturdaysNeedAGuild()
+        {
+            using (GameRun game = new GameRun())
+            {
+                string output = game.Play(GameRun.PastIntro + "click m_LeaderboardBtn\nwait 1\nshow m_IsGotoRankPanel\nclick GotoRank\nwait 1\n"
+                    + "click HeroReincarn/m_Confirm\nwait 5\nshow LevelSceneBG\nclick m_LeaderboardBtn\nwait 1\nshow m_IsGotoRankPanel", Monday);
+                Assert.Contains("GotoRank/m_Txt: [000000FF][005F30FF]rank01txt", output);
+                Assert.Contains("m_LevelMassageTxt: [FF0000]cohtap023[-] [AAAAAA]1[-]", output);
+                // In the event the button shows the ranking, not the offer.
+                Assert.Single(System.Text.RegularExpressions.Regex.Matches(output, "GotoRank/m_Txt"));
+            }
+            using (GameRun game = new GameRun())
+            {
+                string output = game.Play(GameRun.PastIntro + "click m_LeaderboardBtn\nwait 1\nshow m_IsGotoRankPanel\nclick GotoRank\nwait 1", "2026-12-19T10:00:00");
+                Assert.Contains("rank03txt", output);
+                Assert.Contains("NOTICE: Gtxt1", output);
+            }
+        }
+
+        [Fact]
+        public void GuildIsSearchedCreatedAndChattedIn()
+        {
+            using (GameRun game = new GameRun())
+            {
+                string output = game.Play(GameRun.PastIntro + CollectMail + EnterRank + "click m_GuildBtn\nwait 1\ntype search knights\nwait 1\nshow GuildListPanel\n"
+                    + "click createButton\ntype createName Fleece Guard\nwait 1\nshow PXHUD/m_GemValue0\ntype myInput Hello flock\nwait 1", Monday);
+                Assert.Contains("button/guildName: Woolly Knights", output);
+                Assert.DoesNotContain("Fluff Brigade", output);
+                Assert.Contains("PXHUD/m_GemValue0: 50", output);
+                // Back later: the guild window shows the player's guild and the line from the server.
+                output = game.Play("wait 3\nclick m_GuildBtn\nwait 1\nshow GuildPanel", Monday);
+                Assert.Contains("GuildPanel/guildName: Fleece Guard", output);
+                Assert.Contains("GuildPanel/guildMaster: Shepherd", output);
+                Assert.Contains("GuildPanel/member/role: master", output);
+                Assert.Contains("Shepherd: Hello flock", output);
+            }
+        }
+
+        [Fact]
+        public void ProfileFriendsAndAccountShowThePlayer()
+        {
+            using (GameRun game = new GameRun())
+            {
+                string output = game.Play(GameRun.PastIntro + "click profilePic\nwait 1\nclick m_PassBtn\nwait 1\nshow MjProfile\nshow PassPanel\n"
+                    + "click m_FriendBtn\nclick m_InviteButton\nwait 1\nshow MjFriend");
+                Assert.Contains("MjProfile/m_UID: 100123456", output);
+                Assert.Contains("PassPanel/pass: wool4821", output);
+                Assert.Contains("MjFriend/myFriends: 1", output);
+                Assert.DoesNotContain("exception", output);
+            }
+        }
+
+        [Fact]
+        public void QuestionToCustomerServiceShows()
+        {
+            using (GameRun game = new GameRun())
+            {
+                game.Play(GameRun.PastIntro + "click m_BugReportBtn\nwait 1\ntype mInput My sheep ran off\nwait 1");
+                string output = game.Play("wait 3\nclick m_BugReportBtn\nwait 1\nshow BugReportController");
+                // Back later, the question is in the list under the service's greeting.
+                Assert.Contains("goes wrong.\\nShepherd: My sheep ran off", output);
+            }
+        }
+    }
+}
