@@ -5,6 +5,14 @@ public static partial class Scene
 {
     static partial void SetupSoul()
     {
+        HeroSoulEquipmentStock stock = (HeroSoulEquipmentStock)One(typeof(HeroSoulEquipmentStock));
+        TeachTask teach = (TeachTask)One(typeof(TeachTask));
+        // The page tabs are named as the stock reads them; the first card is the grid's first row.
+        for (int i = 0; i < stock.m_PageSwitchBtn.Length; i++) { stock.m_PageSwitchBtn[i].name = "Btn" + (i + 1); }
+        stock.m_SolEmItems = new[] { stock.m_SolEmItem };
+        // The bottom bar's soul sheep button opens the stock, its close button shuts it.
+        teach.m_BotPetSheepBtn.AddComponent<UIButton>().onClick.Add(new EventDelegate(stock, "OpenUI"));
+        teach.m_Step6_SoulEmStockPanelClose.AddComponent<UIButton>().onClick.Add(new EventDelegate(() => stock.gameObject.SetActive(false)));
     }
 
     static partial void SetupStory()
