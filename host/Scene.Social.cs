@@ -16,7 +16,7 @@ public static partial class Scene
         row.transform.SetParent(list.scrollView.transform, false);
         Object.DestroyImmediate(list.buttonTemplate);
         list.buttonTemplate = row.gameObject;
-        Button(row.gameObject);
+        SocialButton(row.gameObject);
         mail.collectButton.transform.SetParent(mail.attachment.transform, false);
         mail.collectLabel.transform.SetParent(mail.collectButton.transform, false);
         mail.collectButton.gameObject.AddComponent<BoxCollider>();
@@ -50,7 +50,7 @@ public static partial class Scene
             panel.SetActive(false);
         }
         GotoRank go = (GotoRank)One(typeof(GotoRank));
-        Button(go.gameObject);
+        SocialButton(go.gameObject);
         go.transform.SetParent(offer.transform, false);
         go.gameObject.SetActive(true);
         go.m_CloseObj = offer;
@@ -61,8 +61,6 @@ public static partial class Scene
         general.m_RankInfo.transform.SetParent(ranking.transform, false);
         Object.DestroyImmediate(rank.m_RankInfo.gameObject);
         rank.m_RankInfo = general.m_RankInfo;
-        rank.m_Button = general.m_Button = new[] { new GameObject("m_Button") };
-        general.m_Button[0].transform.SetParent(ranking.transform, false);
 
         // Guild: one window, the player's guild or else the guild list.
         GuildControl guild = (GuildControl)One(typeof(GuildControl));
@@ -74,7 +72,7 @@ public static partial class Scene
         guild.GuildList = guilds.gameObject;
         mine.transform.SetParent(guild.transform, false);
         guilds.transform.SetParent(guild.transform, false);
-        Opener("m_GuildBtn", guild.gameObject);
+        SocialOpener("m_GuildBtn", guild.gameObject);
         guilds.myPanel.baseClipRegion = new Vector4(0f, 0f, 640f, 540f);
         guilds.createName.transform.SetParent(guilds.createPanel.transform, false);
         guilds.createPanel.SetActive(false);
@@ -84,11 +82,11 @@ public static partial class Scene
         guilds.search.onSubmit.Add(new EventDelegate(guilds, "OnSearchSubmit"));
         guilds.cxlJoinButton.AddComponent<UIButton>().onClick.Add(new EventDelegate(guilds, "CxlJoin"));
         guilds.button.joinButton.AddComponent<UIButton>().onClick.Add(new EventDelegate(guilds.button, "ApplytoJoin"));
-        Button(guilds.button.gameObject).AddComponent<UIButton>().onClick.Add(new EventDelegate(guilds.button, "ShowDetails"));
+        SocialButton(guilds.button.gameObject).AddComponent<UIButton>().onClick.Add(new EventDelegate(guilds.button, "ShowDetails"));
         guilds.button.transform.SetParent(guilds.panelTrans, false);
         foreach (string answer in new[] { "Accept", "Reject" })
         {
-            GameObject b = Button(new GameObject(answer + "Btn"));
+            GameObject b = SocialButton(new GameObject(answer + "Btn"));
             b.transform.SetParent(mine.applicant.transform, false);
             b.AddComponent<UIButton>().onClick.Add(new EventDelegate(mine.applicant, answer));
         }
@@ -107,8 +105,8 @@ public static partial class Scene
         profile.fbBindButton.AddComponent<UIButton>().onClick.Add(new EventDelegate(profile, "bindFB"));
         profile.gBindButton.AddComponent<UIButton>().onClick.Add(new EventDelegate(profile, "bindG"));
         PassPanel pass = (PassPanel)One(typeof(PassPanel));
-        Opener("m_PassBtn", pass.gameObject).transform.SetParent(profile.transform, false);
-        GameObject save = Opener("m_SaveBtn", null);
+        SocialOpener("m_PassBtn", pass.gameObject).transform.SetParent(profile.transform, false);
+        GameObject save = SocialOpener("m_SaveBtn", null);
         save.transform.SetParent(pass.transform, false);
         save.AddComponent<UIButton>().onClick.Add(new EventDelegate(pass, "SaveToGallery"));
 
@@ -122,7 +120,7 @@ public static partial class Scene
         input.textList = service.textList;
         service.textList.gameObject.AddComponent<UILabel>();
         input.mInput.onSubmit.Add(new EventDelegate(input, "OnSubmit"));
-        Opener("m_BugReportBtn", service.gameObject);
+        SocialOpener("m_BugReportBtn", service.gameObject);
     }
 
     static partial void SetupRooms()
@@ -130,13 +128,13 @@ public static partial class Scene
         // The room list's rows are copies of a hidden template, each a button; the seats label shows who sits there.
         MjRoomList rooms = (MjRoomList)One(typeof(MjRoomList));
         rooms.template.gameObject.SetActive(false);
-        Button(rooms.template.gameObject);
-        Button(rooms.template.playerCountLabel.gameObject).AddComponent<UIButton>().onClick.Add(new EventDelegate(rooms.template, "ShowPlayers"));
-        Opener("m_RoomListBtn", rooms.gameObject);
+        SocialButton(rooms.template.gameObject);
+        SocialButton(rooms.template.playerCountLabel.gameObject).AddComponent<UIButton>().onClick.Add(new EventDelegate(rooms.template, "ShowPlayers"));
+        SocialOpener("m_RoomListBtn", rooms.gameObject);
     }
 
     /// <summary>A sprite with a collider, as a button in the scene is.</summary>
-    static GameObject Button(GameObject go)
+    static GameObject SocialButton(GameObject go)
     {
         if (go.GetComponent<UISprite>() == null) { go.AddComponent<UISprite>(); }
         if (go.GetComponent<BoxCollider>() == null) { go.AddComponent<BoxCollider>(); }
@@ -144,9 +142,9 @@ public static partial class Scene
     }
 
     /// <summary>A HUD button that opens the panel.</summary>
-    static GameObject Opener(string name, GameObject panel)
+    static GameObject SocialOpener(string name, GameObject panel)
     {
-        GameObject go = Button(new GameObject(name));
+        GameObject go = SocialButton(new GameObject(name));
         go.transform.SetParent(One(typeof(UI_Control)).transform, false);
         if (panel != null) { go.AddComponent<OpenPanelButton>().m_Panel = panel; }
         return go;
