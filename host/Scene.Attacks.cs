@@ -20,8 +20,7 @@ public static partial class Scene
             item.m_ItemType = type;
             for (int i = 0; i < item.m_ItemBtns.Length; i++)
             {
-                item.m_ItemBtns[i].AddComponent<UISprite>();
-                item.m_ItemBtns[i].AddComponent<BoxCollider>();
+                Button(item.m_ItemBtns[i]);
                 item.m_ItemBtns[i].transform.SetParent(item.m_ItemList.transform, false);
                 item.m_ItemBtnLock[i].transform.SetParent(item.m_ItemBtns[i].transform, false);
             }

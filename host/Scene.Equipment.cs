@@ -10,14 +10,14 @@ public static partial class Scene
         for (int i = 0; i < stock.m_EqBtn.Length; i++)
         {
             stock.m_EqBtn[i].Btn = EquipButton(stock.m_ListT.gameObject, "Em" + (i + 1) + "xxBtn", null);
-            stock.m_EqBtn[i].NewMask = EquipChild(stock.m_EqBtn[i].Btn, "NewMask").AddComponent<UISprite>();
+            stock.m_EqBtn[i].NewMask = Child(stock.m_EqBtn[i].Btn, "NewMask").AddComponent<UISprite>();
         }
         // The selected item's info and its Edit and Delete buttons.
-        GameObject info = EquipChild(stock.gameObject, "m_EmInfo");
-        stock.m_EmInfo.Icon = EquipChild(info, "Icon").AddComponent<UISprite>();
-        stock.m_EmInfo.NameTxt = EquipChild(info, "NameTxt").AddComponent<UILabel>();
-        stock.m_EmInfo.LvTxt = EquipChild(info, "LvTxt").AddComponent<UILabel>();
-        stock.m_EmInfo.AbyTxt = EquipChild(info, "AbyTxt").AddComponent<UILabel>();
+        GameObject info = Child(stock.gameObject, "m_EmInfo");
+        stock.m_EmInfo.Icon = Child(info, "Icon").AddComponent<UISprite>();
+        stock.m_EmInfo.NameTxt = Child(info, "NameTxt").AddComponent<UILabel>();
+        stock.m_EmInfo.LvTxt = Child(info, "LvTxt").AddComponent<UILabel>();
+        stock.m_EmInfo.AbyTxt = Child(info, "AbyTxt").AddComponent<UILabel>();
         stock.m_EmInfo.EditorBtn = EquipButton(info, "EditorBtn", "Edit");
         stock.m_EmInfo.DeleteBtn = EquipButton(info, "DeleteBtn", "Delete");
         stock.m_EqItem.transform.SetParent(stock.m_Grid.transform, false);
@@ -75,20 +75,11 @@ public static partial class Scene
         }
     }
 
-    static GameObject EquipChild(GameObject parent, string name)
-    {
-        GameObject go = new GameObject(name);
-        go.transform.SetParent(parent.transform, false);
-        return go;
-    }
-
-    /// <summary>A sprite with a collider, and its caption where it has one.</summary>
+    /// <summary>A new button, with its caption where it has one.</summary>
     static GameObject EquipButton(GameObject parent, string name, string caption)
     {
-        GameObject go = EquipChild(parent, name);
-        go.AddComponent<UISprite>();
-        go.AddComponent<BoxCollider>();
-        if (caption != null) { EquipChild(go, "Label").AddComponent<UILabel>().text = caption; }
+        GameObject go = Button(Child(parent, name));
+        if (caption != null) { Child(go, "Label").AddComponent<UILabel>().text = caption; }
         return go;
     }
 }

@@ -39,10 +39,7 @@ public static partial class Scene
             part.transform.SetParent(change.m_HeroInfo.transform, false);
         }
         change.m_HeroInfo.SetActive(false);
-        GameObject open = new GameObject("HeroChangeBtn");
-        open.transform.SetParent(ui.transform, false);
-        open.AddComponent<UISprite>();
-        open.AddComponent<BoxCollider>();
+        GameObject open = Button(Child(ui.gameObject, "HeroChangeBtn"));
         open.AddComponent<UIButton>().onClick.Add(new EventDelegate(change, "Init"));
 
         // The switch's effects, pooled as the scene's pool held them.

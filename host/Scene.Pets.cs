@@ -15,8 +15,7 @@ public static partial class Scene
         ArtifactField field = (ArtifactField)One(typeof(ArtifactField));
         GameObject buy = field.m_AFBuyItem.gameObject;
         buy.transform.SetParent(field.transform, false);
-        buy.AddComponent<UISprite>();
-        buy.AddComponent<BoxCollider>();
+        Button(buy);
         buy.SetActive(true);
         // The reveal's relic icons are sprites.
         foreach (GameObject icon in ((ArtifactShow)One(typeof(ArtifactShow))).m_AFIconObj) { icon.AddComponent<SpriteRenderer>(); }

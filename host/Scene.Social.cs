@@ -16,7 +16,7 @@ public static partial class Scene
         row.transform.SetParent(list.scrollView.transform, false);
         Object.DestroyImmediate(list.buttonTemplate);
         list.buttonTemplate = row.gameObject;
-        SocialButton(row.gameObject);
+        Button(row.gameObject);
         mail.collectButton.transform.SetParent(mail.attachment.transform, false);
         mail.collectLabel.transform.SetParent(mail.collectButton.transform, false);
         mail.collectButton.gameObject.AddComponent<BoxCollider>();
@@ -50,7 +50,7 @@ public static partial class Scene
             panel.SetActive(false);
         }
         GotoRank go = (GotoRank)One(typeof(GotoRank));
-        SocialButton(go.gameObject);
+        Button(go.gameObject);
         go.transform.SetParent(offer.transform, false);
         go.gameObject.SetActive(true);
         go.m_CloseObj = offer;
@@ -82,11 +82,11 @@ public static partial class Scene
         guilds.search.onSubmit.Add(new EventDelegate(guilds, "OnSearchSubmit"));
         guilds.cxlJoinButton.AddComponent<UIButton>().onClick.Add(new EventDelegate(guilds, "CxlJoin"));
         guilds.button.joinButton.AddComponent<UIButton>().onClick.Add(new EventDelegate(guilds.button, "ApplytoJoin"));
-        SocialButton(guilds.button.gameObject).AddComponent<UIButton>().onClick.Add(new EventDelegate(guilds.button, "ShowDetails"));
+        Button(guilds.button.gameObject).AddComponent<UIButton>().onClick.Add(new EventDelegate(guilds.button, "ShowDetails"));
         guilds.button.transform.SetParent(guilds.panelTrans, false);
         foreach (string answer in new[] { "Accept", "Reject" })
         {
-            GameObject b = SocialButton(new GameObject(answer + "Btn"));
+            GameObject b = Button(new GameObject(answer + "Btn"));
             b.transform.SetParent(mine.applicant.transform, false);
             b.AddComponent<UIButton>().onClick.Add(new EventDelegate(mine.applicant, answer));
         }
@@ -128,24 +128,15 @@ public static partial class Scene
         // The room list's rows are copies of a hidden template, each a button; the seats label shows who sits there.
         MjRoomList rooms = (MjRoomList)One(typeof(MjRoomList));
         rooms.template.gameObject.SetActive(false);
-        SocialButton(rooms.template.gameObject);
-        SocialButton(rooms.template.playerCountLabel.gameObject).AddComponent<UIButton>().onClick.Add(new EventDelegate(rooms.template, "ShowPlayers"));
+        Button(rooms.template.gameObject);
+        Button(rooms.template.playerCountLabel.gameObject).AddComponent<UIButton>().onClick.Add(new EventDelegate(rooms.template, "ShowPlayers"));
         SocialOpener("m_RoomListBtn", rooms.gameObject);
-    }
-
-    /// <summary>A sprite with a collider, as a button in the scene is.</summary>
-    static GameObject SocialButton(GameObject go)
-    {
-        if (go.GetComponent<UISprite>() == null) { go.AddComponent<UISprite>(); }
-        if (go.GetComponent<BoxCollider>() == null) { go.AddComponent<BoxCollider>(); }
-        return go;
     }
 
     /// <summary>A HUD button that opens the panel.</summary>
     static GameObject SocialOpener(string name, GameObject panel)
     {
-        GameObject go = SocialButton(new GameObject(name));
-        go.transform.SetParent(One(typeof(UI_Control)).transform, false);
+        GameObject go = Button(Child(One(typeof(UI_Control)).gameObject, name));
         if (panel != null) { go.AddComponent<OpenPanelButton>().m_Panel = panel; }
         return go;
     }

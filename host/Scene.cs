@@ -185,12 +185,7 @@ public static partial class Scene
                 else if (ft == typeof(GameObject))
                 {
                     GameObject filled = value as GameObject;
-                    // A button in the scene is a sprite with a collider.
-                    if (filled != null && IsButton(f.Name) && filled.GetComponent<UISprite>() == null)
-                    {
-                        filled.AddComponent<UISprite>();
-                        filled.AddComponent<BoxCollider>();
-                    }
+                    if (filled != null && IsButton(f.Name)) { Button(filled); }
                     Type panel = PanelType(f.Name);
                     if (panel != null && panel != c.GetType())
                     {
@@ -228,11 +223,25 @@ public static partial class Scene
 
     static bool IsButton(string field)
     {
-        return field.EndsWith("Btn") || field.EndsWith("But") || field.EndsWith("Butt") || field.EndsWith("Button")
-            || field.Contains("Btn") || field.Contains("Button");
+        return field.Contains("Btn") || field.Contains("Button") || field.EndsWith("But") || field.EndsWith("Butt");
     }
 
-    /// <summary>A scene script named like the field (m_ and a UI ending aside), if there is one.</summary>
+    /// <summary>A button as the scene has them: a sprite with a collider.</summary>
+    static GameObject Button(GameObject go)
+    {
+        if (go.GetComponent<UISprite>() == null) { go.AddComponent<UISprite>(); }
+        if (go.GetComponent<BoxCollider>() == null) { go.AddComponent<BoxCollider>(); }
+        return go;
+    }
+
+    static GameObject Child(GameObject parent, string name)
+    {
+        GameObject go = new GameObject(name);
+        go.transform.SetParent(parent.transform, false);
+        return go;
+    }
+
+    /// <summary>A scene script named like the field (m_ aside), if there is one.</summary>
     static Type PanelType(string field)
     {
         string name = field.StartsWith("m_") ? field.Substring(2) : field;
@@ -243,11 +252,7 @@ public static partial class Scene
     /// <summary>A part of its own for the holder: a child object with the script.</summary>
     static Component Part(Component holder, string name, Type t, GameObject go = null)
     {
-        if (go == null)
-        {
-            go = new GameObject(name);
-            go.transform.SetParent(holder.transform, false);
-        }
+        if (go == null) { go = Child(holder.gameObject, name); }
         Component c = go.AddComponent(t);
         Join(c);
         Nest(c);
@@ -263,8 +268,7 @@ public static partial class Scene
         if (!typeof(UnityEngine.Object).IsAssignableFrom(element)) { return rows; }
         for (int i = 0; i < n; i++)
         {
-            GameObject go = new GameObject(f.Name + i);
-            go.transform.SetParent(owner.transform, false);
+            GameObject go = Child(owner.gameObject, f.Name + i);
             if (element == typeof(GameObject)) { rows.SetValue(go, i); continue; }
             if (element == typeof(Transform)) { rows.SetValue(go.transform, i); continue; }
             Component row = IsScript(element) ? Part(owner, f.Name + i, element, go) : go.AddComponent(element);

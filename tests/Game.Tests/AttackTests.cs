@@ -1,5 +1,4 @@
 using System.IO;
-using System.Linq;
 using Xunit;
 
 namespace Game.Tests
@@ -7,7 +6,7 @@ namespace Game.Tests
     public class AttackTests
     {
         // One kill: more taps than a first-level sheep has hit points; the rest land while the next walks in.
-        static readonly string Kill = string.Concat(Enumerable.Repeat("tap\n", 40)) + "wait 3\n";
+        static readonly string Kill = GameRun.Repeat("tap\n", 40) + "wait 3\n";
 
         [Fact]
         public void SlideStyleSwipeHitsTheBoss()
@@ -18,9 +17,9 @@ namespace Game.Tests
                 // The second day's check-in unlocks the first slide style, picked in the hero panel.
                 string output = g.Play("wait 3\nclick m_DialogSkipBtn\nwait 8\n" + Kill
                     + "click m_ChUIMenuBut\nclick SlideAttack/m_ItemListBtn\nwait 1\nclick SlideAttack/m_ItemList/m_ItemBtns0\nwait 1\n"
-                    + "show SlideAttack\nclick m_ChUIMenuBut\n" + string.Concat(Enumerable.Repeat(Kill, 9))
+                    + "show SlideAttack\nclick m_ChUIMenuBut\n" + GameRun.Repeat(Kill, 9)
                     + "wait 6\nshow FloatTextPanel\nsound\n"
-                    + string.Concat(Enumerable.Repeat("swipe SlideAttack1(Clone) SlideAttack1(Clone)/m_Aims\nwait 1\n", 5))
+                    + GameRun.Repeat("swipe SlideAttack1(Clone) SlideAttack1(Clone)/m_Aims\nwait 1\n", 5)
                     + "sound\nshow UI_Control\n", clock: "2026-12-14T18:00:00");
                 Assert.Contains("SlideAttack/m_ItemName: Slide1", output);
                 Assert.Contains("FloatTextPanel/m_EffectTxt: ", output);
@@ -39,7 +38,7 @@ namespace Game.Tests
                 // A returning player past the fifth tutorial mission, after which the reward sheep fly.
                 string state = Path.Combine(g.DataPath, "GameServer.json");
                 File.WriteAllText(state, File.ReadAllText(state).Replace("\"NoviceTeach\":0", "\"NoviceTeach\":5"));
-                string output = g.Play("wait 100\n" + string.Concat(Enumerable.Repeat("tap m_FlyReward0/m_Bakemono\nshow UI_Control\nwait 2\n", 18))
+                string output = g.Play("wait 100\n" + GameRun.Repeat("tap m_FlyReward0/m_Bakemono\nshow UI_Control\nwait 2\n", 18)
                     + "click RewardPanel/m_SeeBtn\nwait 1\nclick RewardPanel/m_CollectBtn\nwait 3\nsound\nshow\n");
                 Assert.Contains("Touchmoney", output);
                 // Coins, gems (from the ad offer) or a boosted skill's timer.

@@ -10,6 +10,12 @@ namespace Game.Tests
         /// <summary>A new player's first start: the intro scroll and story 0 skipped, the first monster in.</summary>
         public const string PastIntro = "wait 3\nclick m_SkipBtn\nwait 3\nclick m_DialogSkipBtn\nwait 8\n";
 
+        /// <summary>The commands n times over.</summary>
+        public static string Repeat(string commands, int n)
+        {
+            return string.Concat(System.Linq.Enumerable.Repeat(commands, n));
+        }
+
         public readonly string DataPath = Path.Combine(Path.GetTempPath(), "game-test-" + Guid.NewGuid().ToString("N"));
 
         public GameRun()

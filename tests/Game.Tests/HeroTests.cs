@@ -6,11 +6,6 @@ namespace Game.Tests
 {
     public class HeroTests
     {
-        static string Repeat(string commands, int n)
-        {
-            return string.Concat(Enumerable.Repeat(commands, n));
-        }
-
         static int Number(string output, string label)
         {
             return int.Parse(Regex.Matches(output, Regex.Escape(label) + @": (\d+)").Last().Groups[1].Value);
@@ -23,7 +18,7 @@ namespace Game.Tests
             {
                 // No coins yet: the greyed button takes no touch.
                 string output = game.Play(GameRun.PastIntro + "click m_ChUIMenuBut\nclick m_HeroItem/m_LvBtn\nshow m_HeroItem/m_LvTxt\n"
-                    + Repeat(Repeat("tap\n", 8) + "wait 1\n", 6)
+                    + GameRun.Repeat(GameRun.Repeat("tap\n", 8) + "wait 1\n", 6)
                     + "wait 3\nshow PXHUD/m_CoinValue0\nshow m_HeroItem\nclick m_HeroItem/m_LvBtn\nshow PXHUD/m_CoinValue0\nshow m_HeroItem");
                 Assert.Contains("m_HeroItem/m_LvTxt: 1", output.Split("PXHUD")[0]);
                 string[] halves = output.Split("m_HeroItem/m_BtnText");
@@ -57,7 +52,7 @@ namespace Game.Tests
             using (GameRun game = new GameRun())
             {
                 string output = game.Play(GameRun.PastIntro + "click m_ChUIMenuBut\nclick levelxMaxBtn\n"
-                    + Repeat(Repeat("tap\n", 12) + "click m_HeroItem/m_LvBtn\n", 1100)
+                    + GameRun.Repeat(GameRun.Repeat("tap\n", 12) + "click m_HeroItem/m_LvBtn\n", 1100)
                     + "show m_LevelLabel\nshow PXHUD/m_AFValue0\nclick m_ReBtn\nwait 1\nshow HeroReincarn\nclick m_Confirm\nwait 8\n"
                     + "show m_LevelLabel\nshow PXHUD/m_AFValue0\nshow PXHUD/m_CoinValue0\nshow m_HeroItem/m_LvTxt");
                 string[] halves = output.Split("HeroReincarn/m_AllAF");

@@ -1,4 +1,3 @@
-using System.Text;
 using Xunit;
 
 namespace Game.Tests
@@ -8,12 +7,7 @@ namespace Game.Tests
         [Fact]
         public void BossTimeoutLeavesPlayerFarmingWithBossButton()
         {
-            StringBuilder taps = new StringBuilder(GameRun.PastIntro);
-            for (int kill = 0; kill < 10; kill++)
-            {
-                for (int i = 0; i < 35; i++) { taps.Append("tap\n"); }
-                taps.Append("wait 3\n");
-            }
+            string taps = GameRun.PastIntro + GameRun.Repeat(GameRun.Repeat("tap\n", 35) + "wait 3\n", 10);
             using (GameRun game = new GameRun())
             {
                 string output = game.Play(taps + "wait 2\nshow UI_Control\nwait 40\nshow UI_Control\nclick m_BossBut\nwait 5\nshow UI_Control");

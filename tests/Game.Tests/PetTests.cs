@@ -1,4 +1,3 @@
-using System.Linq;
 using System.Text.RegularExpressions;
 using Xunit;
 
@@ -6,11 +5,6 @@ namespace Game.Tests
 {
     public class PetTests
     {
-        static string Taps(int n)
-        {
-            return string.Concat(Enumerable.Repeat("tap\n", n));
-        }
-
         // Taps until the first pet's 50 coins are earned, then opens the pet menu and summons it.
         const string Summon = "wait 2\nclick m_PetUIMenuBut\nshow PXHUD/m_CoinValue0\nshow SummonPetField/m_Item0\n"
             + "click SummonPetField/m_Item0/m_Btn\nshow PXHUD/m_CoinValue0\n";
@@ -25,9 +19,9 @@ namespace Game.Tests
         {
             using (GameRun game = new GameRun())
             {
-                string output = game.Play(GameRun.PastIntro + Taps(800) + Summon
+                string output = game.Play(GameRun.PastIntro + GameRun.Repeat("tap\n", 800) + Summon
                     + "wait 1\nshow UI_Control/m_BakemonoHP\nwait 3\nshow UI_Control/m_BakemonoHP\nshow SummonPetField/m_Item0\n"
-                    + Taps(700) + "wait 2\nshow PXHUD/m_CoinValue0\nclick SummonPetField/m_Item0/m_Btn\nshow SummonPetField/m_Item0\nshow PXHUD/m_PetAllDps0");
+                    + GameRun.Repeat("tap\n", 700) + "wait 2\nshow PXHUD/m_CoinValue0\nclick SummonPetField/m_Item0/m_Btn\nshow SummonPetField/m_Item0\nshow PXHUD/m_PetAllDps0");
                 double price = Number(output, "SummonPetField/m_Item0/m_SpendCoinTxt", 0);
                 Assert.Equal(price, Number(output, "PXHUD/m_CoinValue0", 0) - Number(output, "PXHUD/m_CoinValue0", 1));
                 Assert.Contains("SummonPetField/m_Item0/m_Btn/m_BtnTitle: summon", output);
@@ -45,7 +39,7 @@ namespace Game.Tests
         {
             using (GameRun game = new GameRun())
             {
-                game.Play(GameRun.PastIntro + Taps(800) + Summon, clock: "2026-12-13T18:00:00");
+                game.Play(GameRun.PastIntro + GameRun.Repeat("tap\n", 800) + Summon, clock: "2026-12-13T18:00:00");
                 string output = game.Play("wait 3\nshow PXHUD/m_CoinValue0\nclick m_OfflineCoinBtn\nwait 3\nshow PXHUD/m_CoinValue0", clock: "2026-12-13T23:00:00");
                 Assert.Matches(@"NOTICE: cohtap126 [1-9][\d.]*K? coin", output);
                 MatchCollection coins = Regex.Matches(output, "PXHUD/m_CoinValue0: (.*)");

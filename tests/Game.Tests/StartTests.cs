@@ -24,7 +24,7 @@ namespace Game.Tests
             using (GameRun game = new GameRun())
             {
                 string output = game.Play(GameRun.PastIntro + "tap\nshow UI_Control\nshow FloatTextPanel\n"
-                    + string.Concat(System.Linq.Enumerable.Repeat("tap\n", 40)) + "wait 3\nshow PXHUD\nshow UI_Control");
+                    + GameRun.Repeat("tap\n", 40) + "wait 3\nshow PXHUD\nshow UI_Control");
                 Assert.Matches(@"FloatTextPanel/m_TextObj[^:]*: \d", output);
                 Assert.Contains("UI_Control/m_LevelPointLabel: 1 / 10", output);
                 Match coins = Regex.Match(output, @"PXHUD/m_CoinValue0: (\d+)");
