@@ -97,6 +97,7 @@ public static class Commands
         {
             foreach (Transform t in root.GetComponentsInChildren<Transform>(true))
             {
+                if (t.name != name && !name.EndsWith("/" + t.name)) { continue; }
                 string path = Path(t);
                 if (t.name == name || path == name || path.EndsWith("/" + name))
                 {

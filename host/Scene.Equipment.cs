@@ -11,6 +11,7 @@ public static partial class Scene
         {
             stock.m_EqBtn[i].Btn = EquipButton(stock.m_ListT.gameObject, "Em" + (i + 1) + "xxBtn", null);
             stock.m_EqBtn[i].NewMask = Child(stock.m_EqBtn[i].Btn, "NewMask").AddComponent<UISprite>();
+            stock.m_EqBtn[i].NewMask.gameObject.SetActive(false);
         }
         // The selected item's info and its Edit and Delete buttons.
         GameObject info = Child(stock.gameObject, "m_EmInfo");

@@ -1,4 +1,5 @@
 // Wiring the scene made for the hero: its panel, level-up bar, skills, hero switch and reincarnation.
+using System;
 using UnityEngine;
 
 public static partial class Scene
@@ -26,6 +27,13 @@ public static partial class Scene
                 skill.m_BuffIcon[i].transform.SetParent(skill.m_BuffSkill[i].transform, false);
                 skill.m_BuffSkill[i].SetActive(false);
             }
+        }
+
+        // The friend and guild skill buttons sit on the skill bar beside the hero's six.
+        foreach (Type t in new[] { typeof(FriendSkill), typeof(GuildSkill) })
+        {
+            One(t).transform.SetParent(ui.transform, false);
+            One(t).gameObject.SetActive(true);
         }
 
         // The hero heads C0..C4, the buff badge, and the button that opens the strip.

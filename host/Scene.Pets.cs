@@ -8,16 +8,4 @@ public static partial class Scene
         // The idle coin button carries its own script.
         ((UI_Control)One(typeof(UI_Control))).m_OfflineCoinBtn.AddComponent<OfflineCoin>();
     }
-
-    static partial void SetupRelics()
-    {
-        // The buy button sits in the relic bag; its own collider takes the click.
-        ArtifactField field = (ArtifactField)One(typeof(ArtifactField));
-        GameObject buy = field.m_AFBuyItem.gameObject;
-        buy.transform.SetParent(field.transform, false);
-        Button(buy);
-        buy.SetActive(true);
-        // The reveal's relic icons are sprites.
-        foreach (GameObject icon in ((ArtifactShow)One(typeof(ArtifactShow))).m_AFIconObj) { icon.AddComponent<SpriteRenderer>(); }
-    }
 }

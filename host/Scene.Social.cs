@@ -90,6 +90,9 @@ public static partial class Scene
             b.transform.SetParent(mine.applicant.transform, false);
             b.AddComponent<UIButton>().onClick.Add(new EventDelegate(mine.applicant, answer));
         }
+        // A member row is touched to select it; an applicant row has no highlight, so it can't be selected.
+        Button(mine.member.gameObject);
+        mine.applicant.selected.gameObject.SetActive(false);
         GuildChat chat = (GuildChat)One(typeof(GuildChat));
         chat.transform.SetParent(mine.transform, false);
         chat.gameObject.SetActive(true);

@@ -61,7 +61,7 @@ public static partial class Scene
         { "OfflineAttack.m_ItemObj", 3 }, { "OfflineAttack.m_ItemTxt", 2 }, { "ServerBuffActivity.m_BuffTxt", 3 },
         { "ServerBuffActivity.m_Item", 3 }, { "MailPanel.Icons", 15 }, { "MailController.buttons", 1 },
         { "HeroSoulEquipmentStock.m_PageSwitchBtn", 5 },
-        { "HeroEquipmentStock.m_EqBtn", 8 }, { "PaperDollPanel.m_AnimSelectsArrow", 2 }, { "PaperDollPanel.m_ItemListObj", 1 },
+        { "HeroEquipmentStock.m_EqBtn", 8 }, { "PaperDollPanel.m_AnimSelectsArrow", 2 }, { "PaperDollPanel.m_ItemListObj", 11 },
         { "SpriteNumber.m_Number", 1 },
     };
 

@@ -3,8 +3,9 @@ using System.Collections.Generic;
 
 /// <summary>
 /// 購買聖物: the button (this object's collider) that buys a random relic not yet owned for
-/// TransCrystal. A new relic is a level 0 relic bought to level 1, so its price is the level-up
-/// price of AFItem at level 1: data column 8. The relic is rolled when the price is shown.
+/// TransCrystal. Each relic owned adds one crystal to the price, so the first costs the one crystal
+/// that tutorial mission 6 pays for tutorial mission 7's purchase. The relic is rolled when the
+/// price is shown.
 /// </summary>
 public class AFBuyItem : MonoBehaviour {
 
@@ -37,7 +38,7 @@ public class AFBuyItem : MonoBehaviour {
 	}
 
 	double Price(int i_AFNumber) {
-		return Mathf.RoundToInt(float.Parse(ArtifactForm.instance.GetAFData(i_AFNumber, 8)));
+		return ArtifactForm.instance.GetAFHaveCount() + 1;
 	}
 
 	public void SetSpendLabel() {

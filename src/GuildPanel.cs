@@ -80,24 +80,32 @@ public class GuildPanel : MBehaviour {
 	}
 
 	/// <summary>
-	/// Called when a member row is selected.
+	/// Called when a member row is selected: the master is asked whether to remove that member,
+	/// who then shows as left (role 99) and drops out of the list.
 	/// </summary>
 	public void MemberMgnt(GuildMember i_Member) {
-		// What the master may do with a member is not known yet.
-		throw new NotImplementedException();
+		if (GameServer.playerInfo.guildRole != 1 || i_Member.role == 1) {
+			return;
+		}
+		ConfirmationWindow.Create(TextLocalization.Language.text("confirmKick") + " " + i_Member.nick.Split('|')[0], yes => {
+			if (yes) {
+				Loading.WaitShow();
+				GameServer.guildQuery(GuildAction.kick, i_Member.id, OnManaged);
+			}
+		});
 	}
 
 	public void AcceptApplicant(int id) {
 		Loading.WaitShow();
-		GameServer.guildQuery(GuildAction.accept, id, OnApplicant);
+		GameServer.guildQuery(GuildAction.accept, id, OnManaged);
 	}
 
 	public void RejectApplicant(int id) {
 		Loading.WaitShow();
-		GameServer.guildQuery(GuildAction.reject, id, OnApplicant);
+		GameServer.guildQuery(GuildAction.reject, id, OnManaged);
 	}
 
-	void OnApplicant(string error, string message) {
+	void OnManaged(string error, string message) {
 		Loading.Hide();
 		if (error != null) {
 			TextEffect.Notice(TextLocalization.Language.text("reportFail"));

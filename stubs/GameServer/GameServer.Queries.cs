@@ -165,10 +165,19 @@ public static partial class GameServer {
 	}
 
 	// Draw: the challenge points spent turn into experience, and a killed boss gives its soul sheep.
-	// Cpup: the points are filled up again.
+	// Cpup: the points are filled up again. Each answer lists the bosses of the kind asked about (an
+	// "AB…" field or an activity boss: the activity bosses), a boss whose HP item is used up at full HP again.
 	public static void weeklyBossQuery(WeeklyBossQuery query, ZallaDexProfileCallback callback) {
 		JSONClass cp = Obj("weeklyBoss");
 		JSONClass info = new JSONClass();
+		string kind = query.field != null && (query.field.StartsWith("AB") || Items(Obj("bosses")["AB"]).Any(b => (string)b["bossName"] == query.field)) ? "AB" : "WB";
+		JSONNode bosses = Obj("bosses")[kind];
+		string[] ranks = { "N", "R", "SR", "SSR", "UR", "LG" };
+		for (int i = 0; i < bosses.Count; i++) {
+			JSONNode hp = ItemList[kind + ranks[i] + "HP"];
+			if (hp.AsInt <= 0) { hp.AsInt = bosses[i]["bossHP"].AsInt; }
+		}
+		info["wbInfo"] = JSON.Parse(bosses.ToString());
 		if (query.action == WeeklyBossAction.cpup) {
 			cp["cp"].AsInt = cp["cpmax"].AsInt;
 		} else {
@@ -179,7 +188,7 @@ public static partial class GameServer {
 				cp["cpmax"].AsInt = cp["cpmax"].AsInt + 1;
 			}
 			JSONArray reward = new JSONArray();
-			if (query.field != "WBnull") {
+			if (query.field != "WBnull" && query.field != "ABnull") {
 				string sol = query.field.Replace("SP", "SOL");
 				ItemList[sol].AsInt = ItemList[sol].AsInt + 1;
 				JSONClass got = new JSONClass();
@@ -335,7 +344,7 @@ public static partial class GameServer {
 		Guilds(action, name, 0, callback);
 	}
 
-	// The number is a guild for join and memberList, a member for accept and reject.
+	// The number is a guild for join and memberList, a member for accept, reject and kick.
 	public static void guildQuery(GuildAction action, int id, ZallaDexProfileCallback callback) {
 		Guilds(action, null, id, callback);
 	}
@@ -389,6 +398,16 @@ public static partial class GameServer {
 				break;
 			}
 			GuildDetails = ToGuild(Find(id));
+			break;
+		case GuildAction.kick:
+			// Only the master removes a member or officer, whose row stays as one who left.
+			JSONNode kicked = mine == null ? null : Items(mine["members"]).FirstOrDefault(m => m["id"].AsInt == id);
+			if (!inGuild || role != RoleMaster || kicked == null || kicked["role"].AsInt <= RoleMaster || kicked["role"].AsInt >= RoleLeft) {
+				error = "not allowed";
+				break;
+			}
+			kicked["role"].AsInt = RoleLeft;
+			GuildDetails = ToGuild(mine);
 			break;
 		default:
 			// Accepting or rejecting an applicant is for the master and the officers.

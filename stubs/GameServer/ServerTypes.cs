@@ -20,7 +20,7 @@ public enum PetStatus { alive = 1, sleep = 2, dead = 3 }
 public enum StatsAction { earn, spend, set }
 public enum ItemAction { buy, use, draw }
 public enum WeeklyBossAction { draw, cpup }
-public enum GuildAction { list, search, create, join, cxlJoin, memberList, accept, reject }
+public enum GuildAction { list, search, create, join, cxlJoin, memberList, accept, reject, kick }
 public enum FriendAction { add }
 public enum MailAction { SetRead, Delete, CollectAttachment }
 public enum ChatChannel { Guild }

@@ -69,8 +69,10 @@ namespace UnityEngine
 		}
 		static void Send(string message)
 		{
-			foreach (Behaviour b in Live())
-				if (b.m_Started && b.isActiveAndEnabled) Lifecycle.Call(b, message);
+			foreach (GameObject g in s_Objects.ToArray())
+				if (!g.m_IsPrefab)
+					foreach (Component c in g.m_Components.ToArray())
+						if (c is Behaviour && ((Behaviour)c).m_Started && Lifecycle.Has(c, message) && ((Behaviour)c).isActiveAndEnabled) Lifecycle.Call(c, message);
 		}
 
 		public static void Frame()

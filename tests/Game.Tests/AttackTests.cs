@@ -1,4 +1,3 @@
-using System.IO;
 using Xunit;
 
 namespace Game.Tests
@@ -32,14 +31,11 @@ namespace Game.Tests
         [Fact]
         public void FlyingSheepPaysOut()
         {
-            using (GameRun g = new GameRun())
+            // Past the tutorial's fourth mission the reward sheep fly every 100 to 129 seconds.
+            using (GameRun g = new GameRun(Tutorial.Done.Value))
             {
-                g.Play(GameRun.PastIntro);
-                // A returning player past the fifth tutorial mission, after which the reward sheep fly.
-                string state = Path.Combine(g.DataPath, "GameServer.json");
-                File.WriteAllText(state, File.ReadAllText(state).Replace("\"NoviceTeach\":0", "\"NoviceTeach\":5"));
-                string output = g.Play("wait 100\n" + GameRun.Repeat("tap m_FlyReward0/m_Bakemono\nshow UI_Control\nwait 2\n", 18)
-                    + "click RewardPanel/m_SeeBtn\nwait 1\nclick RewardPanel/m_CollectBtn\nwait 3\nsound\nshow\n");
+                string output = g.Play("wait 100\n" + GameRun.Repeat("tap m_FlyReward0/m_Bakemono\nwait 2\n", 18)
+                    + "click RewardPanel/m_SeeBtn\nwait 1\nclick RewardPanel/m_CollectBtn\nwait 3\nsound\nshow\n", clock: Tutorial.Day4Evening);
                 Assert.Contains("Touchmoney", output);
                 // Coins, gems (from the ad offer) or a boosted skill's timer.
                 Assert.Matches("m_CoinValue0: [1-9]|m_GemValue0: [1-9]|m_BuffTimeTxt\\d: \\d\\d:\\d\\d", output);

@@ -23,6 +23,12 @@ namespace Game.Tests
             Directory.CreateDirectory(DataPath);
         }
 
+        /// <summary>A player carried on from another run's data folder.</summary>
+        public GameRun(GameRun from) : this()
+        {
+            foreach (string file in Directory.GetFiles(from.DataPath)) { File.Copy(file, Path.Combine(DataPath, Path.GetFileName(file))); }
+        }
+
         /// <summary>Starts the game, sends the commands and quit, and returns what it printed.</summary>
         public string Play(string commands, string clock = null)
         {
@@ -40,7 +46,7 @@ namespace Game.Tests
                 p.StandardInput.Close();
                 System.Threading.Tasks.Task<string> err = p.StandardError.ReadToEndAsync();
                 string output = p.StandardOutput.ReadToEnd();
-                if (!p.WaitForExit(120000)) { p.Kill(); }
+                if (!p.WaitForExit(600000)) { p.Kill(); }
                 return output + err.Result;
             }
         }

@@ -65,5 +65,59 @@ namespace Game.Tests
                 Assert.Equal(1, Number(halves[1], "m_LvTxt"));
             }
         }
+
+        // The welcome mail's gems buy a gold burst; it pays for a pet and hero levels. Three days
+        // later (clearing the first stage saves the time) the pet's idle coins buy hero level 50
+        // and the first skill.
+        static readonly string SaveForSkill = GameRun.PastIntro + "click NewMail\nwait 1\nclick collectButton\nwait 1\n"
+            + "click m_OtUIMenuBut\nclick OtherItemField/m_CashItem0/m_Btn\nclick m_YesBtn\nwait 8\nclick m_PetUIMenuBut\n"
+            + GameRun.Repeat("click SummonPetField/m_Item0/m_Btn\n", 16) + "click m_ChUIMenuBut\nclick levelxMaxBtn\nclick m_HeroItem/m_LvBtn\nwait 60\n";
+
+        [Fact]
+        public void SkillCastBlastsThenCoolsDownAndIgnoresTaps()
+        {
+            using (GameRun game = new GameRun())
+            {
+                game.Play(SaveForSkill, clock: "2026-12-13T18:00:00");
+                string output = game.Play("wait 3\nclick m_DialogSkipBtn\nwait 3\nclick m_OfflineCoinBtn\nwait 3\nclick m_ChUIMenuBut\nclick levelx10Btn\n"
+                    + "click m_HeroItem/m_LvBtn\nclick m_HeroItem/m_LvBtn\nshow m_HeroItem/m_LvTxt\nshow m_HeroSkillItem0\nclick m_HeroSkillItem0/m_Btn\n"
+                    + "show m_HeroSkillItem0/m_LvTxt\nsound\nclick m_HeroSkill0/m_SkillIconUI\nshow m_HeroSkill0\nwait 2\n"
+                    + "sound\nshow m_HeroSkill0\nwait 5\nclick m_HeroSkill0/m_SkillIconUI\nwait 1\nsound\nshow m_HeroSkill0",
+                    clock: "2026-12-16T19:00:00");
+                Assert.Contains("m_HeroItem/m_LvTxt: 50", output);
+                Assert.Contains("m_HeroSkillItem0/m_Btn/m_BtnTitle: cohtap103", output);
+                Assert.Contains("m_HeroSkillItem0/m_LvTxt: 1", output);
+                string[] parts = output.Split("sounds:");
+                // Cast: the one-second flag, then its blast and the 10 min cooldown from the cast.
+                Assert.Contains("m_HeroSkill0/m_TimeTxtUI: 00:01", parts[1]);
+                Assert.Contains("Skill1", parts[2]);
+                Assert.Matches(@"m_HeroSkill0/m_TimeTxtUI: 09:5[6-8]", parts[2]);
+                // A tap while cooling down: no cast, the countdown goes on.
+                Assert.DoesNotContain("Skill1", parts[3]);
+                Assert.Matches(@"m_HeroSkill0/m_TimeTxtUI: 09:5[0-2]", parts[3]);
+            }
+        }
+        [Fact]
+        public void FriendAndGuildSkillsComeFromTheServerLists()
+        {
+            using (GameRun game = new GameRun())
+            {
+                // The seed's one friend: the friend skill at level 1, cast for 30 s, then 3000 s of cooldown.
+                string output = game.Play(GameRun.PastIntro + "show GuildSkill\nclick FriendSkill/m_Icon\nwait 2\nshow FriendSkill\n"
+                    + "click FriendSkill/m_SkillIcon\nshow HeroSkillInOf\nwait 30\nshow FriendSkill/m_TimeTxt\nclick NewMail\nwait 1\nclick collectButton\nwait 1\n"
+                    + "click m_LeaderboardBtn\nwait 1\nclick GotoRank\nwait 1\nclick HeroReincarn/m_Confirm\nwait 5\n"
+                    + "click m_GuildBtn\nwait 1\nclick createButton\ntype createName Fleece Guard\nwait 1", "2026-12-14T10:00:00");
+                Assert.Contains("GuildSkill/m_SkillUit: learningskill,Gtxt", output);
+                Assert.Contains("FriendSkill/m_SkillLv: 1", output);
+                Assert.Matches(@"FriendSkill/m_TimeTxt: 00:2\d", output);
+                Assert.Contains("HeroSkillInOf/m_Lv: Lv [00cfff]1[-]", output);
+                Assert.Contains("HeroSkillInOf/m_Cd: cohtap022: 3000 sec", output);
+                Assert.Matches(@"FriendSkill/m_TimeTxt: 49:[23]\d", output);
+                // In a guild of its own, at the next start: the guild skill at level 1.
+                output = game.Play("wait 3\nclick GuildSkill/m_Icon\nwait 2\nshow GuildSkill", "2026-12-14T11:00:00");
+                Assert.Contains("GuildSkill/m_SkillUit: cohtap032 x 1.1", output);
+                Assert.Matches(@"GuildSkill/m_TimeTxt: 00:2\d", output);
+            }
+        }
     }
 }

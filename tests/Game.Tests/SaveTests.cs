@@ -46,5 +46,62 @@ namespace Game.Tests
                 Assert.Equal(before, after);
             }
         }
+
+        // After the tutorial a start opens the login popups: check-in, limited-time shop, unread mail, soul sheep stock, bulletin.
+        const string ClosePopups = "wait 15\nclick CheckinTab/CloseBtn\nwait 1\nclick EquipmentShop/CloseBtn\nwait 1\nclick MailPanel/CloseBtn\nwait 2\n"
+            + "click m_Step6_SoulEmStockPanelClose\nwait 2\nclick EventPanel/CloseBtn\nwait 3\n";
+
+        // The tutorial's eight missions marked collected in the server's state (a fixture: the offline result
+        // needs a save whose battle report came after the auto-clear purchase, which the played tutorial's doesn't give).
+        static void FinishTutorial(GameRun game)
+        {
+            string state = Path.Combine(game.DataPath, "GameServer.json");
+            JsonNode server = JsonNode.Parse(File.ReadAllText(state));
+            foreach (JsonNode trophy in server["trophies"].AsArray().Where(t => ((string)t["name"]).StartsWith("M8"))) { trophy["collected"] = true; }
+            File.WriteAllText(state, server.ToJsonString());
+        }
+
+        [Fact]
+        public void OfflineResultAfterEightHoursWithAutoClear()
+        {
+            using (GameRun game = new GameRun())
+            {
+                string before = game.Play(GameRun.PastIntro + "click NewMail\nwait 1\nclick collectButton\nwait 1\n" + s_Play
+                    + "show UI_Control\nclick m_OtUIMenuBut\nclick OtherItemField/m_CashItem6/m_Btn\nclick m_YesBtn\nwait 2\n", "2026-12-13T20:00:00");
+                FinishTutorial(game);
+                string after = game.Play(ClosePopups + "show OfflineAttack\nclick OfflineAttack/m_CollectBtn\nwait 3\nshow UI_Control", "2026-12-14T04:00:00");
+                Assert.Contains("UI_Control/m_LevelLabel: 1", before);
+                Assert.Matches(@"OfflineAttack/m_ItemTxt0/m_GetCoinTxt: [1-9]", after);
+                Assert.Matches(@"UI_Control/m_LevelLabel: [2-9]", after);
+            }
+        }
+
+        const string OpenSettings = "wait 8\nclick m_SettingBtn\n";
+
+        [Fact]
+        public void SettingIsTheSameAfterARestart()
+        {
+            using (GameRun game = new GameRun(Tutorial.Done.Value))
+            {
+                string before = game.Play(OpenSettings + "click storyToggle\nshow storyToggle", Tutorial.Day4Evening);
+                string after = game.Play(OpenSettings + "show storyToggle", Tutorial.Day4Evening);
+                Assert.Contains("storyToggle/Label: story on", before);
+                Assert.Contains("storyToggle/Label: story on", after);
+            }
+        }
+
+        // Ten taps on the first monster (29 HP) are ten hits: it takes three crits to kill it before the last.
+        [Fact]
+        public void StatisticsShowTheRunsTaps()
+        {
+            using (GameRun game = new GameRun())
+            {
+                game.Play(GameRun.PastIntro);
+                FinishTutorial(game);
+                string output = game.Play("wait 8\n" + GameRun.Repeat("tap\n", 10) + "click m_SettingBtn\nclick StatisticsTab\nwait 1\nshow AllStatistics");
+                Assert.Contains("AllStatistics/m_TouchCount: 10", output);
+                Assert.Contains("AllStatistics/m_NowDPSRatio: 0", output);
+            }
+        }
     }
 }

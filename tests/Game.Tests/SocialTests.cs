@@ -1,3 +1,5 @@
+using System.IO;
+using System.Text.Json.Nodes;
 using Xunit;
 
 namespace Game.Tests
@@ -78,6 +80,40 @@ namespace Game.Tests
                 Assert.Contains("GuildPanel/guildMaster: Shepherd", output);
                 Assert.Contains("GuildPanel/member/role: master", output);
                 Assert.Contains("Shepherd: Hello flock", output);
+            }
+        }
+
+        // Another player applies to the guild: the stand-in has no other clients, so the test adds the row to the server's state.
+        static void Apply(GameRun game, string guildName, string nick)
+        {
+            string path = Path.Combine(game.DataPath, "GameServer.json");
+            JsonNode state = JsonNode.Parse(File.ReadAllText(path));
+            foreach (JsonNode guild in state["guilds"].AsArray())
+            {
+                if ((string)guild["guildName"] == guildName)
+                {
+                    guild["members"].AsArray().Add(new JsonObject { ["id"] = 100000204, ["nick"] = nick, ["role"] = 0 });
+                }
+            }
+            File.WriteAllText(path, state.ToJsonString());
+        }
+
+        [Fact]
+        public void GuildMasterAcceptsThenRemovesAMember()
+        {
+            using (GameRun game = new GameRun())
+            {
+                game.Play(GameRun.PastIntro + CollectMail + EnterRank + "click m_GuildBtn\nwait 1\nclick createButton\ntype createName Fleece Guard\nwait 1", Monday);
+                Apply(game, "Fleece Guard", "Tess|Farmer");
+                string output = game.Play("wait 3\nclick m_GuildBtn\nwait 1\nclick AcceptBtn\nwait 1\nshow GuildPanel\n"
+                    + "click member(Clone)\nwait 1\nclick m_YesBtn\nwait 1\nshow GuildPanel", Monday);
+                string[] shows = output.Split("GuildPanel/guildName");
+                Assert.Equal(3, shows.Length);
+                Assert.Contains("GuildPanel/member(Clone)/role: member", shows[1]);
+                Assert.Contains("GuildPanel/memberCount: 2/36", shows[1]);
+                // Removed: the member is gone from the list.
+                Assert.Contains("GuildPanel/memberCount: 1/36", shows[2]);
+                Assert.DoesNotContain("Tess", shows[2]);
             }
         }
 
