@@ -7,5 +7,12 @@ public static partial class Scene
     {
         // The idle coin button carries its own script.
         ((UI_Control)One(typeof(UI_Control))).m_OfflineCoinBtn.AddComponent<OfflineCoin>();
+        // The strengthen result sits in its panel, hidden until a draw.
+        PetEary eary = (PetEary)One(typeof(PetEary));
+        foreach (Component c in new Component[] { eary.m_NameTxt, eary.m_CountTxt, eary.m_CloseBtn.transform })
+        {
+            c.transform.SetParent(eary.m_Panel.transform, false);
+        }
+        eary.m_Panel.SetActive(false);
     }
 }

@@ -50,5 +50,30 @@ namespace Game.Tests
                 Assert.EndsWith("m_LevelLabel: 1", output.Split('\n').Last(l => l.Contains("m_LevelLabel")).Trim());
             }
         }
+
+        [Fact]
+        public void WeekBossFledAfterTheTutorialLeavesItsHPLower()
+        {
+            // Past mission 6 a fight has its timer; mission 6 spent 5 of the 10 points. 20 taps of 100, then the
+            // time runs out: the results show the damage and the HP left, and the next fight (points bought for
+            // the player's 50 gems) starts the boss there.
+            string open = "click m_DailyBossBtn\nclick m_WeekTab\nwait 1\n";
+            using (GameRun game = new GameRun(Tutorial.Done.Value))
+            {
+                string output = game.Play(Tutorial.ClosePopups + open + "show WeekBossPanel/m_CPTxt\nclick m_EnterWeekBut\nclick m_YesBtn\nwait 8\n"
+                    + GameRun.Repeat("tap\n", 20) + "show UI_Control/m_BossTimeTxt\nwait 38\nshow WeekBossChallengeResults\nclick m_BackBtn\nwait 8\n"
+                    + open + "click m_BuyCPBtn\nclick m_YesBtn\nwait 2\nshow WeekBossPanel\nclick m_EnterWeekBut\nclick m_YesBtn\nwait 8\nshow UI_Control",
+                    clock: Tutorial.Day4Evening);
+                Assert.Contains("WeekBossPanel/m_CPTxt: 5 / 10", output);
+                Assert.Contains("UI_Control/m_BossTimeTxt: 2", output);
+                Assert.Contains("WeekBossChallengeResults/m_TotalDMGTxt: 2K", output);
+                Assert.Contains("WeekBossChallengeResults/m_WBLeftHPTxt: 8K / 10K", output);
+                Assert.Contains("WeekBossChallengeResults/m_CPValueTxt: 0 / 10", output);
+                Assert.Contains("WeekBossPanel/m_CPTxt: 10 / 10", output);
+                Assert.Contains("WeekBossPanel/m_BossHP0: 8K / 10K", output);
+                Assert.Contains("UI_Control/m_LevelLabel: Week", output.Split("m_BossHP0: 8K")[1]);
+                Assert.Contains("UI_Control/m_BakemonoHP: 8K HP", output.Split("m_BossHP0: 8K")[1]);
+            }
+        }
     }
 }

@@ -47,10 +47,6 @@ namespace Game.Tests
             }
         }
 
-        // After the tutorial a start opens the login popups: check-in, limited-time shop, unread mail, soul sheep stock, bulletin.
-        const string ClosePopups = "wait 15\nclick CheckinTab/CloseBtn\nwait 1\nclick EquipmentShop/CloseBtn\nwait 1\nclick MailPanel/CloseBtn\nwait 2\n"
-            + "click m_Step6_SoulEmStockPanelClose\nwait 2\nclick EventPanel/CloseBtn\nwait 3\n";
-
         // The tutorial's eight missions marked collected in the server's state (a fixture: the offline result
         // needs a save whose battle report came after the auto-clear purchase, which the played tutorial's doesn't give).
         static void FinishTutorial(GameRun game)
@@ -69,7 +65,7 @@ namespace Game.Tests
                 string before = game.Play(GameRun.PastIntro + "click NewMail\nwait 1\nclick collectButton\nwait 1\n" + s_Play
                     + "show UI_Control\nclick m_OtUIMenuBut\nclick OtherItemField/m_CashItem6/m_Btn\nclick m_YesBtn\nwait 2\n", "2026-12-13T20:00:00");
                 FinishTutorial(game);
-                string after = game.Play(ClosePopups + "show OfflineAttack\nclick OfflineAttack/m_CollectBtn\nwait 3\nshow UI_Control", "2026-12-14T04:00:00");
+                string after = game.Play(Tutorial.ClosePopups + "show OfflineAttack\nclick OfflineAttack/m_CollectBtn\nwait 3\nshow UI_Control", "2026-12-14T04:00:00");
                 Assert.Contains("UI_Control/m_LevelLabel: 1", before);
                 Assert.Matches(@"OfflineAttack/m_ItemTxt0/m_GetCoinTxt: [1-9]", after);
                 Assert.Matches(@"UI_Control/m_LevelLabel: [2-9]", after);

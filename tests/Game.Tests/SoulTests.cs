@@ -8,86 +8,86 @@ namespace Game.Tests
 {
     public class SoulTests
     {
-        /// <summary>
-        /// After a first start, makes the player one who has finished the tutorial and read the mails, reached the
-        /// given level, reincarnated so often, and holds these gems and soul pieces (the tutorial's own run is
-        /// not part of these jobs).
-        /// </summary>
-        static void Veteran(GameRun game, int gems, int level, int reincarnations, params string[] pieces)
+        [Fact]
+        public void RummagePaysItsPriceOrIsRefusedAndAWonPieceShowsInItsPage()
         {
-            game.Play(GameRun.PastIntro);
-            string path = Path.Combine(game.DataPath, "GameServer.json");
-            JsonNode state = JsonNode.Parse(File.ReadAllText(path));
-            state["achieve"]["NoviceTeach"] = 8;
-            state["achieve"]["NowLevelMission"] = level;
-            foreach (JsonNode trophy in state["trophies"].AsArray().Where(t => ((string)t["name"]).StartsWith("M80"))) { trophy["collected"] = true; }
-            foreach (JsonNode mail in state["mails"].AsArray()) { mail["isRead"] = true; }
-            state["stats"]["gem"] = gems;
-            state["stats"]["PrestigeCount"] = reincarnations;
-            foreach (string piece in pieces) { state["items"][piece] = 1; }
-            JsonNode save = JsonNode.Parse((string)state["save"]);
-            save["gem"] = gems;
-            state["save"] = save.ToJsonString();
-            File.WriteAllText(path, state.ToJsonString());
+            using (GameRun game = new GameRun(Tutorial.Done.Value))
+            {
+                // A state edit: a piece not owned is rummaged from the highest level reached 49 on (IsRainSoulSheep),
+                // far beyond what a test can play to (about level 11 after the tutorial).
+                string path = Path.Combine(game.DataPath, "GameServer.json");
+                JsonNode state = JsonNode.Parse(File.ReadAllText(path));
+                state["achieve"]["NowLevelMission"] = 49;
+                File.WriteAllText(path, state.ToJsonString());
+                // The mail's 100 gems and the tutorial's 50; the seed's VIP tries twice a day free, then 10, 20, 30, 50 and 80 gems.
+                string output = game.Play(Tutorial.ClosePopups + "click NewMail\nwait 1\nclick collectButton\nwait 1\nclick MailPanel/CloseBtn\nwait 1\n"
+                    + "click m_BotPetSheepBtn\nclick Btn2\nshow m_Page234\n"
+                    + GameRun.Repeat("click m_RainBtn\nshow ConfirmationWindow\nclick m_YesBtn\nwait 1\nshow PXHUD/m_GemValue0\n", 7) + "show m_Page234\n",
+                    Tutorial.Day4Evening);
+                Assert.Contains("m_Page234/m_SolEmNameTxt: SOL0011\nHeroSoulEquipmentStock/m_Page234/m_SolEmLvTxt: Lv.0\n", output);
+                Assert.Equal(6, Regex.Matches(output, "m_MessageTxt: EMtxt065").Count);
+                Assert.Equal(new[] { "10", "20", "30", "50" }, Regex.Matches(output, @"m_CostTxt: (\d+) gem").Select(m => m.Groups[1].Value));
+                Assert.Equal(new[] { "150", "150", "140", "120", "90", "40", "40" },
+                    Regex.Matches(output, @"m_GemValue0: (\d+)\n").Select(m => m.Groups[1].Value));
+                // The seventh try, at 80 gems, finds 40.
+                Assert.Single(Regex.Matches(output, "cannotAffordGem"));
+                Assert.Contains("m_GemValue0: 40\nNOTICE: cannotAffordGem\nPXHUD/m_GemValue0: 40", output);
+                // Each try wins the piece (one in four) or its coins; each win is a level of it on its page.
+                int wins = Regex.Matches(output, "NOTICE: getItem \\[0066FF\\]SOL0011").Count;
+                Assert.Equal(6 - wins, Regex.Matches(output, "NOTICE: getCoin").Count);
+                Assert.Contains("m_Page234/m_SolEmNameTxt: SOL0011\nHeroSoulEquipmentStock/m_Page234/m_SolEmLvTxt: Lv." + wins + "\n", output);
+                if (wins > 0) { Assert.Contains("m_Page234/m_AllDamageTxt: cohtap032: ", output); }
+            }
         }
 
         [Fact]
-        public void RummagePaysItsRisingPriceAWonPieceShowsAndCanBeCalledOutAndBack()
+        public void TheTutorialsSoulSheepIsCalledBackOffThePastureAndCalledOut()
         {
-            using (GameRun game = new GameRun())
+            using (GameRun game = new GameRun(Tutorial.Done.Value))
             {
-                // Two free tries a day for a VIP, then 10, 20, 30, 50 and 80 gems: 30 tries cost 2030.
-                Veteran(game, 2030, 49, 0);
-                string output = game.Play("wait 3\nclick m_BotPetSheepBtn\nclick Btn2\n"
-                    + GameRun.Repeat("click m_RainBtn\nshow ConfirmationWindow/m_CostTxt\nclick m_YesBtn\n", 31)
-                    + "show m_Page234\nshow PXHUD/m_GemValue0\nclick m_CallBtn\nshow SOL001(Clone)\nclick Btn5\nshow m_Page234\n"
-                    + "click m_CallBackBtn\nwait 1\n# back\nshow SOL001(Clone)\nclick Btn5\n");
-                int[] costs = Regex.Matches(output, @"m_CostTxt: (\d+) gem").Select(m => int.Parse(m.Groups[1].Value)).ToArray();
-                Assert.Equal(new[] { 10, 20, 30, 50 }, costs.Take(4));
-                Assert.Equal(2030, costs.Sum());
-                Assert.Contains("PXHUD/m_GemValue0: 0", output);
-                // The 31st try finds no gems left.
-                Assert.Single(Regex.Matches(output, "cannotAffordGem"));
-                Assert.Contains("NOTICE: cannotAffordGem\nHeroSoulEquipmentStock/m_Page234/m_SolEmNameTxt", output);
-                // At one chance in four a try, the piece is won; each win is a level of it, shown on its page.
-                int wins = Regex.Matches(output, "NOTICE: getItem").Count;
-                Assert.True(wins > 0, output);
-                Assert.Contains("m_Page234/m_SolEmNameTxt: SOL0011\nHeroSoulEquipmentStock/m_Page234/m_SolEmLvTxt: Lv." + wins, output);
-                // Called, it is on the pasture and on the map page; called back, it is gone and the page is empty.
-                string[] halves = output.Split("NOTICE: EMtxt057");
-                Assert.DoesNotContain("no object named", halves[0]);
-                Assert.Contains("NOTICE: EMtxt056", halves[0]);
-                Assert.Contains("m_SolEmNameTxt: SOL0011", halves[0].Split("EMtxt056")[1]);
-                Assert.Contains("no object named SOL001(Clone)", halves[1]);
-                Assert.Contains("NOTICE: EMtxt067", halves[1]);
+                // Mission 6 called the week boss's piece SOL2011 (page 3, the first N card) onto the pasture.
+                string output = game.Play(Tutorial.ClosePopups + "show SOL201(Clone)\nclick m_BotPetSheepBtn\nclick Btn3\nshow m_Page234\n"
+                    + "click m_CallBackBtn\nwait 1\nshow SOL201(Clone)\nclick Btn5\nclick m_CallBtn\nwait 1\nshow SOL201(Clone)\nclick Btn5\nshow m_Page234\n",
+                    Tutorial.Day4Evening);
+                string[] steps = output.Split("NOTICE: ");
+                Assert.Contains("m_Page234/m_SolEmNameTxt: SOL2011\nHeroSoulEquipmentStock/m_Page234/m_SolEmLvTxt: Lv.1", steps[0]);
+                // Called back: off the pasture, the pasture page is empty; called: back on it and on that page.
+                Assert.StartsWith("EMtxt057", steps[steps.Length - 3]);
+                Assert.StartsWith("EMtxt067", steps[steps.Length - 2]);
+                Assert.StartsWith("EMtxt056", steps[steps.Length - 1]);
+                Assert.Contains("m_Page234/m_SolEmNameTxt: SOL2011", steps[steps.Length - 1]);
+                // Of the three looks at the pasture (before, after the call back, after the call) only the middle one misses it.
+                Assert.Single(Regex.Matches(output, "no object named SOL201\\(Clone\\)"));
             }
         }
 
         static string HeroSheep(string save)
         {
-            return (string)JsonNode.Parse(save)["characterform"]["HeroSheep"]["faceD"]["pdname"];
+            return (string)JsonNode.Parse(save)["characterform"]["HeroSheep"]["bodyD"]["pdname"];
         }
 
         [Fact]
         public void APartPutOnAndSavedIsOnTheHeroSheepAfterARestartAndARenameShows()
         {
-            using (GameRun game = new GameRun())
+            using (GameRun game = new GameRun(Tutorial.Done.Value))
             {
-                // The second reincarnation unlocks the hero sheep at the next login; the piece SOL0011 unlocks parts SP001.
-                Veteran(game, 0, 1, 2, "SOL0011");
-                string first = game.Play("wait 3\nclick m_Step6_SoulEmStockPanelClose\nwait 1\nclick EventPanel/CloseBtn\nwait 2\nclick m_DialogSkipBtn\nwait 3\n"
-                    + "click HeroSheep(Clone)\nclick ListItem (7)\nclick m_PDItem\nclick m_SaveBtn\n"
-                    + "click RenameButton\ntype InputName Dolly\nclick SaveButton\nclick m_YesBtn\nshow PaperDollPanel\n");
+                // Two reincarnations bring the hero sheep: one at level 15, one entering the ranking event (Friday
+                // evening is still in the Wednesday event). The tutorial's piece SOL2011 unlocks parts SP201.
+                string first = game.Play(Tutorial.ClosePopups + Tutorial.Grind(7) + "click m_ChUIMenuBut\nclick m_ReBtn\nwait 1\n"
+                    + "click m_Confirm\nwait 8\nclick m_LeaderboardBtn\nwait 1\nclick GotoRank\nwait 1\nclick HeroReincarn/m_Confirm\nwait 8\n"
+                    + "show LevelSceneBG\nclick m_DialogSkipBtn\nwait 3\nclick HeroSheep(Clone)\nclick ListItem (9)\nclick m_PDItem\nclick m_SaveBtn\n"
+                    + "click RenameButton\ntype InputName Dolly\nclick SaveButton\nclick m_YesBtn\nshow PaperDollPanel\n", Tutorial.Day4Evening);
+                Assert.Contains("m_LevelMassageTxt: [FF0000]cohtap023[-] [AAAAAA]2[-]", first);
                 Assert.Contains("PaperDollPanel/m_HeroSheepName: Dolly", first);
                 string path = Path.Combine(game.DataPath, "GameServer.json");
-                Assert.Equal("001h", HeroSheep((string)JsonNode.Parse(File.ReadAllText(path))["save"]));
+                Assert.Equal("201h", HeroSheep((string)JsonNode.Parse(File.ReadAllText(path))["save"]));
                 // After a restart the sheep is on the pasture dressed from the save: the wardrobe copies it and saves it again.
-                string second = game.Play("wait 3\nclick HeroSheep(Clone)\nshow PaperDollPanel\nclick m_SaveBtn\n");
+                string second = game.Play("wait 3\nclick HeroSheep(Clone)\nshow PaperDollPanel\nclick m_SaveBtn\n", "2026-12-04T21:00:00");
                 Assert.DoesNotContain("error", second);
                 Assert.Contains("PaperDollPanel/m_HeroSheepName: Dolly", second);
                 Assert.Contains("NOTICE: save", second);
                 JsonNode state = JsonNode.Parse(File.ReadAllText(path));
-                Assert.Equal("001h", HeroSheep((string)state["save"]));
+                Assert.Equal("201h", HeroSheep((string)state["save"]));
                 Assert.Equal("Shepherd|Dolly", (string)state["player"]["nick"]);
             }
         }

@@ -26,5 +26,21 @@ namespace Game.Tests
                 Assert.DoesNotContain("exception", output);
             }
         }
+
+        [Fact]
+        public void BossFailStoryPlaysOnlyWithStoriesOn()
+        {
+            // A daily boss left alone runs out its time, and its fail scene plays unless the settings' story tick skips it.
+            const string timeout = "click m_Step8_SettingPanel/CloseBtn\nclick m_DailyBossBtn\nclick m_EnterDailyBut\nwait 40\nshow StoryControl\n";
+            using (GameRun on = new GameRun(Tutorial.Done.Value), off = new GameRun(Tutorial.Done.Value))
+            {
+                string played = on.Play(Tutorial.ClosePopups + "click m_SettingBtn\nshow storyToggle\n" + timeout, clock: Tutorial.Day4Evening);
+                string skipped = off.Play(Tutorial.ClosePopups + "click m_SettingBtn\nclick storyToggle\nshow storyToggle\n" + timeout, clock: Tutorial.Day4Evening);
+                Assert.Contains("storyToggle/Label: story off", played);
+                Assert.Contains("StoryControl/m_DialogTxt: Story04", played);
+                Assert.Contains("storyToggle/Label: story on", skipped);
+                Assert.DoesNotContain("StoryControl/", skipped);
+            }
+        }
     }
 }

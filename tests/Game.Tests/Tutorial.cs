@@ -11,6 +11,10 @@ namespace Game.Tests
         /// <summary>A start after the tutorial: the same day, later.</summary>
         public const string Day4Evening = "2026-12-04T20:00:00";
 
+        /// <summary>After the tutorial a start opens the login popups: check-in, limited-time shop, unread mail, soul sheep stock, bulletin.</summary>
+        public const string ClosePopups = "wait 15\nclick CheckinTab/CloseBtn\nwait 1\nclick EquipmentShop/CloseBtn\nwait 1\nclick MailPanel/CloseBtn\nwait 2\n"
+            + "click m_Step6_SoulEmStockPanelClose\nwait 2\nclick EventPanel/CloseBtn\nwait 3\n";
+
         /// <summary>Rounds of taps with a max hero level-up after each; every 40 rounds (longer than a boss fight) the boss button retries a lost boss.</summary>
         public static string Grind(int n)
         {
