@@ -41,5 +41,21 @@ namespace Game.Tests
                 Assert.Matches("m_CoinValue0: [1-9]|m_GemValue0: [1-9]|m_BuffTimeTxt\\d: \\d\\d:\\d\\d", output);
             }
         }
+
+        [Fact]
+        public void TouchStyleSelectedBombsTheSheepOnComboTaps()
+        {
+            using (GameRun g = new GameRun())
+            {
+                // A thousand counted taps unlock the first touch style at the next start; a new player's one-damage taps
+                // leave a sheep standing long enough for the twenty-tap combo.
+                string before = g.Play(GameRun.PastIntro + GameRun.Repeat("tap\n", 3000) + "sound\n");
+                string output = g.Play("wait 5\nclick m_DialogSkipBtn\nwait 3\nclick m_ChUIMenuBut\nclick TouchAttack/m_ItemListBtn\nwait 1\n"
+                    + "click TouchAttack/m_ItemList/m_ItemBtns0\nwait 1\nshow TouchAttack\nclick m_ChUIMenuBut\nsound\n" + GameRun.Repeat("tap\n", 60) + "wait 3\nsound\n");
+                Assert.DoesNotContain("NasBoom", before);
+                Assert.Contains("TouchAttack/m_ItemName: Touch1", output);
+                Assert.Contains("NasBoom", output);
+            }
+        }
     }
 }
