@@ -9,15 +9,17 @@ namespace Game.Tests
         public void DailyBossKilledPaysItsTrophy()
         {
             // Eight kills on level 1 with the hero levelled up on the way; the boss falls in about 300 of the
-            // taps that its 30 s allow. The kill's story is skipped if one plays.
+            // taps that its 30 s allow. The kill's story plays, and is skipped.
             string strong = GameRun.PastIntro + "click m_ChUIMenuBut\n"
                 + GameRun.Repeat(GameRun.Repeat("tap\n", 40) + "wait 2\nclick m_HeroItem/m_LvBtn\nclick m_HeroItem/m_LvBtn\n", 8) + "wait 3\n";
             using (GameRun game = new GameRun())
             {
                 string output = game.Play(strong + "click m_DailyBossBtn\nclick m_EnterDailyBut\nwait 5\nshow UI_Control/m_LevelLabel\n"
-                    + GameRun.Repeat("tap\n", 420) + "wait 5\nclick m_DialogSkipBtn\nwait 3\nclick m_DialogSkipBtn\nwait 8\n"
+                    + GameRun.Repeat("tap\n", 340) + "show StoryControl/m_DialogTxt\n" + GameRun.Repeat("tap\n", 80)
+                    + "show StoryControl/m_DialogTxt\nwait 5\nclick m_DialogSkipBtn\nwait 3\nclick m_DialogSkipBtn\nwait 8\n"
                     + "show PXHUD/m_GemValue0\nclick m_DailyBossBtn\nshow DailyBossTask/m_Item0");
                 Assert.Contains("UI_Control/m_LevelLabel: Daily", output);
+                Assert.Contains("StoryControl/m_DialogTxt: Story02", output);
                 Assert.Contains("NOTICE: earn 5 gem", output);
                 Assert.Contains("PXHUD/m_GemValue0: 5", output);
                 Assert.Contains("m_Item0/Btn/qtyLabel: collected", output);
