@@ -11,6 +11,8 @@ public static partial class Scene
         buy.transform.SetParent(field.transform, false);
         Button(buy);
         buy.SetActive(true);
+        // Each relic row shows the owned slot of its own index (an inspector number).
+        for (int i = 0; i < field.m_AFItem.Length; i++) { field.m_AFItem[i].m_ItemNumber = i; }
         // The reveal's relic icons are sprites.
         foreach (GameObject icon in ((ArtifactShow)One(typeof(ArtifactShow))).m_AFIconObj) { icon.AddComponent<SpriteRenderer>(); }
     }

@@ -49,12 +49,10 @@ namespace Game.Tests
         [Fact]
         public void ReincarnationPastLevel15PaysCrystalsAndStartsOver()
         {
-            using (GameRun game = new GameRun())
+            using (GameRun game = new GameRun(Tutorial.Done.Value))
             {
-                string output = game.Play(GameRun.PastIntro + "click m_ChUIMenuBut\nclick levelxMaxBtn\n"
-                    + GameRun.Repeat(GameRun.Repeat("tap\n", 12) + "click m_HeroItem/m_LvBtn\n", 1100)
-                    + "show m_LevelLabel\nshow PXHUD/m_AFValue0\nclick m_ReBtn\nwait 1\nshow HeroReincarn\nclick m_Confirm\nwait 8\n"
-                    + "show m_LevelLabel\nshow PXHUD/m_AFValue0\nshow PXHUD/m_CoinValue0\nshow m_HeroItem/m_LvTxt");
+                string output = game.Play(RelicTests.Reincarnate15
+                    + "show m_LevelLabel\nshow PXHUD/m_AFValue0\nshow PXHUD/m_CoinValue0\nshow m_HeroItem/m_LvTxt", clock: Tutorial.Day4Evening);
                 string[] halves = output.Split("HeroReincarn/m_AllAF");
                 Assert.True(Number(halves[0], "m_LevelLabel") >= 15, output);
                 int crystals = int.Parse(Regex.Match(halves[1], @"^: (\d+)").Groups[1].Value);

@@ -1,3 +1,4 @@
+using System.Linq;
 using System.Text.RegularExpressions;
 using Xunit;
 
@@ -5,6 +6,34 @@ namespace Game.Tests
 {
     public class RelicTests
     {
+        /// <summary>After the tutorial: the login popups closed, the welcome mail's gems collected, the hero panel on max level-ups.</summary>
+        internal const string Start = "wait 15\nclick CheckinTab/CloseBtn\nwait 1\nclick EquipmentShop/CloseBtn\nwait 1\nclick MailPanel/CloseBtn\nwait 2\n"
+            + "click m_Step6_SoulEmStockPanelClose\nwait 2\nclick EventPanel/CloseBtn\nwait 3\nclick NewMail\nwait 1\nclick collectButton\nwait 1\n"
+            + "click MailPanel/CloseBtn\nwait 1\nclick m_ChUIMenuBut\nclick levelxMaxBtn\n";
+
+        /// <summary>n gold bursts (30 gems each), spent on hero levels.</summary>
+        internal static string Bursts(int n)
+        {
+            return GameRun.Repeat("click m_OtUIMenuBut\nclick OtherItemField/m_CashItem0/m_Btn\nclick m_YesBtn\nwait 6\n", n) + "click m_ChUIMenuBut\nclick m_HeroItem/m_LvBtn\n";
+        }
+
+        /// <summary>A boss lost before (the tutorial may end so) is called back while a monster stands untouched; then n rounds
+        /// of 10 × (taps, 0.3 s, max hero level-up). The boss button is not pressed in between: during a fight it leaves the
+        /// boss. Ends with 31 s untouched, so no boss fight is left running.</summary>
+        internal static string Play(int n, int taps)
+        {
+            return "click m_BossBut\n" + GameRun.Repeat("click m_PetUIMenuBut\nclick m_ChUIMenuBut\n" + GameRun.Repeat(GameRun.Repeat("tap\n", taps) + "wait 0.3\nclick m_HeroItem/m_LvBtn\n", 10), n)
+                + "wait 31\nclick m_PetUIMenuBut\nclick m_ChUIMenuBut\n";
+        }
+
+        /// <summary>Past level 15 (2 crystals): reincarnation, then the relic bag opened.</summary>
+        internal static readonly string Reincarnate15 = Start + Bursts(2) + Play(40, 1) + "show m_LevelLabel\nshow PXHUD/m_AFValue0\nclick m_ReBtn\nwait 1\nshow HeroReincarn\nclick m_Confirm\nwait 8\n";
+
+        static int Number(string output, string label)
+        {
+            return int.Parse(Regex.Matches(output, Regex.Escape(label) + @": (\d+)").Last().Groups[1].Value);
+        }
+
         [Fact]
         public void BuyWithoutTransCrystalIsRefused()
         {
@@ -20,23 +49,22 @@ namespace Game.Tests
         [Fact]
         public void CrystalsFromAReincarnationBuyARelicThatIsRevealedListedAndDetailed()
         {
-            using (GameRun game = new GameRun())
+            using (GameRun game = new GameRun(Tutorial.Done.Value))
             {
-                // HeroTests' route to level 15, then the reincarnation's crystals buy a relic.
-                string output = game.Play(GameRun.PastIntro + "click m_ChUIMenuBut\nclick levelxMaxBtn\n"
-                    + GameRun.Repeat(GameRun.Repeat("tap\n", 12) + "click m_HeroItem/m_LvBtn\n", 1100)
-                    + "click m_ReBtn\nwait 1\nclick m_Confirm\nwait 8\nclick m_AFUIMenuBut\nshow ArtifactField\n"
+                // The tutorial's relic is in slot 0; the second relic costs 2 crystals and takes slot 1.
+                string output = game.Play(Reincarnate15 + "click m_AFUIMenuBut\nshow ArtifactField\n"
                     + "click AFBuyItem\nwait 1\nshow ArtifactShow\nwait 6\nshow ArtifactShow\nclick ArtifactShow/m_BG\nwait 1\n"
-                    + "show ArtifactField/m_AFItem0\nshow PXHUD/m_AFValue0\nclick m_AFItem0/m_InfoBtn\nshow AFInfo");
-                int crystals = int.Parse(Regex.Match(output, @"ArtifactField/m_AFValue: (\d+)").Groups[1].Value);
-                int price = int.Parse(Regex.Match(output, @"AFBuyItem/m_SpendLabel: (\d+)").Groups[1].Value);
-                Assert.True(crystals >= price && price > 0, output);
+                    + "show ArtifactField/m_AFItem1\nshow PXHUD/m_AFValue0\nclick m_AFItem1/m_InfoBtn\nshow AFInfo", clock: Tutorial.Day4Evening);
+                int crystals = Number(output, "ArtifactField/m_AFValue");
+                int price = Number(output, "AFBuyItem/m_SpendLabel");
+                Assert.Equal(2, price);
+                Assert.True(crystals >= price, output);
                 // The reveal names the relic once it is lit; the list and the detail show it at level 1.
                 string name = Regex.Match(output, @"ArtifactShow/m_AFName: \[58C0FFFF\](AF\d{3})\[-\]").Groups[1].Value;
                 Assert.NotEqual("", name);
                 Assert.DoesNotContain("exception", output);
-                Assert.Contains("ArtifactField/m_AFItem0/m_AFName: " + name, output);
-                Assert.Contains("ArtifactField/m_AFItem0/m_AFLv: [00FFF4FF]1[-]", output);
+                Assert.Contains("ArtifactField/m_AFItem1/m_AFName: " + name, output);
+                Assert.Contains("ArtifactField/m_AFItem1/m_AFLv: [00FFF4FF]1[-]", output);
                 Assert.Contains("PXHUD/m_AFValue0: " + (crystals - price), output);
                 Assert.Contains("AFInfo/m_NameTxt: " + name, output);
                 Assert.Matches(@"AFInfo/m_LvTxt: Lv 1( / \d+)?\n", output);

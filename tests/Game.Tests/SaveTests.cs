@@ -86,7 +86,7 @@ namespace Game.Tests
             }
         }
 
-        // Ten taps on the first monster (29 HP) are ten hits: it takes three crits to kill it before the last.
+        // Each tap that hits counts (one that lands while the next sheep walks in does not) and sounds its attack.
         [Fact]
         public void StatisticsShowTheRunsTaps()
         {
@@ -94,8 +94,10 @@ namespace Game.Tests
             {
                 game.Play(GameRun.PastIntro);
                 FinishTutorial(game);
-                string output = game.Play("wait 8\n" + GameRun.Repeat("tap\n", 10) + "click m_SettingBtn\nclick StatisticsTab\nwait 1\nshow AllStatistics");
-                Assert.Contains("AllStatistics/m_TouchCount: 10", output);
+                string output = game.Play("wait 8\nsound\n" + GameRun.Repeat("tap\n", 10) + "sound\nclick m_SettingBtn\nclick StatisticsTab\nwait 1\nshow AllStatistics");
+                int hits = Regex.Matches(output.Split("sounds:")[2].Split('\n')[0], "Attack").Count;
+                Assert.True(hits > 0, output);
+                Assert.Contains("AllStatistics/m_TouchCount: " + hits, output);
                 Assert.Contains("AllStatistics/m_NowDPSRatio: 0", output);
             }
         }
