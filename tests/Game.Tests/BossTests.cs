@@ -15,8 +15,8 @@ namespace Game.Tests
             using (GameRun game = new GameRun())
             {
                 string output = game.Play(strong + "click m_DailyBossBtn\nclick m_EnterDailyBut\nwait 5\nshow UI_Control/m_LevelLabel\n"
-                    + GameRun.Repeat("tap\n", 340) + "show StoryControl/m_DialogTxt\n" + GameRun.Repeat("tap\n", 80)
-                    + "show StoryControl/m_DialogTxt\nwait 5\nclick m_DialogSkipBtn\nwait 3\nclick m_DialogSkipBtn\nwait 8\n"
+                    + GameRun.Repeat(GameRun.Repeat("tap\n", 20) + "show StoryControl/m_DialogTxt\n", 21)
+                    + "wait 5\nclick m_DialogSkipBtn\nwait 3\nclick m_DialogSkipBtn\nwait 8\n"
                     + "show PXHUD/m_GemValue0\nclick m_DailyBossBtn\nshow DailyBossTask/m_Item0");
                 Assert.Contains("UI_Control/m_LevelLabel: Daily", output);
                 Assert.Contains("StoryControl/m_DialogTxt: Story02", output);

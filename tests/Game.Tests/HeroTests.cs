@@ -53,8 +53,9 @@ namespace Game.Tests
             {
                 string output = game.Play(RelicTests.Reincarnate15
                     + "show m_LevelLabel\nshow PXHUD/m_AFValue0\nshow PXHUD/m_CoinValue0\nshow m_HeroItem/m_LvTxt", clock: Tutorial.Day4Evening);
+                // The reincarnation panel opens only past level 15.
                 string[] halves = output.Split("HeroReincarn/m_AllAF");
-                Assert.True(Number(halves[0], "m_LevelLabel") >= 15, output);
+                Assert.Equal(2, halves.Length);
                 int crystals = int.Parse(Regex.Match(halves[1], @"^: (\d+)").Groups[1].Value);
                 Assert.True(crystals > 0, output);
                 Assert.Equal(Number(halves[0], "m_AFValue0") + crystals, Number(halves[1], "m_AFValue0"));

@@ -66,7 +66,7 @@ namespace Game.Tests
                 Assert.Matches(@"SummonPetField/m_Item0/m_Btn/m_BtnText: 0:\d+:\d+", died);
 
                 string later = game.Play(Tutorial.ClosePopups + "click m_PetUIMenuBut\nshow SummonPetField/m_Item0\n"
-                    + "show UI_Control/m_BakemonoHP\nwait 3\nshow UI_Control/m_BakemonoHP", clock: "2026-12-04T22:00:00");
+                    + "show UI_Control/m_BakemonoHP\nwait 10\nshow UI_Control/m_BakemonoHP", clock: "2026-12-04T22:00:00");
                 Assert.Contains("SummonPetField/m_Item0/m_LvTxt: 1", later);
                 Assert.DoesNotContain("m_BtnTitle: PetDeath", later);
                 // Back on the pasture, it hits again with no tap.

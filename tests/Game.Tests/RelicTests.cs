@@ -27,7 +27,7 @@ namespace Game.Tests
         }
 
         /// <summary>Past level 15 (2 crystals): reincarnation, then the relic bag opened.</summary>
-        internal static readonly string Reincarnate15 = Start + Bursts(2) + Play(40, 1) + "show m_LevelLabel\nshow PXHUD/m_AFValue0\nclick m_ReBtn\nwait 1\nshow HeroReincarn\nclick m_Confirm\nwait 8\n";
+        internal static readonly string Reincarnate15 = Start + Bursts(2) + Play(55, 1) + "show m_LevelLabel\nshow PXHUD/m_AFValue0\nclick m_ReBtn\nwait 1\nshow HeroReincarn\nclick m_Confirm\nwait 8\n";
 
         static int Number(string output, string label)
         {
