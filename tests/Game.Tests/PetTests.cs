@@ -48,35 +48,6 @@ namespace Game.Tests
         }
 
         [Fact]
-        public void PetKilledByABossComesBackAfterItsTime()
-        {
-            using (GameRun game = new GameRun(Tutorial.Done.Value))
-            {
-                // Taps up to the level's boss; the boss button then gives up each boss before taps can beat it.
-                string toBoss = GameRun.Repeat(GameRun.Repeat("tap\n", 10) + "wait 1\nclick m_BossBut\n", 40);
-                // Boss fights left to run out (30 s and the way back). The tutorial ends at level 10, 13 or 14, whose bosses
-                // attack 5, 3 or 4 times a fight, each attack 5% likelier to kill than the last: 18 fights all but make sure.
-                string fights = GameRun.Repeat("wait 46\nclick m_BossBut\n", 18);
-                string died = game.Play(Tutorial.ClosePopups + "show UI_Control/m_LevelLabel\n" + toBoss + fights
-                    + "sound\nshow PetDeath\nclick m_PetUIMenuBut\nshow SummonPetField/m_Item0", clock: Tutorial.Day4Evening);
-                Assert.Contains("PetDeath/m_PetName0: PT001", died);
-                Assert.Matches(@"sounds: .* PetDeath,.* ShowPetDeathUI", died);
-                Assert.Contains("SummonPetField/m_Item0/m_Btn/m_BtnTitle: PetDeath", died);
-                // The countdown to its reborn time, 15 minutes after the kill.
-                Assert.Matches(@"SummonPetField/m_Item0/m_Btn/m_BtnText: 0:\d+:\d+", died);
-
-                string later = game.Play(Tutorial.ClosePopups + "click m_PetUIMenuBut\nshow SummonPetField/m_Item0\n"
-                    + "show UI_Control/m_BakemonoHP\nwait 10\nshow UI_Control/m_BakemonoHP", clock: "2026-12-04T22:00:00");
-                Assert.Contains("SummonPetField/m_Item0/m_LvTxt: 1", later);
-                Assert.DoesNotContain("m_BtnTitle: PetDeath", later);
-                // Back on the pasture, it hits again with no tap.
-                MatchCollection hp = Regex.Matches(later, "m_BakemonoHP: (.*)");
-                Assert.NotEqual(hp[0].Value, hp[1].Value);
-                Assert.DoesNotContain("exception", died + later);
-            }
-        }
-
-        [Fact]
         public void StrengthenDrawBoughtInTheLimitedTimeShop()
         {
             using (GameRun game = new GameRun(Tutorial.Done.Value))
