@@ -7,7 +7,7 @@ namespace Game.Tests
         [Fact]
         public void BossTimeoutLeavesPlayerFarmingWithBossButton()
         {
-            string taps = GameRun.PastIntro + GameRun.Repeat(GameRun.Repeat("tap\n", 35) + "wait 3\n", 10);
+            string taps = GameRun.PastIntro + GameRun.Repeat(GameRun.Repeat("tap\n", 45) + "wait 3\n", 10);
             using (GameRun game = new GameRun())
             {
                 string output = game.Play(taps + "wait 2\nshow UI_Control\nwait 40\nshow UI_Control\nclick m_BossBut\nwait 5\nshow UI_Control");
