@@ -6,7 +6,7 @@ namespace Game.Tests
     public class PetTests
     {
         // Taps until the first pet's 50 coins are earned, then opens the pet menu and summons it.
-        const string Summon = "wait 2\nclick m_PetUIMenuBut\nshow PXHUD/m_CoinValue0\nshow SummonPetField/m_Item0\n"
+        const string Summon = "wait 5\nclick m_PetUIMenuBut\nshow PXHUD/m_CoinValue0\nshow SummonPetField/m_Item0\n"
             + "click SummonPetField/m_Item0/m_Btn\nshow PXHUD/m_CoinValue0\n";
 
         static double Number(string output, string label, int which)
