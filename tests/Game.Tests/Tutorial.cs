@@ -41,7 +41,7 @@ namespace Game.Tests
             + "click m_CollectBtn\nwait 2\nclick m_DialogSkipBtn\nwait 3\nclick m_FingerFocusObj\nwait 3\n";
 
         /// <summary>Mission 4 collected; at level 9 mission 5: an item bought in the limited-time shop, looked at in storage, placed.</summary>
-        public static readonly string Mission5 = "click m_CollectBtn\nwait 3\n" + Grind(5) + "click m_CollectBtn\nwait 2\nclick m_DialogSkipBtn\nwait 3\n"
+        public static readonly string Mission5 = "click m_CollectBtn\nwait 3\n" + Grind(7) + "click m_CollectBtn\nwait 2\nclick m_DialogSkipBtn\nwait 3\n"
             + GameRun.Repeat("click m_FingerFocusObj\nwait 2\n", 9) + "click ApplyBtn\nwait 2\nclick m_FingerFocusObj\nwait 3\n";
 
         /// <summary>Mission 5 collected; mission 6: daily boss panel, the week boss entered and beaten, a soul sheep called.</summary>
