@@ -22,7 +22,7 @@ public static partial class Scene
         stock.m_EmInfo.EditorBtn = EquipButton(info, "EditorBtn", "Edit");
         stock.m_EmInfo.DeleteBtn = EquipButton(info, "DeleteBtn", "Delete");
         stock.m_EqItem.transform.SetParent(stock.m_Grid.transform, false);
-        EquipButton(stock.gameObject, "CloseBtn", null).AddComponent<UIButton>().onClick.Add(new EventDelegate(() => stock.gameObject.SetActive(false)));
+        Closer(stock.gameObject);
 
         // The map editing bar: Apply and Cancel.
         UI_Control ui = (UI_Control)One(typeof(UI_Control));
@@ -48,11 +48,11 @@ public static partial class Scene
         {
             teach.m_BotTimelimitShopBtn.AddComponent<OpenPanelButton>().m_Panel = shop.gameObject;
         }
-        EquipButton(shop.gameObject, "CloseBtn", null).AddComponent<UIButton>().onClick.Add(new EventDelegate(() => shop.gameObject.SetActive(false)));
+        Closer(shop.gameObject);
         // The gem shop opens from the HUD's gem counter.
         Shop gemShop = (Shop)One(typeof(Shop));
         EquipButton(hud.gameObject, "GemShopBtn", null).AddComponent<OpenPanelButton>().m_Panel = gemShop.gameObject;
-        EquipButton(gemShop.gameObject, "CloseBtn", null).AddComponent<UIButton>().onClick.Add(new EventDelegate(() => gemShop.gameObject.SetActive(false)));
+        Closer(gemShop.gameObject);
         gemShop.m_Item.transform.SetParent(gemShop.m_Grid.transform, false);
 
         // Cash items: their gem prices, and each timer bar holding its fill and time.

@@ -74,12 +74,6 @@ public static partial class Scene
         }
     }
 
-    /// <summary>A close button on the panel.</summary>
-    static void Closer(GameObject panel)
-    {
-        Button(Child(panel, "CloseBtn")).AddComponent<UIButton>().onClick.Add(new EventDelegate(() => panel.SetActive(false)));
-    }
-
     /// <summary>A tick for a yes/no setting; the returned call shows the setting's value on it.</summary>
     static EventDelegate.Callback Toggle(GameObject page, string setting)
     {

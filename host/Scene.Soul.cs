@@ -46,7 +46,7 @@ public static partial class Scene
         doll.m_Rename.SaveButton = Button(Child(doll.m_Rename.Panel, "SaveButton"));
         doll.m_Rename.RenameButton = Button(Child(doll.gameObject, "RenameButton"));
         doll.m_PDSheep = Doll(Child(doll.gameObject, "m_PDSheep").AddComponent<PaperDollObj>());
-        Button(Child(doll.gameObject, "CloseBtn")).AddComponent<UIButton>().onClick.Add(new EventDelegate(() => doll.gameObject.SetActive(false)));
+        Closer(doll.gameObject);
         // The hero sheep's prefab: dressed parts, the pasture behaviour, and a tap on it opens the wardrobe.
         PaperDollObj hero = Doll(Resources.Load<PaperDollObj>("Parfeb/HeroSheep"));
         hero.gameObject.AddComponent<BoxCollider>();

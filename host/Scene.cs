@@ -241,6 +241,12 @@ public static partial class Scene
         return go;
     }
 
+    /// <summary>A close button on the panel.</summary>
+    static void Closer(GameObject panel)
+    {
+        Button(Child(panel, "CloseBtn")).AddComponent<UIButton>().onClick.Add(new EventDelegate(() => panel.SetActive(false)));
+    }
+
     /// <summary>A scene script named like the field (m_ aside), if there is one.</summary>
     static Type PanelType(string field)
     {
