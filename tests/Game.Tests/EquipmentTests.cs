@@ -5,7 +5,7 @@ namespace Game.Tests
     public class EquipmentTests
     {
         // The welcome mail's 100 gems, then WP701 from the gem shop for all of them.
-        const string BuyWP701 = GameRun.PastIntro + "click NewMail\nwait 1\nclick collectButton\nwait 1\n"
+        const string BuyWP701 = GameRun.PastIntro + GameRun.CollectMail
             + "click GemShopBtn\nwait 1\nclick Shop/m_Grid/m_Item/Button\nclick m_YesBtn\nwait 1\n";
         const string OpenStock7xx = "click m_EmUIMenuBut\nclick EquipmentField/m_ListBtn\nclick m_StockBtn\nwait 1\n"
             + "click HeroEquipmentStock/m_ListBtn\nwait 1\nclick Em7xxBtn\nwait 1\nclick HeroEquipmentStock/m_Grid/m_EqItem\n";
@@ -46,7 +46,7 @@ namespace Game.Tests
         {
             using (GameRun game = new GameRun())
             {
-                string output = game.Play(GameRun.PastIntro + "click NewMail\nwait 1\nclick collectButton\nwait 1\n"
+                string output = game.Play(GameRun.PastIntro + GameRun.CollectMail
                     + "click m_OtUIMenuBut\nclick OtherItemField/m_CashItem2/m_Btn\nclick m_YesBtn\nwait 2\nshow OtherItemField\n"
                     + "click GemShopBtn\nwait 1\nclick Shop/m_Grid/m_Item/Button");
                 Assert.Matches(@"m_ProgressBar0/m_ProgressTxt0: waitAction00:01:5\d", output);

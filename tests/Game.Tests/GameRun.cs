@@ -1,6 +1,8 @@
 using System;
 using System.Diagnostics;
 using System.IO;
+using System.Linq;
+using System.Text.RegularExpressions;
 
 namespace Game.Tests
 {
@@ -10,10 +12,19 @@ namespace Game.Tests
         /// <summary>A new player's first start: the intro scroll and story 0 skipped, the first monster in.</summary>
         public const string PastIntro = "wait 3\nclick m_SkipBtn\nwait 3\nclick m_DialogSkipBtn\nwait 8\n";
 
+        /// <summary>The welcome mail opened and its 100 gems collected.</summary>
+        public const string CollectMail = "click NewMail\nwait 1\nclick collectButton\nwait 1\n";
+
         /// <summary>The commands n times over.</summary>
         public static string Repeat(string commands, int n)
         {
             return string.Concat(System.Linq.Enumerable.Repeat(commands, n));
+        }
+
+        /// <summary>The last number the output shows for the label.</summary>
+        public static int Number(string output, string label)
+        {
+            return int.Parse(Regex.Matches(output, Regex.Escape(label) + @": (\d+)").Last().Groups[1].Value);
         }
 
         public readonly string DataPath = Path.Combine(Path.GetTempPath(), "game-test-" + Guid.NewGuid().ToString("N"));

@@ -1,4 +1,3 @@
-using System.Linq;
 using System.Text.RegularExpressions;
 using Xunit;
 
@@ -6,11 +5,6 @@ namespace Game.Tests
 {
     public class HeroTests
     {
-        static int Number(string output, string label)
-        {
-            return int.Parse(Regex.Matches(output, Regex.Escape(label) + @": (\d+)").Last().Groups[1].Value);
-        }
-
         [Fact]
         public void LevelUpPaysTheShownCoinsAndRaisesDamage()
         {
@@ -22,11 +16,11 @@ namespace Game.Tests
                     + "wait 3\nshow PXHUD/m_CoinValue0\nshow m_HeroItem\nclick m_HeroItem/m_LvBtn\nshow PXHUD/m_CoinValue0\nshow m_HeroItem");
                 Assert.Contains("m_HeroItem/m_LvTxt: 1", output.Split("PXHUD")[0]);
                 string[] halves = output.Split("m_HeroItem/m_BtnText");
-                int coins = Number(halves[0], "m_CoinValue0"), price = Number(halves[0], "m_SpendCoinTxt");
+                int coins = GameRun.Number(halves[0], "m_CoinValue0"), price = GameRun.Number(halves[0], "m_SpendCoinTxt");
                 Assert.True(coins >= price, output);
-                Assert.Equal(coins - price, Number(halves[1], "m_CoinValue0"));
-                Assert.Equal(2, Number(halves[1], "m_LvTxt"));
-                Assert.True(Number(halves[1], "m_DpsTxt") > Number(halves[0], "m_DpsTxt"), output);
+                Assert.Equal(coins - price, GameRun.Number(halves[1], "m_CoinValue0"));
+                Assert.Equal(2, GameRun.Number(halves[1], "m_LvTxt"));
+                Assert.True(GameRun.Number(halves[1], "m_DpsTxt") > GameRun.Number(halves[0], "m_DpsTxt"), output);
             }
         }
 
@@ -58,17 +52,17 @@ namespace Game.Tests
                 Assert.Equal(2, halves.Length);
                 int crystals = int.Parse(Regex.Match(halves[1], @"^: (\d+)").Groups[1].Value);
                 Assert.True(crystals > 0, output);
-                Assert.Equal(Number(halves[0], "m_AFValue0") + crystals, Number(halves[1], "m_AFValue0"));
-                Assert.Equal(1, Number(halves[1], "m_LevelLabel"));
-                Assert.Equal(0, Number(halves[1], "m_CoinValue0"));
-                Assert.Equal(1, Number(halves[1], "m_LvTxt"));
+                Assert.Equal(GameRun.Number(halves[0], "m_AFValue0") + crystals, GameRun.Number(halves[1], "m_AFValue0"));
+                Assert.Equal(1, GameRun.Number(halves[1], "m_LevelLabel"));
+                Assert.Equal(0, GameRun.Number(halves[1], "m_CoinValue0"));
+                Assert.Equal(1, GameRun.Number(halves[1], "m_LvTxt"));
             }
         }
 
         // The welcome mail's gems buy a gold burst; it pays for a pet and hero levels. Three days
         // later (clearing the first stage saves the time) the pet's idle coins buy hero level 50
         // and the first skill.
-        static readonly string SaveForSkill = GameRun.PastIntro + "click NewMail\nwait 1\nclick collectButton\nwait 1\n"
+        static readonly string SaveForSkill = GameRun.PastIntro + GameRun.CollectMail
             + "click m_OtUIMenuBut\nclick OtherItemField/m_CashItem0/m_Btn\nclick m_YesBtn\nwait 8\nclick m_PetUIMenuBut\n"
             + GameRun.Repeat("click SummonPetField/m_Item0/m_Btn\n", 16) + "click m_ChUIMenuBut\nclick levelxMaxBtn\nclick m_HeroItem/m_LvBtn\nwait 60\n";
 
@@ -103,8 +97,8 @@ namespace Game.Tests
             {
                 // The seed's one friend: the friend skill at level 1, cast for 30 s, then 3000 s of cooldown.
                 string output = game.Play(GameRun.PastIntro + "show GuildSkill\nclick FriendSkill/m_Icon\nwait 2\nshow FriendSkill\n"
-                    + "click FriendSkill/m_SkillIcon\nshow HeroSkillInOf\nwait 30\nshow FriendSkill/m_TimeTxt\nclick NewMail\nwait 1\nclick collectButton\nwait 1\n"
-                    + "click m_LeaderboardBtn\nwait 1\nclick GotoRank\nwait 1\nclick HeroReincarn/m_Confirm\nwait 5\n"
+                    + "click FriendSkill/m_SkillIcon\nshow HeroSkillInOf\nwait 30\nshow FriendSkill/m_TimeTxt\n" + GameRun.CollectMail
+                    + SocialTests.EnterRank
                     + "click m_GuildBtn\nwait 1\nclick createButton\ntype createName Fleece Guard\nwait 1", "2026-12-14T10:00:00");
                 Assert.Contains("GuildSkill/m_SkillUit: learningskill,Gtxt", output);
                 Assert.Contains("FriendSkill/m_SkillLv: 1", output);

@@ -1,4 +1,3 @@
-using System.Linq;
 using System.Text.RegularExpressions;
 using Xunit;
 
@@ -7,8 +6,7 @@ namespace Game.Tests
     public class RelicTests
     {
         /// <summary>After the tutorial: the login popups closed, the welcome mail's gems collected, the hero panel on max level-ups.</summary>
-        internal const string Start = "wait 15\nclick CheckinTab/CloseBtn\nwait 1\nclick EquipmentShop/CloseBtn\nwait 1\nclick MailPanel/CloseBtn\nwait 2\n"
-            + "click m_Step6_SoulEmStockPanelClose\nwait 2\nclick EventPanel/CloseBtn\nwait 3\nclick NewMail\nwait 1\nclick collectButton\nwait 1\n"
+        internal const string Start = Tutorial.ClosePopups + GameRun.CollectMail
             + "click MailPanel/CloseBtn\nwait 1\nclick m_ChUIMenuBut\nclick levelxMaxBtn\n";
 
         /// <summary>n gold bursts (30 gems each), spent on hero levels.</summary>
@@ -28,11 +26,6 @@ namespace Game.Tests
 
         /// <summary>Past level 15 (2 crystals): reincarnation, then the relic bag opened.</summary>
         internal static readonly string Reincarnate15 = Start + Bursts(2) + Play(55, 1) + "show m_LevelLabel\nshow PXHUD/m_AFValue0\nclick m_ReBtn\nwait 1\nshow HeroReincarn\nclick m_Confirm\nwait 8\n";
-
-        static int Number(string output, string label)
-        {
-            return int.Parse(Regex.Matches(output, Regex.Escape(label) + @": (\d+)").Last().Groups[1].Value);
-        }
 
         [Fact]
         public void BuyWithoutTransCrystalIsRefused()
@@ -55,8 +48,8 @@ namespace Game.Tests
                 string output = game.Play(Reincarnate15 + "click m_AFUIMenuBut\nshow ArtifactField\n"
                     + "click AFBuyItem\nwait 1\nshow ArtifactShow\nwait 6\nshow ArtifactShow\nclick ArtifactShow/m_BG\nwait 1\n"
                     + "show ArtifactField/m_AFItem1\nshow PXHUD/m_AFValue0\nclick m_AFItem1/m_InfoBtn\nshow AFInfo", clock: Tutorial.Day4Evening);
-                int crystals = Number(output, "ArtifactField/m_AFValue");
-                int price = Number(output, "AFBuyItem/m_SpendLabel");
+                int crystals = GameRun.Number(output, "ArtifactField/m_AFValue");
+                int price = GameRun.Number(output, "AFBuyItem/m_SpendLabel");
                 Assert.Equal(2, price);
                 Assert.True(crystals >= price, output);
                 // The reveal names the relic once it is lit; the list and the detail show it at level 1.

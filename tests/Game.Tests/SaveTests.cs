@@ -62,7 +62,7 @@ namespace Game.Tests
         {
             using (GameRun game = new GameRun())
             {
-                string before = game.Play(GameRun.PastIntro + "click NewMail\nwait 1\nclick collectButton\nwait 1\n" + s_Play
+                string before = game.Play(GameRun.PastIntro + GameRun.CollectMail + s_Play
                     + "show UI_Control\nclick m_OtUIMenuBut\nclick OtherItemField/m_CashItem6/m_Btn\nclick m_YesBtn\nwait 2\n", "2026-12-13T20:00:00");
                 FinishTutorial(game);
                 string after = game.Play(Tutorial.ClosePopups + "show OfflineAttack\nclick OfflineAttack/m_CollectBtn\nwait 3\nshow UI_Control", "2026-12-14T04:00:00");

@@ -9,9 +9,8 @@ namespace Game.Tests
         // A Monday: the week's first ranking event is on.
         const string Monday = "2026-12-14T10:00:00";
         // Opens the mailbox, collects the welcome mail's 100 gems.
-        const string CollectMail = "click NewMail\nwait 1\nclick collectButton\nwait 1\n";
         // Enters the ranking event, which starts with a reincarnation.
-        const string EnterRank = "click m_LeaderboardBtn\nwait 1\nclick GotoRank\nwait 1\nclick HeroReincarn/m_Confirm\nwait 5\n";
+        internal const string EnterRank = "click m_LeaderboardBtn\nwait 1\nclick GotoRank\nwait 1\nclick HeroReincarn/m_Confirm\nwait 5\n";
 
         [Fact]
         public void MailIsReadCollectedAndDeleted()
@@ -69,7 +68,7 @@ namespace Game.Tests
         {
             using (GameRun game = new GameRun())
             {
-                string output = game.Play(GameRun.PastIntro + CollectMail + EnterRank + "click m_GuildBtn\nwait 1\ntype search knights\nwait 1\nshow GuildListPanel\n"
+                string output = game.Play(GameRun.PastIntro + GameRun.CollectMail + EnterRank + "click m_GuildBtn\nwait 1\ntype search knights\nwait 1\nshow GuildListPanel\n"
                     + "click createButton\ntype createName Fleece Guard\nwait 1\nshow PXHUD/m_GemValue0\ntype myInput Hello flock\nwait 1", Monday);
                 Assert.Contains("button/guildName: Woolly Knights", output);
                 Assert.DoesNotContain("Fluff Brigade", output);
@@ -103,7 +102,7 @@ namespace Game.Tests
         {
             using (GameRun game = new GameRun())
             {
-                game.Play(GameRun.PastIntro + CollectMail + EnterRank + "click m_GuildBtn\nwait 1\nclick createButton\ntype createName Fleece Guard\nwait 1", Monday);
+                game.Play(GameRun.PastIntro + GameRun.CollectMail + EnterRank + "click m_GuildBtn\nwait 1\nclick createButton\ntype createName Fleece Guard\nwait 1", Monday);
                 Apply(game, "Fleece Guard", "Tess|Farmer");
                 string output = game.Play("wait 3\nclick m_GuildBtn\nwait 1\nclick AcceptBtn\nwait 1\nshow GuildPanel\n"
                     + "click member(Clone)\nwait 1\nclick m_YesBtn\nwait 1\nshow GuildPanel", Monday);

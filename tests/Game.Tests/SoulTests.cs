@@ -20,7 +20,7 @@ namespace Game.Tests
                 state["achieve"]["NowLevelMission"] = 49;
                 File.WriteAllText(path, state.ToJsonString());
                 // The mail's 100 gems and the tutorial's 50; the seed's VIP tries twice a day free, then 10, 20, 30, 50 and 80 gems.
-                string output = game.Play(Tutorial.ClosePopups + "click NewMail\nwait 1\nclick collectButton\nwait 1\nclick MailPanel/CloseBtn\nwait 1\n"
+                string output = game.Play(Tutorial.ClosePopups + GameRun.CollectMail + "click MailPanel/CloseBtn\nwait 1\n"
                     + "click m_BotPetSheepBtn\nclick Btn2\nshow m_Page234\n"
                     + GameRun.Repeat("click m_RainBtn\nshow ConfirmationWindow\nclick m_YesBtn\nwait 1\nshow PXHUD/m_GemValue0\n", 7) + "show m_Page234\n",
                     Tutorial.Day4Evening);
