@@ -24,8 +24,14 @@ namespace Game.Tests
                 + "wait 31\nclick m_PetUIMenuBut\nclick m_ChUIMenuBut\n";
         }
 
-        /// <summary>Past level 15 (2 crystals): reincarnation, then the relic bag opened.</summary>
-        internal static readonly string Reincarnate15 = Start + Bursts(2) + Play(55, 1) + "show m_LevelLabel\nshow PXHUD/m_AFValue0\nclick m_ReBtn\nwait 1\nshow HeroReincarn\nclick m_Confirm\nwait 8\n";
+        /// <summary>Past level 15: reincarnation (1 crystal, 2 while no pet is dead; twice that with a peel bought in the
+        /// limited-time shop and ticked).</summary>
+        internal static string Reincarnate15(bool peel)
+        {
+            return Start + (peel ? "click m_BotTimelimitShopBtn\nwait 2\nclick EquipmentShop/m_Item1\nclick EquipmentShop/m_Btn\nwait 5\nclick EquipmentShop/CloseBtn\nwait 1\n" : "")
+                + Bursts(2) + Play(55, 1) + "show m_LevelLabel\nshow PXHUD/m_AFValue0\nclick m_ReBtn\nwait 1\n" + (peel ? "click m_IsToggle\n" : "")
+                + "show HeroReincarn\nclick m_Confirm\nwait 8\n";
+        }
 
         [Fact]
         public void BuyWithoutTransCrystalIsRefused()
@@ -44,13 +50,15 @@ namespace Game.Tests
         {
             using (GameRun game = new GameRun(Tutorial.Done.Value))
             {
-                // The tutorial's relic is in slot 0; the second relic costs 2 crystals and takes slot 1.
-                string output = game.Play(Reincarnate15 + "click m_AFUIMenuBut\nshow ArtifactField\n"
+                // The tutorial's relic is in slot 0; the second relic costs 2 crystals and takes slot 1. A peel makes the
+                // reincarnation pay at least 2, even when a boss has killed a pet.
+                string output = game.Play(Reincarnate15(true) + "click m_AFUIMenuBut\nshow ArtifactField\n"
                     + "click AFBuyItem\nwait 1\nshow ArtifactShow\nwait 6\nshow ArtifactShow\nclick ArtifactShow/m_BG\nwait 1\n"
                     + "show ArtifactField/m_AFItem1\nshow PXHUD/m_AFValue0\nclick m_AFItem1/m_InfoBtn\nshow AFInfo", clock: Tutorial.Day4Evening);
                 int crystals = GameRun.Number(output, "ArtifactField/m_AFValue");
                 int price = GameRun.Number(output, "AFBuyItem/m_SpendLabel");
                 Assert.Equal(2, price);
+                Assert.Contains("HeroReincarn/m_PeelingCount: cohtap028( 1 )", output);
                 Assert.True(crystals >= price, output);
                 // The reveal names the relic once it is lit; the list and the detail show it at level 1.
                 string name = Regex.Match(output, @"ArtifactShow/m_AFName: \[58C0FFFF\](AF\d{3})\[-\]").Groups[1].Value;
