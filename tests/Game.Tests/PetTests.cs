@@ -48,6 +48,38 @@ namespace Game.Tests
         }
 
         [Fact]
+        public void PetKilledByABossComesBackAfterItsTime()
+        {
+            using (GameRun game = new GameRun(Tutorial.Done.Value))
+            {
+                // Taps beat bosses up to one they cannot beat in its time; that boss is then fought untouched (taps farm in
+                // between; a fight they start is left by the boss button), each attack 5% likelier to kill the pet than the last.
+                string fights = "click m_BossBut\n" + GameRun.Repeat("tap\n", 3000) + "wait 40\nclick m_PetUIMenuBut\n"
+                    + GameRun.Repeat(GameRun.Repeat("tap\n", 30) + "wait 2\nclick m_BossBut\nwait 46\nshow SummonPetField/m_Item0/m_Btn\n", 50)
+                    + "show UI_Control/m_LevelLabel\nsound\nshow PetDeath\n";
+                string died = game.Play(Tutorial.ClosePopups + "sound\n" + fights, clock: Tutorial.Day4Evening);
+                // Bosses of levels ending in 1 or 6 never attack: past such a boss with hero levels.
+                for (int i = 0; i < 3 && GameRun.Number(died, "m_LevelLabel") % 5 == 1; i++)
+                {
+                    died = game.Play(Tutorial.ClosePopups + "click m_ChUIMenuBut\nclick levelxMaxBtn\nclick m_HeroItem/m_LvBtn\nsound\n" + fights, clock: Tutorial.Day4Evening);
+                }
+                Assert.Contains("PetDeath/m_PetName0: PT001", died);
+                Assert.Matches(@"sounds: .*BossShow, .*PetDeath, .*ShowPetDeathUI", died);
+                // On the pet's row, the countdown to its reborn time, 15 minutes after the kill.
+                Assert.Matches(@"m_Btn/m_BtnTitle: PetDeath\nSummonPetField/m_Item0/m_Btn/m_BtnText: 0:\d+:\d+", died);
+
+                string later = game.Play(Tutorial.ClosePopups + "click m_PetUIMenuBut\nshow SummonPetField/m_Item0\n"
+                    + "show UI_Control/m_BakemonoHP\nwait 10\nshow UI_Control/m_BakemonoHP", clock: "2026-12-05T00:00:00");
+                Assert.Contains("SummonPetField/m_Item0/m_LvTxt: 1", later);
+                Assert.DoesNotContain("m_BtnTitle: PetDeath", later);
+                // Back on the pasture, it hits again with no tap.
+                MatchCollection hp = Regex.Matches(later, "m_BakemonoHP: (.*)");
+                Assert.NotEqual(hp[0].Value, hp[1].Value);
+                Assert.DoesNotContain("exception", died + later);
+            }
+        }
+
+        [Fact]
         public void StrengthenDrawBoughtInTheLimitedTimeShop()
         {
             using (GameRun game = new GameRun(Tutorial.Done.Value))

@@ -47,28 +47,18 @@ namespace Game.Tests
             }
         }
 
-        // The tutorial's eight missions marked collected in the server's state (a fixture: the offline result
-        // needs a save whose battle report came after the auto-clear purchase, which the played tutorial's doesn't give).
-        static void FinishTutorial(GameRun game)
-        {
-            string state = Path.Combine(game.DataPath, "GameServer.json");
-            JsonNode server = JsonNode.Parse(File.ReadAllText(state));
-            foreach (JsonNode trophy in server["trophies"].AsArray().Where(t => ((string)t["name"]).StartsWith("M8"))) { trophy["collected"] = true; }
-            File.WriteAllText(state, server.ToJsonString());
-        }
-
         [Fact]
         public void OfflineResultAfterEightHoursWithAutoClear()
         {
-            using (GameRun game = new GameRun())
+            using (GameRun game = new GameRun(Tutorial.Done.Value))
             {
-                string before = game.Play(GameRun.PastIntro + GameRun.CollectMail + s_Play
-                    + "show UI_Control\nclick m_OtUIMenuBut\nclick OtherItemField/m_CashItem6/m_Btn\nclick m_YesBtn\nwait 2\n", "2026-12-13T20:00:00");
-                FinishTutorial(game);
-                string after = game.Play(Tutorial.ClosePopups + "show OfflineAttack\nclick OfflineAttack/m_CollectBtn\nwait 3\nshow UI_Control", "2026-12-14T04:00:00");
-                Assert.Contains("UI_Control/m_LevelLabel: 1", before);
+                string before = game.Play(RelicTests.Start + RelicTests.Bursts(1) + "show UI_Control\nshow PXHUD/m_CoinValue0\n"
+                    + "click m_OtUIMenuBut\nclick OtherItemField/m_CashItem6/m_Btn\nclick m_YesBtn\nwait 2\n", Tutorial.Day4Evening);
+                string after = game.Play(Tutorial.ClosePopups + "show OfflineAttack\nclick OfflineAttack/m_CollectBtn\nwait 3\nshow UI_Control\nshow PXHUD/m_CoinValue0", "2026-12-05T04:00:00");
+                Assert.Contains("OfflineAttack/m_LevelUpTxt: cohtap111\n", after);
                 Assert.Matches(@"OfflineAttack/m_ItemTxt0/m_GetCoinTxt: [1-9]", after);
-                Assert.Matches(@"UI_Control/m_LevelLabel: [2-9]", after);
+                Assert.True(GameRun.Number(after, "m_LevelLabel") > GameRun.Number(before, "m_LevelLabel"), before + after);
+                Assert.NotEqual(Regex.Match(before, "m_CoinValue0: .*").Value, Regex.Match(after, "m_CoinValue0: .*").Value);
             }
         }
 
@@ -86,18 +76,22 @@ namespace Game.Tests
             }
         }
 
-        // Each tap that hits counts (one that lands while the next sheep walks in does not) and sounds its attack.
+        // Each tap that hits counts (one that lands while the next sheep walks in does not) and sounds its attack; the
+        // count, past a thousand, shows in thousands with two decimals.
         [Fact]
         public void StatisticsShowTheRunsTaps()
         {
-            using (GameRun game = new GameRun())
+            using (GameRun game = new GameRun(Tutorial.Done.Value))
             {
-                game.Play(GameRun.PastIntro);
-                FinishTutorial(game);
-                string output = game.Play("wait 8\nsound\n" + GameRun.Repeat("tap\n", 10) + "sound\nclick m_SettingBtn\nclick StatisticsTab\nwait 1\nshow AllStatistics");
+                const string open = "click m_SettingBtn\nclick StatisticsTab\nwait 1\nshow AllStatistics\n";
+                string output = game.Play(Tutorial.ClosePopups + open + "click m_Step8_SettingPanel/CloseBtn\nsound\n" + GameRun.Repeat(GameRun.Repeat("tap\n", 10) + "wait 1\n", 15)
+                    + "sound\n" + open, Tutorial.Day4Evening);
                 int hits = Regex.Matches(output.Split("sounds:")[2].Split('\n')[0], "Attack").Count;
-                Assert.True(hits > 0, output);
-                Assert.Contains("AllStatistics/m_TouchCount: " + hits, output);
+                double[] taps = Regex.Matches(output, @"AllStatistics/m_TouchCount: ([\d.]+)(K?)")
+                    .Select(m => double.Parse(m.Groups[1].Value) * (m.Groups[2].Value == "K" ? 1000 : 1)).ToArray();
+                double counted = taps[1] - taps[0];
+                Assert.True(hits > 10 && counted > 0, output);
+                Assert.InRange(counted, hits - 10, hits + 10);
                 Assert.Contains("AllStatistics/m_NowDPSRatio: 0", output);
             }
         }
