@@ -45,7 +45,7 @@ namespace Game.Tests
         {
             using (GameRun game = new GameRun(Tutorial.Done.Value))
             {
-                string output = game.Play(RelicTests.Reincarnate15(false)
+                string output = game.Play(RelicTests.Start + RelicTests.Reincarnate15(2, false)
                     + "show m_LevelLabel\nshow PXHUD/m_AFValue0\nshow PXHUD/m_CoinValue0\nshow m_HeroItem/m_LvTxt", clock: Tutorial.Day4Evening);
                 // The reincarnation panel opens only past level 15.
                 string[] halves = output.Split("HeroReincarn/m_AllAF");
