@@ -52,10 +52,10 @@ namespace Game.Tests
         {
             using (GameRun game = new GameRun(Tutorial.Done.Value))
             {
-                // Taps beat bosses up to one they cannot beat in its time; that boss is then fought untouched (taps farm in
-                // between; a fight they start is left by the boss button), each attack 5% likelier to kill the pet than the last.
+                // Taps beat bosses for a while; the next boss is then fought untouched (taps farm in between, and the next sheep
+                // walks in before the boss button shows; a fight they start is left by it), each attack 5% likelier to kill.
                 string fights = "click m_BossBut\n" + GameRun.Repeat("tap\n", 3000) + "wait 40\nclick m_PetUIMenuBut\n"
-                    + GameRun.Repeat(GameRun.Repeat("tap\n", 30) + "wait 2\nclick m_BossBut\nwait 46\nshow SummonPetField/m_Item0/m_Btn\n", 50)
+                    + GameRun.Repeat(GameRun.Repeat("tap\n", 30) + "wait 4\nclick m_BossBut\nwait 46\nshow SummonPetField/m_Item0/m_Btn\n", 50)
                     + "show UI_Control/m_LevelLabel\nsound\nshow PetDeath\n";
                 string died = game.Play(Tutorial.ClosePopups + "sound\n" + fights, clock: Tutorial.Day4Evening);
                 // Bosses of levels ending in 1 or 6 never attack: past such a boss with hero levels.
