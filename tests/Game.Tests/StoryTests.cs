@@ -30,8 +30,10 @@ namespace Game.Tests
         [Fact]
         public void BossFailStoryPlaysOnlyWithStoriesOn()
         {
-            // A daily boss left alone runs out its time, and its fail scene plays unless the settings' story tick skips it.
-            const string timeout = "click m_Step8_SettingPanel/CloseBtn\nclick m_DailyBossBtn\nclick m_EnterDailyBut\nwait 40\nshow StoryControl\n";
+            // A daily boss left alone runs out its time, and its fail scene plays unless the settings' story tick skips it;
+            // the scene is short, so it is looked for every second.
+            string timeout = "click m_Step8_SettingPanel/CloseBtn\nclick m_DailyBossBtn\nclick m_EnterDailyBut\nwait 30\n"
+                + GameRun.Repeat("wait 1\nshow StoryControl\n", 15);
             using (GameRun on = new GameRun(Tutorial.Done.Value), off = new GameRun(Tutorial.Done.Value))
             {
                 string played = on.Play(Tutorial.ClosePopups + "click m_SettingBtn\nshow storyToggle\n" + timeout, clock: Tutorial.Day4Evening);
