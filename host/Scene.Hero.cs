@@ -50,13 +50,9 @@ public static partial class Scene
         GameObject open = Button(Child(ui.gameObject, "HeroChangeBtn"));
         open.AddComponent<UIButton>().onClick.Add(new EventDelegate(change, "Init"));
 
-        // The peel tick re-counts the crystals, as the scene's toggle called CheckIsPeel on a change.
+        // The peel tick re-counts the crystals.
         HeroReincarn reincarn = (HeroReincarn)One(typeof(HeroReincarn));
-        Button(reincarn.m_IsToggle.gameObject).AddComponent<UIButton>().onClick.Add(new EventDelegate(() =>
-        {
-            reincarn.m_IsToggle.value = !reincarn.m_IsToggle.value;
-            reincarn.CheckIsPeel();
-        }));
+        Tick(reincarn.m_IsToggle, reincarn.CheckIsPeel);
 
         // The switch's effects, pooled as the scene's pool held them.
         ObjectPool pool = (ObjectPool)One(typeof(ObjectPool));

@@ -19,11 +19,7 @@ public static partial class Scene
         EventPanel bulletin = hud.EventPanels;
         Closer(bulletin.gameObject);
         // The "don't show again today" tick.
-        Button(bulletin.m_ToggleBtn.gameObject).AddComponent<UIButton>().onClick.Add(new EventDelegate(() =>
-        {
-            bulletin.m_ToggleBtn.value = !bulletin.m_ToggleBtn.value;
-            bulletin.CheckShowState();
-        }));
+        Tick(bulletin.m_ToggleBtn, bulletin.CheckShowState);
 
         // The offline result: its items slide in, the kill count is a text effect.
         OfflineAttack offline = hud.OfflineAttackPanel;

@@ -247,6 +247,16 @@ public static partial class Scene
         Button(Child(panel, "CloseBtn")).AddComponent<UIButton>().onClick.Add(new EventDelegate(() => panel.SetActive(false)));
     }
 
+    /// <summary>A tick that a click flips, then tells its panel, as the toggle's change call did.</summary>
+    static void Tick(UIToggle toggle, EventDelegate.Callback changed)
+    {
+        Button(toggle.gameObject).AddComponent<UIButton>().onClick.Add(new EventDelegate(() =>
+        {
+            toggle.value = !toggle.value;
+            changed();
+        }));
+    }
+
     /// <summary>A scene script named like the field (m_ aside), if there is one.</summary>
     static Type PanelType(string field)
     {
