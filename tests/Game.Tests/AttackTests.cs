@@ -34,11 +34,15 @@ namespace Game.Tests
             // Past the tutorial's fourth mission the reward sheep fly every 100 to 129 seconds.
             using (GameRun g = new GameRun(Tutorial.Done.Value))
             {
-                string output = g.Play("wait 100\n" + GameRun.Repeat("tap m_FlyReward0/m_Bakemono\nwait 2\n", 18)
+                string output = g.Play("wait 100\nshow PXHUD\n" + GameRun.Repeat("tap m_FlyReward0/m_Bakemono\nwait 2\n", 18)
                     + "click RewardPanel/m_SeeBtn\nwait 1\nclick RewardPanel/m_CollectBtn\nwait 3\nsound\nshow\n", clock: Tutorial.Day4Evening);
                 Assert.Contains("Touchmoney", output);
-                // Coins, gems (from the ad offer) or a boosted skill's timer.
-                Assert.Matches("m_CoinValue0: [1-9]|m_GemValue0: [1-9]|m_BuffTimeTxt\\d: \\d\\d:\\d\\d", output);
+                // The wallet before the catch and after it: more coins, more gems (the ad offer), or a boosted skill's timer.
+                string[] halves = output.Split("sounds: ");
+                bool paid = GameRun.Number(halves[1], "m_CoinValue0") > GameRun.Number(halves[0], "m_CoinValue0")
+                    || GameRun.Number(halves[1], "m_GemValue0") > GameRun.Number(halves[0], "m_GemValue0")
+                    || System.Text.RegularExpressions.Regex.IsMatch(halves[1], "m_BuffTimeTxt\\d: \\d\\d:\\d\\d");
+                Assert.True(paid, output);
             }
         }
 

@@ -21,10 +21,11 @@ namespace Game.Tests
             return string.Concat(System.Linq.Enumerable.Repeat(commands, n));
         }
 
-        /// <summary>The last number the output shows for the label.</summary>
-        public static int Number(string output, string label)
+        /// <summary>The number the output shows for the label: the last, or the one at that place.</summary>
+        public static int Number(string output, string label, int which = -1)
         {
-            return int.Parse(Regex.Matches(output, Regex.Escape(label) + @": (\d+)").Last().Groups[1].Value);
+            MatchCollection found = Regex.Matches(output, Regex.Escape(label) + @": (\d+)");
+            return int.Parse(found[which < 0 ? found.Count - 1 : which].Groups[1].Value);
         }
 
         public readonly string DataPath = Path.Combine(Path.GetTempPath(), "game-test-" + Guid.NewGuid().ToString("N"));
@@ -40,8 +41,9 @@ namespace Game.Tests
             foreach (string file in Directory.GetFiles(from.DataPath)) { File.Copy(file, Path.Combine(DataPath, Path.GetFileName(file))); }
         }
 
-        /// <summary>Starts the game, sends the commands and quit, and returns what it printed.</summary>
-        public string Play(string commands, string clock = null)
+        /// <summary>Starts the game, sends the commands and quit, and returns what it printed; a command that
+        /// fails (an object not found, an exception) fails the test unless it is expected.</summary>
+        public string Play(string commands, string clock = null, bool failureExpected = false)
         {
             ProcessStartInfo info = new ProcessStartInfo("dotnet", "\"" + Path.Combine(AppContext.BaseDirectory, "Game.dll") + "\"");
             info.RedirectStandardInput = true;
@@ -58,6 +60,7 @@ namespace Game.Tests
                 System.Threading.Tasks.Task<string> err = p.StandardError.ReadToEndAsync();
                 string output = p.StandardOutput.ReadToEnd();
                 if (!p.WaitForExit(600000)) { p.Kill(); }
+                if (!failureExpected) { Xunit.Assert.DoesNotMatch("(?m)^error: ", output); }
                 return output + err.Result;
             }
         }

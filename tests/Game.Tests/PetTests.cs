@@ -9,11 +9,6 @@ namespace Game.Tests
         const string Summon = "wait 5\nclick m_PetUIMenuBut\nshow PXHUD/m_CoinValue0\nshow SummonPetField/m_Item0\n"
             + "click SummonPetField/m_Item0/m_Btn\nshow PXHUD/m_CoinValue0\n";
 
-        static double Number(string output, string label, int which)
-        {
-            return double.Parse(Regex.Matches(output, Regex.Escape(label) + ": (\\d+)")[which].Groups[1].Value);
-        }
-
         [Fact]
         public void SummonedPetHitsOnItsOwnAndLevelsUp()
         {
@@ -22,14 +17,14 @@ namespace Game.Tests
                 string output = game.Play(GameRun.PastIntro + GameRun.Repeat("tap\n", 800) + Summon
                     + "wait 1\nshow UI_Control/m_BakemonoHP\nwait 3\nshow UI_Control/m_BakemonoHP\nshow SummonPetField/m_Item0\n"
                     + GameRun.Repeat("tap\n", 700) + "wait 2\nshow PXHUD/m_CoinValue0\nclick SummonPetField/m_Item0/m_Btn\nshow SummonPetField/m_Item0\nshow PXHUD/m_PetAllDps0");
-                double price = Number(output, "SummonPetField/m_Item0/m_SpendCoinTxt", 0);
-                Assert.Equal(price, Number(output, "PXHUD/m_CoinValue0", 0) - Number(output, "PXHUD/m_CoinValue0", 1));
+                double price = GameRun.Number(output, "SummonPetField/m_Item0/m_SpendCoinTxt", 0);
+                Assert.Equal(price, GameRun.Number(output, "PXHUD/m_CoinValue0", 0) - GameRun.Number(output, "PXHUD/m_CoinValue0", 1));
                 Assert.Contains("SummonPetField/m_Item0/m_Btn/m_BtnTitle: summon", output);
                 // No tap between the two readings: the pet's hits move the HP.
                 Assert.NotEqual(Regex.Matches(output, "m_BakemonoHP: (.*)")[0].Value, Regex.Matches(output, "m_BakemonoHP: (.*)")[1].Value);
-                Assert.Equal(1, Number(output, "SummonPetField/m_Item0/m_LvTxt", 1));
-                Assert.Equal(2, Number(output, "SummonPetField/m_Item0/m_LvTxt", 2));
-                Assert.True(Number(output, "SummonPetField/m_Item0/m_DpsTxt", 2) > Number(output, "SummonPetField/m_Item0/m_DpsTxt", 1), output);
+                Assert.Equal(1, GameRun.Number(output, "SummonPetField/m_Item0/m_LvTxt", 1));
+                Assert.Equal(2, GameRun.Number(output, "SummonPetField/m_Item0/m_LvTxt", 2));
+                Assert.True(GameRun.Number(output, "SummonPetField/m_Item0/m_DpsTxt", 2) > GameRun.Number(output, "SummonPetField/m_Item0/m_DpsTxt", 1), output);
                 Assert.DoesNotContain("exception", output);
             }
         }

@@ -48,7 +48,7 @@ namespace Game.Tests
                 // Mission 6 called the week boss's piece SOL2011 (page 3, the first N card) onto the pasture.
                 string output = game.Play(Tutorial.ClosePopups + "show SOL201(Clone)\nclick m_BotPetSheepBtn\nclick Btn3\nshow m_Page234\n"
                     + "click m_CallBackBtn\nwait 1\nshow SOL201(Clone)\nclick Btn5\nclick m_CallBtn\nwait 1\nshow SOL201(Clone)\nclick Btn5\nshow m_Page234\n",
-                    Tutorial.Day4Evening);
+                    Tutorial.Day4Evening, failureExpected: true);
                 string[] steps = output.Split("NOTICE: ");
                 Assert.Contains("m_Page234/m_SolEmNameTxt: SOL2011\nHeroSoulEquipmentStock/m_Page234/m_SolEmLvTxt: Lv.1", steps[0]);
                 // Called back: off the pasture, the pasture page is empty; called: back on it and on that page.

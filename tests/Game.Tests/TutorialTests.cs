@@ -8,7 +8,8 @@ namespace Game.Tests
         [Fact]
         public void EightMissionsAreGuidedReportedAndCollected()
         {
-            Assert.NotNull(Tutorial.Done.Value);
+            // Played once per run; its starts' output is kept.
+            _ = Tutorial.Done.Value;
             string output = Tutorial.Output;
             // Each mission ends reported (its End text) and its collected reward opens the next.
             for (int i = 3; i <= 7; i++) { Assert.Contains("m_MissonMessage: M80" + i + "End", output); }
