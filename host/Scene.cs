@@ -100,6 +100,10 @@ public static partial class Scene
         floats.m_MaxCount = 20;
         floats.m_TextObj.AddComponent<UILabel>();
         floats.m_TextObj.AddComponent<FloatText>();
+        // The one tooltip a hold shows (a skill, a check-in day, a soul item), its label hidden till then.
+        UITooltip tip = new GameObject("Tooltip").AddComponent<UITooltip>();
+        tip.text = Child(tip.gameObject, "TooltipLabel").AddComponent<UILabel>();
+        tip.text.gameObject.SetActive(false);
         // The boss panels share one parent, which the game opens and closes.
         GameObject bosses = new GameObject("BossPanel");
         bosses.SetActive(false);

@@ -75,7 +75,8 @@ namespace Game.Tests
                 string output = game.Play("wait 3\nclick m_DialogSkipBtn\nwait 3\nclick m_OfflineCoinBtn\nwait 3\nclick m_ChUIMenuBut\nclick levelx10Btn\n"
                     + "click m_HeroItem/m_LvBtn\nclick m_HeroItem/m_LvBtn\nshow m_HeroItem/m_LvTxt\nshow m_HeroSkillItem0\nclick m_HeroSkillItem0/m_Btn\n"
                     + "show m_HeroSkillItem0/m_LvTxt\nsound\nclick m_HeroSkill0/m_SkillIconUI\nshow m_HeroSkill0\nwait 2\n"
-                    + "sound\nshow m_HeroSkill0\nwait 5\nclick m_HeroSkill0/m_SkillIconUI\nwait 1\nsound\nshow m_HeroSkill0",
+                    + "sound\nshow m_HeroSkill0\nwait 5\nclick m_HeroSkill0/m_SkillIconUI\nwait 1\nsound\nshow m_HeroSkill0\nsound\n"
+                    + "press m_HeroSkill0/m_SkillIconUI\nwait 1\nshow Tooltip\nrelease m_HeroSkill0/m_SkillIconUI\nwait 2\nshow Tooltip",
                     clock: "2026-12-16T19:00:00");
                 Assert.Contains("m_HeroItem/m_LvTxt: 50", output);
                 Assert.Contains("m_HeroSkillItem0/m_Btn/m_BtnTitle: cohtap103", output);
@@ -88,6 +89,8 @@ namespace Game.Tests
                 // A tap while cooling down: no cast, the countdown goes on.
                 Assert.DoesNotContain("Skill1", parts[3]);
                 Assert.Matches(@"m_HeroSkill0/m_TimeTxtUI: 09:5[0-2]", parts[3]);
+                // Held, the skill's name and text show in the tooltip; released, it hides.
+                Assert.Single(Regex.Matches(parts[4], @"Tooltip/TooltipLabel: 【\[CCCC00\]\w+\[-\]】\\n\S"));
             }
         }
         [Fact]
