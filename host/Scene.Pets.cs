@@ -14,5 +14,10 @@ public static partial class Scene
             c.transform.SetParent(eary.m_Panel.transform, false);
         }
         eary.m_Panel.SetActive(false);
+        // The pet panel's ×1/×10/×100/max bar: the hero panel's, on the pet page.
+        UI_Control ui = (UI_Control)One(typeof(UI_Control));
+        BuyLevelxN bar = Object.Instantiate(ui.m_CharacterSkillField.GetComponentInChildren<BuyLevelxN>(true), ui.m_SummonPetField.transform);
+        bar.name = "BuyLevelxN";
+        bar.m_Page = 1;
     }
 }

@@ -35,6 +35,33 @@ namespace Game.Tests
         }
 
         [Fact]
+        public void PetLevelStepsOfTenAndMaxPayTheShownPrice()
+        {
+            using (GameRun game = new GameRun())
+            {
+                // The welcome mail's gems buy a gold burst; the summoned pet is levelled ×10, then as far as the coins go.
+                const string row = "show PXHUD/m_CoinValue0\nshow SummonPetField/m_Item0\n";
+                string output = game.Play(GameRun.PastIntro + GameRun.CollectMail + "click m_OtUIMenuBut\nclick OtherItemField/m_CashItem0/m_Btn\n"
+                    + "click m_YesBtn\nwait 8\nclick m_PetUIMenuBut\nclick SummonPetField/m_Item0/m_Btn\nclick levelx10Btn\n" + row
+                    + "click SummonPetField/m_Item0/m_Btn\n" + row + "click levelxMaxBtn\n" + row + "click SummonPetField/m_Item0/m_Btn\n" + row);
+                MatchCollection coins = Regex.Matches(output, @"m_CoinValue0: ([\d.]+)(K?)"), prices = Regex.Matches(output, @"m_SpendCoinTxt: ([\d.]+)(K?)");
+                for (int i = 0; i < 3; i += 2)
+                {
+                    Assert.InRange(Coins(coins[i]) - Coins(coins[i + 1]) - Coins(prices[i]), -10, 10);
+                }
+                Assert.Equal(1, Number(output, "SummonPetField/m_Item0/m_LvTxt", 0));
+                Assert.Equal(11, Number(output, "SummonPetField/m_Item0/m_LvTxt", 1));
+                Assert.True(Number(output, "SummonPetField/m_Item0/m_LvTxt", 3) > 12, output);
+                Assert.Equal("cannotAfford", Regex.Matches(output, @"m_Item0/m_Btn/m_BtnText: (.*)")[3].Groups[1].Value);
+            }
+        }
+
+        static double Coins(Match m)
+        {
+            return double.Parse(m.Groups[1].Value, System.Globalization.CultureInfo.InvariantCulture) * (m.Groups[2].Value == "K" ? 1000 : 1);
+        }
+
+        [Fact]
         public void IdleCoinsOfferedAtALaterStart()
         {
             using (GameRun game = new GameRun())
