@@ -7,6 +7,10 @@ public static partial class Scene
     {
         HeroSoulEquipmentStock stock = (HeroSoulEquipmentStock)One(typeof(HeroSoulEquipmentStock));
         TeachTask teach = (TeachTask)One(typeof(TeachTask));
+        // A won piece's name and picture sit in the panel its close hides.
+        EquipmentEran eran = (EquipmentEran)One(typeof(EquipmentEran));
+        eran.m_NameTxt.transform.SetParent(eran.m_Panel.transform, false);
+        eran.m_Icon.transform.SetParent(eran.m_Panel.transform, false);
         // The page tabs are buttons named as the stock reads them; the first card is the grid's first row.
         for (int i = 0; i < stock.m_PageSwitchBtn.Length; i++) { Button(stock.m_PageSwitchBtn[i]).name = "Btn" + (i + 1); }
         stock.m_SolEmItems = new[] { stock.m_SolEmItem };

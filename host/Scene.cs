@@ -62,7 +62,7 @@ public static partial class Scene
         { "ServerBuffActivity.m_Item", 3 }, { "MailPanel.Icons", 15 }, { "MailController.buttons", 1 },
         { "HeroSoulEquipmentStock.m_PageSwitchBtn", 5 },
         { "HeroEquipmentStock.m_EqBtn", 8 }, { "PaperDollPanel.m_AnimSelectsArrow", 2 }, { "PaperDollPanel.m_ItemListObj", 11 },
-        { "SpriteNumber.m_Number", 1 },
+        { "SpriteNumber.m_Number", 1 }, { "EarnEquipment.m_Item", 5 },
     };
 
     // The scene's tagged way points that MovePath was set up from: name, tag, count.
