@@ -17,7 +17,7 @@ public static partial class Scene
         typeof(EquipmentForm), typeof(SoulEquipmentForm), typeof(PetForm), typeof(PaperDollForm),
         typeof(MovePath), typeof(FloatTextPanel), typeof(SprayCGValue), typeof(LevelSceneBG),
         typeof(LevelBakemono), typeof(UI_Control), typeof(PXHUD), typeof(NewAtvice), typeof(NewMail),
-        typeof(StoryControl), typeof(TeachTask), typeof(WoolControl), typeof(CameraShake),
+        typeof(StoryControl), typeof(TeachTask), typeof(WoolControl),
         typeof(HeroCharacter), typeof(EquipmentEran), typeof(PetEary), typeof(MjGameControl), typeof(PxTapGameControl),
     };
 
@@ -92,10 +92,16 @@ public static partial class Scene
         game.m_BossBirthPos[0].transform.position = new Vector3(6f, 10f, 0f);
         game.m_BossBirthPos[1].transform.position = new Vector3(-6f, 12f, 0f);
         game.m_BossExitPos.transform.position = new Vector3(-8f, 10f, 0f);
+        // The shake moves the sheep camera.
+        game.m_SheepCamera.gameObject.AddComponent<CameraShake>();
         game.m_HpbarAlphaCurve = new AnimationCurve(new Keyframe(0f, 0f), new Keyframe(1f, 1f));
         game.m_Clontrol.m_BakemonoHPUI.AddComponent<UIWidget>();
         // The intro's background sprite.
         game.m_NewAccountStory.gameObject.AddComponent<UISprite>();
+        // The load progress, its text and bar, sit in the panel that Hide closes.
+        Loading loading = (Loading)s_One[typeof(Loading)];
+        loading.m_ProgressTxt.transform.SetParent(loading.m_LoadingPanel.transform, false);
+        loading.m_ProgressBar.transform.SetParent(loading.m_LoadingPanel.transform, false);
         FloatTextPanel floats = (FloatTextPanel)s_One[typeof(FloatTextPanel)];
         floats.m_MaxCount = 20;
         floats.m_TextObj.AddComponent<UILabel>();
