@@ -77,14 +77,16 @@ public static partial class Scene
         GameObject go = Button(Child(page, setting + "Toggle"));
         UIToggle toggle = go.AddComponent<UIToggle>();
         UILabel label = Child(go, "Label").AddComponent<UILabel>();
+        // SettingData.story true skips the stories: its tick shows the stories on.
+        bool flip = setting == "story";
         EventDelegate.Callback show = () =>
         {
-            toggle.value = (bool)field.GetValue(SettingData.instance);
+            toggle.value = (bool)field.GetValue(SettingData.instance) != flip;
             label.text = setting + (toggle.value ? " on" : " off");
         };
         go.AddComponent<UIButton>().onClick.Add(new EventDelegate(() =>
         {
-            field.SetValue(SettingData.instance, !toggle.value);
+            field.SetValue(SettingData.instance, !toggle.value != flip);
             show();
         }));
         return show;

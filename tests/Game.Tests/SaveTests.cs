@@ -71,8 +71,8 @@ namespace Game.Tests
             {
                 string before = game.Play(OpenSettings + "click storyToggle\nshow storyToggle", Tutorial.Day4Evening);
                 string after = game.Play(OpenSettings + "show storyToggle", Tutorial.Day4Evening);
-                Assert.Contains("storyToggle/Label: story on", before);
-                Assert.Contains("storyToggle/Label: story on", after);
+                Assert.Contains("storyToggle/Label: story off", before);
+                Assert.Contains("storyToggle/Label: story off", after);
             }
         }
 

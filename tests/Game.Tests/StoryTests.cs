@@ -38,9 +38,9 @@ namespace Game.Tests
             {
                 string played = on.Play(Tutorial.ClosePopups + "click m_SettingBtn\nshow storyToggle\n" + timeout, clock: Tutorial.Day4Evening);
                 string skipped = off.Play(Tutorial.ClosePopups + "click m_SettingBtn\nclick storyToggle\nshow storyToggle\n" + timeout, clock: Tutorial.Day4Evening);
-                Assert.Contains("storyToggle/Label: story off", played);
+                Assert.Contains("storyToggle/Label: story on", played);
                 Assert.Contains("StoryControl/m_DialogTxt: Story04", played);
-                Assert.Contains("storyToggle/Label: story on", skipped);
+                Assert.Contains("storyToggle/Label: story off", skipped);
                 Assert.DoesNotContain("StoryControl/", skipped);
             }
         }
