@@ -80,6 +80,8 @@ public static partial class Scene
         guilds.createButton.AddComponent<OpenPanelButton>().m_Panel = guilds.createPanel;
         guilds.createName.onSubmit.Add(new EventDelegate(guilds, "OnCreateSubmit"));
         guilds.search.onSubmit.Add(new EventDelegate(guilds, "OnSearchSubmit"));
+        guilds.createName.onChange.Add(new EventDelegate(guilds, "OnCreateChange"));
+        guilds.search.onChange.Add(new EventDelegate(guilds, "OnSearchChange"));
         guilds.cxlJoinButton.AddComponent<UIButton>().onClick.Add(new EventDelegate(guilds, "CxlJoin"));
         guilds.button.joinButton.AddComponent<UIButton>().onClick.Add(new EventDelegate(guilds.button, "ApplytoJoin"));
         Button(guilds.button.gameObject).AddComponent<UIButton>().onClick.Add(new EventDelegate(guilds.button, "ShowDetails"));
@@ -99,6 +101,7 @@ public static partial class Scene
         chat.textList.gameObject.AddComponent<UILabel>();
         chat.myInput.gameObject.AddComponent<BoxCollider>();
         chat.myInput.onSubmit.Add(new EventDelegate(chat, "OnInputSubmit"));
+        chat.myInput.onChange.Add(new EventDelegate(chat, "OnInputChange"));
 
         // Profile (the HUD's picture opens it), its account panel, and the friend panel's invite.
         PXHUD hud = (PXHUD)One(typeof(PXHUD));

@@ -1,4 +1,4 @@
-// Stand-in for NGUI's UIInput: keeps its value, shows it on its label and runs onSubmit.
+// Stand-in for NGUI's UIInput: keeps its value, shows it on its label, runs onChange when it changes and onSubmit.
 using System.Collections.Generic;
 using UnityEngine;
 
@@ -6,6 +6,7 @@ public class UIInput : Behaviour
 {
 	UILabel m_Label;
 	public List<EventDelegate> onSubmit = new List<EventDelegate>();
+	public List<EventDelegate> onChange = new List<EventDelegate>();
 	public bool isSelected;
 
 	string m_Value = "";
@@ -32,8 +33,10 @@ public class UIInput : Behaviour
 		get { return m_Value; }
 		set
 		{
+			bool changed = m_Value != (value ?? "");
 			m_Value = value ?? "";
 			label.text = m_Value;
+			if (changed) EventDelegate.Execute(onChange);
 		}
 	}
 

@@ -69,16 +69,18 @@ namespace Game.Tests
             using (GameRun game = new GameRun())
             {
                 string output = game.Play(GameRun.PastIntro + GameRun.CollectMail + EnterRank + "click m_GuildBtn\nwait 1\ntype search knights\nwait 1\nshow GuildListPanel\n"
-                    + "click createButton\ntype createName Fleece Guard\nwait 1\nshow PXHUD/m_GemValue0\ntype myInput Hello flock\nwait 1", Monday);
+                    + "click createButton\ntype createName Fleece Guard Brotherhood of the Hills\nwait 1\nshow PXHUD/m_GemValue0\n"
+                    + "type myInput Hello flock!" + GameRun.Repeat(" baa", 47) + "\nwait 1", Monday);
                 Assert.Contains("button/guildName: Woolly Knights", output);
                 Assert.DoesNotContain("Fluff Brigade", output);
                 Assert.Contains("PXHUD/m_GemValue0: 50", output);
                 // Back later: the guild window shows the player's guild and the line from the server.
                 output = game.Play("wait 3\nclick m_GuildBtn\nwait 1\nshow GuildPanel", Monday);
-                Assert.Contains("GuildPanel/guildName: Fleece Guard", output);
+                // The 37-character name was cut to 20, the 200-character line to 140.
+                Assert.Contains("GuildPanel/guildName: Fleece Guard Brother\n", output);
                 Assert.Contains("GuildPanel/guildMaster: Shepherd", output);
                 Assert.Contains("GuildPanel/member/role: master", output);
-                Assert.Contains("Shepherd: Hello flock", output);
+                Assert.Matches(@"(?m)Shepherd: Hello flock!( baa){32}(\\n|$)", output);
             }
         }
 
