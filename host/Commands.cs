@@ -89,9 +89,12 @@ public static class Commands
         }
     }
 
-    /// <summary>A GameObject by name or by the end of its path, an active one first.</summary>
+    /// <summary>A GameObject by name or by the end of its path, an active one first; "name#n" the n-th active one so named.</summary>
     public static GameObject Find(string name)
     {
+        string[] nth = name.Split('#');
+        int n = nth.Length > 1 ? int.Parse(nth[1]) : 1;
+        name = nth[0];
         GameObject inactive = null;
         foreach (GameObject root in EngineLoop.Roots)
         {
@@ -101,12 +104,12 @@ public static class Commands
                 string path = Path(t);
                 if (t.name == name || path == name || path.EndsWith("/" + name))
                 {
-                    if (t.gameObject.activeInHierarchy) { return t.gameObject; }
+                    if (t.gameObject.activeInHierarchy && --n == 0) { return t.gameObject; }
                     if (inactive == null) { inactive = t.gameObject; }
                 }
             }
         }
-        return inactive;
+        return nth.Length > 1 ? null : inactive;
     }
 
     static GameObject Need(string name)
