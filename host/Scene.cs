@@ -17,7 +17,7 @@ public static partial class Scene
         typeof(EquipmentForm), typeof(SoulEquipmentForm), typeof(PetForm), typeof(PaperDollForm),
         typeof(MovePath), typeof(FloatTextPanel), typeof(SprayCGValue), typeof(LevelSceneBG),
         typeof(LevelBakemono), typeof(UI_Control), typeof(PXHUD), typeof(NewAtvice), typeof(NewMail),
-        typeof(StoryControl), typeof(TeachTask), typeof(WoolControl), typeof(CameraShake),
+        typeof(StoryControl), typeof(TeachTask), typeof(WoolControl),
         typeof(HeroCharacter), typeof(EquipmentEran), typeof(PetEary), typeof(MjGameControl), typeof(PxTapGameControl),
     };
 
@@ -62,7 +62,7 @@ public static partial class Scene
         { "ServerBuffActivity.m_Item", 3 }, { "MailPanel.Icons", 15 }, { "MailController.buttons", 1 },
         { "HeroSoulEquipmentStock.m_PageSwitchBtn", 5 },
         { "HeroEquipmentStock.m_EqBtn", 8 }, { "PaperDollPanel.m_AnimSelectsArrow", 2 }, { "PaperDollPanel.m_ItemListObj", 11 },
-        { "SpriteNumber.m_Number", 1 },
+        { "SpriteNumber.m_Number", 1 }, { "EarnEquipment.m_Item", 5 },
     };
 
     // The scene's tagged way points that MovePath was set up from: name, tag, count.
@@ -92,14 +92,24 @@ public static partial class Scene
         game.m_BossBirthPos[0].transform.position = new Vector3(6f, 10f, 0f);
         game.m_BossBirthPos[1].transform.position = new Vector3(-6f, 12f, 0f);
         game.m_BossExitPos.transform.position = new Vector3(-8f, 10f, 0f);
+        // The shake moves the sheep camera.
+        game.m_SheepCamera.gameObject.AddComponent<CameraShake>();
         game.m_HpbarAlphaCurve = new AnimationCurve(new Keyframe(0f, 0f), new Keyframe(1f, 1f));
         game.m_Clontrol.m_BakemonoHPUI.AddComponent<UIWidget>();
         // The intro's background sprite.
         game.m_NewAccountStory.gameObject.AddComponent<UISprite>();
+        // The load progress, its text and bar, sit in the panel that Hide closes.
+        Loading loading = (Loading)s_One[typeof(Loading)];
+        loading.m_ProgressTxt.transform.SetParent(loading.m_LoadingPanel.transform, false);
+        loading.m_ProgressBar.transform.SetParent(loading.m_LoadingPanel.transform, false);
         FloatTextPanel floats = (FloatTextPanel)s_One[typeof(FloatTextPanel)];
         floats.m_MaxCount = 20;
         floats.m_TextObj.AddComponent<UILabel>();
         floats.m_TextObj.AddComponent<FloatText>();
+        // The one tooltip a hold shows (a skill, a check-in day, a soul item), its label hidden till then.
+        UITooltip tip = new GameObject("Tooltip").AddComponent<UITooltip>();
+        tip.text = Child(tip.gameObject, "TooltipLabel").AddComponent<UILabel>();
+        tip.text.gameObject.SetActive(false);
         // The boss panels share one parent, which the game opens and closes.
         GameObject bosses = new GameObject("BossPanel");
         bosses.SetActive(false);
