@@ -3,7 +3,5 @@ using System;
 
 public class OfferwallButton
 {
-	static Action<int> m_GemCallback;
-
-	public static void SetGemCallback(Action<int> callback) { m_GemCallback = callback; }
+	public static void SetGemCallback(Action<int> callback) { }
 }

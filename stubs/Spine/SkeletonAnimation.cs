@@ -1,17 +1,12 @@
-// Stand-in for Spine's Unity runtime: plays nothing, keeps the animation and colour asked for.
+// Stand-in for Spine's Unity runtime: plays nothing, keeps the animation asked for.
 using UnityEngine;
 using Spine.Unity;
 
 namespace Spine
 {
-	// Views of a SkeletonAnimation's own fields, so a cloned component shares nothing.
 	public class Skeleton
 	{
-		SkeletonAnimation m_Owner;
-
-		internal Skeleton(SkeletonAnimation owner) { m_Owner = owner; }
-
-		public void SetColor(Color color) { m_Owner.m_Color = color; }
+		public void SetColor(Color color) { }
 	}
 
 	public class AnimationState
@@ -45,9 +40,8 @@ namespace Spine.Unity
 	{
 		public bool loop;
 		public string AnimationName;
-		public Color m_Color = Color.white;
 
-		public Skeleton skeleton { get { return new Skeleton(this); } }
+		public Skeleton skeleton { get { return new Skeleton(); } }
 		public AnimationState AnimationState { get { return new AnimationState(AnimationName); } }
 	}
 

@@ -34,12 +34,6 @@ namespace UnityEngine
 		public WaitWhile(Func<bool> predicate) { m_Predicate = predicate; }
 		public override bool keepWaiting { get { return m_Predicate(); } }
 	}
-	public sealed class WaitUntil : CustomYieldInstruction
-	{
-		Func<bool> m_Predicate;
-		public WaitUntil(Func<bool> predicate) { m_Predicate = predicate; }
-		public override bool keepWaiting { get { return !m_Predicate(); } }
-	}
 	public sealed class WaitForSecondsRealtime : CustomYieldInstruction
 	{
 		float m_Until;

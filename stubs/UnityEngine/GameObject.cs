@@ -49,7 +49,6 @@ namespace UnityEngine
 		public T GetComponent<T>() { return (T)(object)GetComponent(typeof(T)); }
 		public Component GetComponent(Type type) { return m_Components.FirstOrDefault(c => type.IsInstanceOfType(c) && !c.m_Destroyed); }
 		public T[] GetComponents<T>() { return m_Components.Where(c => c is T && !c.m_Destroyed).Cast<T>().ToArray(); }
-		public Component[] GetComponents(Type type) { return m_Components.Where(c => type.IsInstanceOfType(c) && !c.m_Destroyed).ToArray(); }
 
 		IEnumerable<GameObject> Below(bool includeInactive)
 		{
@@ -58,17 +57,9 @@ namespace UnityEngine
 			foreach (Transform child in m_Transform.m_Children.ToArray())
 				foreach (GameObject g in child.m_GameObject.Below(includeInactive)) yield return g;
 		}
-		IEnumerable<GameObject> Above()
-		{
-			for (Transform t = m_Transform; t != null; t = t.m_Parent) yield return t.m_GameObject;
-		}
-		public T GetComponentInChildren<T>() { return GetComponentInChildren<T>(false); }
 		public T GetComponentInChildren<T>(bool includeInactive) { return GetComponentsInChildren<T>(includeInactive).FirstOrDefault(); }
-		public Component GetComponentInChildren(Type type) { return GetComponentsInChildren(type, false).FirstOrDefault(); }
 		public T[] GetComponentsInChildren<T>() { return GetComponentsInChildren<T>(false); }
 		public T[] GetComponentsInChildren<T>(bool includeInactive) { return Below(includeInactive).SelectMany(g => g.GetComponents<T>()).ToArray(); }
-		public Component[] GetComponentsInChildren(Type type, bool includeInactive) { return Below(includeInactive).SelectMany(g => g.GetComponents(type)).ToArray(); }
-		public T GetComponentInParent<T>() { return Above().Where(g => g.activeInHierarchy).SelectMany(g => g.GetComponents<T>()).FirstOrDefault(); }
 
 		public void SendMessage(string methodName) { SendMessage(methodName, null, SendMessageOptions.RequireReceiver); }
 		public void SendMessage(string methodName, object value) { SendMessage(methodName, value, SendMessageOptions.RequireReceiver); }

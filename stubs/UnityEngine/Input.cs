@@ -19,11 +19,9 @@ namespace UnityEngine
 
 		public static int touchCount { get { return s_Touches.Length; } }
 		public static Touch[] touches { get { return (Touch[])s_Touches.Clone(); } }
-		public static Touch GetTouch(int index) { return s_Touches[index]; }
 		public static Vector3 mousePosition { get { return s_Mouse; } }
 		public static bool GetMouseButton(int button) { return button == 0 && s_Held; }
 		public static bool GetMouseButtonDown(int button) { return button == 0 && s_Down; }
-		public static bool GetMouseButtonUp(int button) { return button == 0 && s_Up; }
 	}
 
 	public static class Screen
@@ -64,7 +62,6 @@ namespace UnityEngine
 	public class Camera : Behaviour
 	{
 		public float orthographicSize = 5f;
-		public bool orthographic = true;
 
 		public static Camera main
 		{
@@ -86,7 +83,6 @@ namespace UnityEngine
 			Vector3 c = transform.position;
 			return new Vector3((p.x - c.x) / Unit + Screen.width / 2f, (p.y - c.y) / Unit + Screen.height / 2f, p.z - c.z);
 		}
-		public Vector3 ViewportToWorldPoint(Vector3 p) { return ScreenToWorldPoint(new Vector3(p.x * Screen.width, p.y * Screen.height, p.z)); }
 		public Ray ScreenPointToRay(Vector3 p) { return new Ray(ScreenToWorldPoint(new Vector3(p.x, p.y, 0)), Vector3.forward); }
 	}
 

@@ -58,8 +58,6 @@ namespace UnityEngine
 		internal static Component Add(GameObject go, Type type, bool fill)
 		{
 			if (type == typeof(Transform) || type.IsAbstract) throw new ArgumentException("Can't add component of type " + type.Name);
-			foreach (RequireComponent r in type.GetCustomAttributes(typeof(RequireComponent), true))
-				if (go.GetComponent(r.m_Type) == null) Add(go, r.m_Type, true);
 			var c = (Component)Activator.CreateInstance(type, true);
 			c.m_GameObject = go;
 			go.m_Components.Add(c);

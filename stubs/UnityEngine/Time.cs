@@ -9,7 +9,6 @@ namespace UnityEngine
 		public static float timeScale { get { return s_TimeScale; } set { s_TimeScale = value; } }
 		public static float deltaTime { get; internal set; }
 		public static float unscaledDeltaTime { get { return Step; } }
-		public static float fixedDeltaTime { get { return Step; } }
 		public static float time { get; internal set; }
 		public static float unscaledTime { get; internal set; }
 		public static float realtimeSinceStartup { get { return unscaledTime; } }
