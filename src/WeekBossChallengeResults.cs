@@ -322,6 +322,9 @@ private void OnBuyCP(string err, string message)
             m_CPExp.value = tmp["cpxp"].AsFloat / tmp["cpnext"].AsFloat;
             NguiUtil.SetText(m_CPLvTxt, "Lv." + m_CPMax);
             m_CPValueTxt.text = m_CP + " / " + m_CPMax;
+            // The boss tabs share these points.
+            PxTapGameControl.instance.m_WeekBossUI.SetCP(tmp);
+            PxTapGameControl.instance.m_ActivityBossUI.SetCP(tmp);
         }
 
 }

@@ -96,7 +96,7 @@ public class WeekBossPanel : MonoBehaviour {
 		}
 	}
 
-	void SetCP(JSONNode i_CPInfo) {
+	public void SetCP(JSONNode i_CPInfo) {
 		m_CP = i_CPInfo["cp"].AsInt;
 		m_CPMax = i_CPInfo["cpmax"].AsInt;
 		m_CPTxt.text = m_CP + " / " + m_CPMax;
@@ -126,38 +126,10 @@ public class WeekBossPanel : MonoBehaviour {
 	}
 
 	/// <summary>
-	/// Offers to fill the challenge points for m_PayGem gems.
+	/// Offers to fill the challenge points for m_PayGem gems: the results window's offer, which
+	/// sets the points here too.
 	/// </summary>
 	public void TipBuyCPItem() {
-		ConfirmationWindow.Create(TextLocalization.Language.text("cohtap809").Replace("[CP]", m_CPMax.ToString()),
-			new ItemCost(InGameCurrency.gem, m_PayGem), OnBuyCPItem);
-	}
-
-	void OnBuyCPItem(bool i_Yes) {
-		if (!i_Yes)
-			return;
-		if (!PXSave.canAfford(new ItemCost(InGameCurrency.gem, m_PayGem))) {
-			TextEffect.Notice(TextLocalization.Language.text("cannotAffordGem"));
-			return;
-		}
-		Loading.WaitShow();
-		GameServer.itemQuery(new ItemQuery(ItemAction.buy, "cpup", 1), (err, message) => {
-			if (err != null) {
-				Loading.Hide();
-				TextEffect.Notice(TextLocalization.Language.text("reportFail"));
-				return;
-			}
-			GameServer.weeklyBossQuery(new WeeklyBossQuery(WeeklyBossAction.cpup, null, 1), OnBuyCP);
-		});
-	}
-
-	void OnBuyCP(string err, string message) {
-		Loading.Hide();
-		if (err != null) {
-			TextEffect.Notice(TextLocalization.Language.text("reportFail"));
-			return;
-		}
-		PXSave.pay(new ItemCost(InGameCurrency.gem, m_PayGem));
-		SetCP(JSONNode.Parse(message)["info"]["cpInfo"]);
+		PxTapGameControl.instance.m_WeekBossResultsUI.TipBuyCPItem();
 	}
 }
