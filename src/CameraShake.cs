@@ -7,7 +7,7 @@ using System.Collections;
 /// </summary>
 public class CameraShake : MonoBehaviour {
 
-	static CameraShake s_Instance;
+	static CameraShake instance;
 
 	/// <summary>
 	/// Length of one shake in seconds.
@@ -17,14 +17,14 @@ public class CameraShake : MonoBehaviour {
 	Vector3 m_Offset;
 
 	void Awake() {
-		s_Instance = this;
+		instance = this;
 	}
 
 	public static void shake(Vector3 i_Strength, Vector3 i_Velocity) {
-		s_Instance.StopAllCoroutines();
-		s_Instance.transform.localPosition -= s_Instance.m_Offset;
-		s_Instance.m_Offset = Vector3.zero;
-		s_Instance.StartCoroutine(s_Instance.Shake(i_Strength, i_Velocity));
+		instance.StopAllCoroutines();
+		instance.transform.localPosition -= instance.m_Offset;
+		instance.m_Offset = Vector3.zero;
+		instance.StartCoroutine(instance.Shake(i_Strength, i_Velocity));
 	}
 
 	IEnumerator Shake(Vector3 i_Strength, Vector3 i_Velocity) {

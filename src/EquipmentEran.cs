@@ -6,7 +6,7 @@ using UnityEngine;
 /// </summary>
 public class EquipmentEran : MonoBehaviour {
 
-	static EquipmentEran s_Instance;
+	static EquipmentEran instance;
 
 	public GameObject m_Panel;
 	public UITexture m_Icon;
@@ -15,7 +15,7 @@ public class EquipmentEran : MonoBehaviour {
 	public GameObject m_CloseBtn;
 
 	void Awake() {
-		s_Instance = this;
+		instance = this;
 	}
 
 	void Start() {
@@ -23,7 +23,7 @@ public class EquipmentEran : MonoBehaviour {
 	}
 
 	public static void ShowEM(string i_SolName) {
-		s_Instance.Show(i_SolName);
+		instance.Show(i_SolName);
 	}
 
 	void Show(string i_SolName) {

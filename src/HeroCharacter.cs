@@ -6,12 +6,12 @@ using UnityEngine;
 /// </summary>
 public class HeroCharacter : MonoBehaviour {
 
-	static HeroCharacter s_Instance;
+	static HeroCharacter instance;
 
 	public GameObject[] m_Hero;
 
 	void Awake() {
-		s_Instance = this;
+		instance = this;
 	}
 
 	/// <summary>
@@ -19,8 +19,8 @@ public class HeroCharacter : MonoBehaviour {
 	/// </summary>
 	public static void ChangeHero() {
 		int _hero = PxTapGameControl.instance.m_Character;
-		for (int i = 0; i < s_Instance.m_Hero.Length; i++) {
-			s_Instance.m_Hero[i].SetActive(i == _hero);
+		for (int i = 0; i < instance.m_Hero.Length; i++) {
+			instance.m_Hero[i].SetActive(i == _hero);
 		}
 		foreach (HeroSkill _skill in PxTapGameControl.instance.m_Clontrol.m_HeroSkill) {
 			_skill.SetSkillIcon(_hero);

@@ -5,7 +5,7 @@ using UnityEngine;
 /// </summary>
 public class PetEary : MonoBehaviour {
 
-	static PetEary s_Instance;
+	static PetEary instance;
 
 	public GameObject m_Panel;
 	public UILabel m_NameTxt;
@@ -13,7 +13,7 @@ public class PetEary : MonoBehaviour {
 	public GameObject m_CloseBtn;
 
 	void Awake() {
-		s_Instance = this;
+		instance = this;
 	}
 
 	void Start() {
@@ -25,8 +25,8 @@ public class PetEary : MonoBehaviour {
 	/// </summary>
 	public static void ShowEnhancement(int i_Pet) {
 		DarkTonic.MasterAudio.MasterAudio.PlaySoundAndForget("Get");
-		s_Instance.m_NameTxt.text = TextLocalization.Language.text(PetForm.GetName(i_Pet));
-		s_Instance.m_CountTxt.text = "+" + PetForm.instance.m_StrengthenCount[i_Pet];
-		s_Instance.m_Panel.SetActive(true);
+		instance.m_NameTxt.text = TextLocalization.Language.text(PetForm.GetName(i_Pet));
+		instance.m_CountTxt.text = "+" + PetForm.instance.m_StrengthenCount[i_Pet];
+		instance.m_Panel.SetActive(true);
 	}
 }

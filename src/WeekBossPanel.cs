@@ -18,7 +18,7 @@ public class WeekBossPanel : MonoBehaviour {
 		public double BossHP;
 	}
 
-	static readonly string[] s_Rank = { "N", "R", "SR", "SSR", "UR", "LG" };
+	static readonly string[] m_Rank = { "N", "R", "SR", "SSR", "UR", "LG" };
 
 	public GameObject m_Panel;
 	/// <summary>
@@ -106,7 +106,7 @@ public class WeekBossPanel : MonoBehaviour {
 	/// The server item holding the HP left of boss i_Idx.
 	/// </summary>
 	string HPItem(int i_Idx) {
-		return Kind + s_Rank[Mathf.Min(i_Idx, s_Rank.Length - 1)] + "HP";
+		return Kind + m_Rank[Mathf.Min(i_Idx, m_Rank.Length - 1)] + "HP";
 	}
 
 	/// <summary>

@@ -1,6 +1,5 @@
 using System;
-using System.Collections.Generic;
-using System.Text.Json;
+using SimpleJSON;
 using UnityEngine;
 
 namespace TextLocalization
@@ -15,7 +14,7 @@ namespace TextLocalization
 		public const string DefaultLanguage = "en";
 
 		private static string m_Loaded;
-		private static Dictionary<string, string> m_Texts;
+		private static JSONNode m_Texts;
 
 		/// <summary>
 		/// The text for key in the current language, or the key itself when there is none.
@@ -29,12 +28,10 @@ namespace TextLocalization
 				// A language without its own file falls back to the default one.
 				TextAsset asset = Resources.Load<TextAsset>("Language/" + lang);
 				if (asset == null) { asset = Resources.Load<TextAsset>("Language/" + DefaultLanguage); }
-				m_Texts = asset == null ? new Dictionary<string, string>()
-					: JsonSerializer.Deserialize<Dictionary<string, string>>(asset.text);
+				m_Texts = asset == null ? new JSONClass() : JSONNode.Parse(asset.text);
 				m_Loaded = lang;
 			}
-			string value;
-			return key != null && m_Texts.TryGetValue(key, out value) ? value : key;
+			return key == null || m_Texts[key] == null ? key : (string)m_Texts[key];
 		}
 
 		/// <summary>
