@@ -25,7 +25,7 @@ public GameObject m_ContinueBtn;
 public GameObject m_BackBtn;
 
 public int m_CP;
-private int m_CPMax;
+public int m_CPMax;
 
 public int m_UseCP;
 

@@ -126,10 +126,11 @@ public class WeekBossPanel : MonoBehaviour {
 	}
 
 	/// <summary>
-	/// Offers to fill the challenge points for m_PayGem gems: the results window's offer, which
-	/// sets the points here too.
+	/// Offers to fill the challenge points to this panel's maximum for m_PayGem gems: the results
+	/// window's offer, which sets the points here too.
 	/// </summary>
 	public void TipBuyCPItem() {
+		PxTapGameControl.instance.m_WeekBossResultsUI.m_CPMax = m_CPMax;
 		PxTapGameControl.instance.m_WeekBossResultsUI.TipBuyCPItem();
 	}
 }

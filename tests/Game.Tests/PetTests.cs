@@ -44,9 +44,9 @@ namespace Game.Tests
                 {
                     Assert.InRange(Coins(coins[i]) - Coins(coins[i + 1]) - Coins(prices[i]), -10, 10);
                 }
-                Assert.Equal(1, Number(output, "SummonPetField/m_Item0/m_LvTxt", 0));
-                Assert.Equal(11, Number(output, "SummonPetField/m_Item0/m_LvTxt", 1));
-                Assert.True(Number(output, "SummonPetField/m_Item0/m_LvTxt", 3) > 12, output);
+                Assert.Equal(1, GameRun.Number(output, "SummonPetField/m_Item0/m_LvTxt", 0));
+                Assert.Equal(11, GameRun.Number(output, "SummonPetField/m_Item0/m_LvTxt", 1));
+                Assert.True(GameRun.Number(output, "SummonPetField/m_Item0/m_LvTxt", 3) > 12, output);
                 Assert.Equal("cannotAfford", Regex.Matches(output, @"m_Item0/m_Btn/m_BtnText: (.*)")[3].Groups[1].Value);
             }
         }
