@@ -44,7 +44,7 @@ public class GotoRank : MonoBehaviour
 		else if (mint >= StringTimeToIntTime(TextLocalization.Language.text("rank02")) &&
 			tint >= (24 * (StringTimeToIntTime(TextLocalization.Language.text("rank02")) - 1)) + int.Parse(TextLocalization.Language.text("rank02hour")) &&
 			mint <= StringTimeToIntTime(TextLocalization.Language.text("rank02end")) &&
-			tint < (24 * StringTimeToIntTime(TextLocalization.Language.text("rank02end"))) + int.Parse(TextLocalization.Language.text("rank02hourend")))
+			tint < (24 * (StringTimeToIntTime(TextLocalization.Language.text("rank02end")) - 1)) + int.Parse(TextLocalization.Language.text("rank02hourend")))
 		{
 			s = "[005F30FF]" + TextLocalization.Language.text("rank02txt") + "[-]";
 			Type = Item.Wednesday;
