@@ -136,13 +136,11 @@ public class HeroAllSkill : MonoBehaviour
 			case 3:
 				if ((int)HeroForm.instance.m_ChangeBuffSkillLevel > 0)
 				{
-					// In cases 3 to 5 the bonus part is not scaled by 100, and the no-bonus form
-					// uses a different base constant from the other two forms.
-					_str = TextLocalization.Language.text("cohtap010") + Mathf.Floor(((HeroSkillForm.GetSkillLv(i_SkillNumber) * HeroSkillForm.GetSkillFunction(i_SkillNumber) * 100) + 14) * HeroSkillForm.instance.m_HeroAddition[i_SkillNumber]) + "([0044FF]+" + Mathf.Floor((((int)EquipmentForm.instance.m_SkillPoints[i_SkillNumber] + (int)EquipmentForm.instance.m_AllSkillPoints + (int)HeroForm.instance.m_ChangeBuffSkillLevel) * HeroSkillForm.GetSkillFunction(i_SkillNumber)) * HeroSkillForm.instance.m_HeroAddition[i_SkillNumber]) + "[-])" + TextLocalization.Language.text("cohtap011");
+					_str = TextLocalization.Language.text("cohtap010") + Mathf.Floor(((HeroSkillForm.GetSkillLv(i_SkillNumber) * HeroSkillForm.GetSkillFunction(i_SkillNumber)) + 100) * HeroSkillForm.instance.m_HeroAddition[i_SkillNumber]) + "([0044FF]+" + Mathf.Floor((((int)EquipmentForm.instance.m_SkillPoints[i_SkillNumber] + (int)EquipmentForm.instance.m_AllSkillPoints + (int)HeroForm.instance.m_ChangeBuffSkillLevel) * HeroSkillForm.GetSkillFunction(i_SkillNumber)) * HeroSkillForm.instance.m_HeroAddition[i_SkillNumber]) + "[-])" + TextLocalization.Language.text("cohtap011");
 				}
 				else if ((int)EquipmentForm.instance.m_SkillPoints[i_SkillNumber] > 0 || (int)EquipmentForm.instance.m_AllSkillPoints > 0)
 				{
-					_str = TextLocalization.Language.text("cohtap010") + Mathf.Floor(((HeroSkillForm.GetSkillLv(i_SkillNumber) * HeroSkillForm.GetSkillFunction(i_SkillNumber) * 100) + 14) * HeroSkillForm.instance.m_HeroAddition[i_SkillNumber]) + "(+" + Mathf.Floor((((int)EquipmentForm.instance.m_SkillPoints[i_SkillNumber] + (int)EquipmentForm.instance.m_AllSkillPoints + (int)HeroForm.instance.m_ChangeBuffSkillLevel) * HeroSkillForm.GetSkillFunction(i_SkillNumber)) * HeroSkillForm.instance.m_HeroAddition[i_SkillNumber]) + ")" + TextLocalization.Language.text("cohtap011");
+					_str = TextLocalization.Language.text("cohtap010") + Mathf.Floor(((HeroSkillForm.GetSkillLv(i_SkillNumber) * HeroSkillForm.GetSkillFunction(i_SkillNumber)) + 100) * HeroSkillForm.instance.m_HeroAddition[i_SkillNumber]) + "(+" + Mathf.Floor((((int)EquipmentForm.instance.m_SkillPoints[i_SkillNumber] + (int)EquipmentForm.instance.m_AllSkillPoints + (int)HeroForm.instance.m_ChangeBuffSkillLevel) * HeroSkillForm.GetSkillFunction(i_SkillNumber)) * HeroSkillForm.instance.m_HeroAddition[i_SkillNumber]) + ")" + TextLocalization.Language.text("cohtap011");
 				}
 				else
 				{
@@ -153,11 +151,11 @@ public class HeroAllSkill : MonoBehaviour
 			case 4:
 				if ((int)HeroForm.instance.m_ChangeBuffSkillLevel > 0)
 				{
-					_str = TextLocalization.Language.text("cohtap013") + Mathf.Floor(((HeroSkillForm.GetSkillLv(i_SkillNumber) * HeroSkillForm.GetSkillFunction(i_SkillNumber) * 100) + 14) * HeroSkillForm.instance.m_HeroAddition[i_SkillNumber]) + "([0044FF]+" + Mathf.Floor((((int)EquipmentForm.instance.m_SkillPoints[i_SkillNumber] + (int)EquipmentForm.instance.m_AllSkillPoints + (int)HeroForm.instance.m_ChangeBuffSkillLevel) * HeroSkillForm.GetSkillFunction(i_SkillNumber)) * HeroSkillForm.instance.m_HeroAddition[i_SkillNumber]) + "[-])%";
+					_str = TextLocalization.Language.text("cohtap013") + Mathf.Floor(((HeroSkillForm.GetSkillLv(i_SkillNumber) * HeroSkillForm.GetSkillFunction(i_SkillNumber)) + 40) * HeroSkillForm.instance.m_HeroAddition[i_SkillNumber]) + "([0044FF]+" + Mathf.Floor((((int)EquipmentForm.instance.m_SkillPoints[i_SkillNumber] + (int)EquipmentForm.instance.m_AllSkillPoints + (int)HeroForm.instance.m_ChangeBuffSkillLevel) * HeroSkillForm.GetSkillFunction(i_SkillNumber)) * HeroSkillForm.instance.m_HeroAddition[i_SkillNumber]) + "[-])%";
 				}
 				else if ((int)EquipmentForm.instance.m_SkillPoints[i_SkillNumber] > 0 || (int)EquipmentForm.instance.m_AllSkillPoints > 0)
 				{
-					_str = TextLocalization.Language.text("cohtap013") + Mathf.Floor(((HeroSkillForm.GetSkillLv(i_SkillNumber) * HeroSkillForm.GetSkillFunction(i_SkillNumber) * 100) + 14) * HeroSkillForm.instance.m_HeroAddition[i_SkillNumber]) + "(+" + Mathf.Floor((((int)EquipmentForm.instance.m_SkillPoints[i_SkillNumber] + (int)EquipmentForm.instance.m_AllSkillPoints + (int)HeroForm.instance.m_ChangeBuffSkillLevel) * HeroSkillForm.GetSkillFunction(i_SkillNumber)) * HeroSkillForm.instance.m_HeroAddition[i_SkillNumber]) + ")%";
+					_str = TextLocalization.Language.text("cohtap013") + Mathf.Floor(((HeroSkillForm.GetSkillLv(i_SkillNumber) * HeroSkillForm.GetSkillFunction(i_SkillNumber)) + 40) * HeroSkillForm.instance.m_HeroAddition[i_SkillNumber]) + "(+" + Mathf.Floor((((int)EquipmentForm.instance.m_SkillPoints[i_SkillNumber] + (int)EquipmentForm.instance.m_AllSkillPoints + (int)HeroForm.instance.m_ChangeBuffSkillLevel) * HeroSkillForm.GetSkillFunction(i_SkillNumber)) * HeroSkillForm.instance.m_HeroAddition[i_SkillNumber]) + ")%";
 				}
 				else
 				{
@@ -167,15 +165,15 @@ public class HeroAllSkill : MonoBehaviour
 			case 5:
 				if ((int)HeroForm.instance.m_ChangeBuffSkillLevel > 0)
 				{
-					_str = TextLocalization.Language.text("cohtap015") + Mathf.Floor(((HeroSkillForm.GetSkillLv(i_SkillNumber) * HeroSkillForm.GetSkillFunction(i_SkillNumber) * 100) + 14) * HeroSkillForm.instance.m_HeroAddition[i_SkillNumber]) + "([0044FF]+" + Mathf.Floor((((int)EquipmentForm.instance.m_SkillPoints[i_SkillNumber] + (int)EquipmentForm.instance.m_AllSkillPoints + (int)HeroForm.instance.m_ChangeBuffSkillLevel) * HeroSkillForm.GetSkillFunction(i_SkillNumber)) * HeroSkillForm.instance.m_HeroAddition[i_SkillNumber]) + "[-])" + TextLocalization.Language.text("cohtap016");
+					_str = TextLocalization.Language.text("cohtap015") + Mathf.Floor(((HeroSkillForm.GetSkillLv(i_SkillNumber) * HeroSkillForm.GetSkillFunction(i_SkillNumber)) + 15) * HeroSkillForm.instance.m_HeroAddition[i_SkillNumber]) + "([0044FF]+" + Mathf.Floor((((int)EquipmentForm.instance.m_SkillPoints[i_SkillNumber] + (int)EquipmentForm.instance.m_AllSkillPoints + (int)HeroForm.instance.m_ChangeBuffSkillLevel) * HeroSkillForm.GetSkillFunction(i_SkillNumber)) * HeroSkillForm.instance.m_HeroAddition[i_SkillNumber]) + "[-])" + TextLocalization.Language.text("cohtap016");
 				}
 				else if ((int)EquipmentForm.instance.m_SkillPoints[i_SkillNumber] > 0 || (int)EquipmentForm.instance.m_AllSkillPoints > 0)
 				{
-					_str = TextLocalization.Language.text("cohtap015") + Mathf.Floor(((HeroSkillForm.GetSkillLv(i_SkillNumber) * HeroSkillForm.GetSkillFunction(i_SkillNumber) * 100) + 14) * HeroSkillForm.instance.m_HeroAddition[i_SkillNumber]) + "(+" + Mathf.Floor((((int)EquipmentForm.instance.m_SkillPoints[i_SkillNumber] + (int)EquipmentForm.instance.m_AllSkillPoints + (int)HeroForm.instance.m_ChangeBuffSkillLevel) * HeroSkillForm.GetSkillFunction(i_SkillNumber)) * HeroSkillForm.instance.m_HeroAddition[i_SkillNumber]) + ")" + TextLocalization.Language.text("cohtap016");
+					_str = TextLocalization.Language.text("cohtap015") + Mathf.Floor(((HeroSkillForm.GetSkillLv(i_SkillNumber) * HeroSkillForm.GetSkillFunction(i_SkillNumber)) + 15) * HeroSkillForm.instance.m_HeroAddition[i_SkillNumber]) + "(+" + Mathf.Floor((((int)EquipmentForm.instance.m_SkillPoints[i_SkillNumber] + (int)EquipmentForm.instance.m_AllSkillPoints + (int)HeroForm.instance.m_ChangeBuffSkillLevel) * HeroSkillForm.GetSkillFunction(i_SkillNumber)) * HeroSkillForm.instance.m_HeroAddition[i_SkillNumber]) + ")" + TextLocalization.Language.text("cohtap016");
 				}
 				else
 				{
-					_str = TextLocalization.Language.text("cohtap015") + Mathf.Floor(((HeroSkillForm.GetSkillLv(i_SkillNumber) * HeroSkillForm.GetSkillFunction(i_SkillNumber)) + 10) * HeroSkillForm.instance.m_HeroAddition[i_SkillNumber]) + TextLocalization.Language.text("cohtap016");
+					_str = TextLocalization.Language.text("cohtap015") + Mathf.Floor(((HeroSkillForm.GetSkillLv(i_SkillNumber) * HeroSkillForm.GetSkillFunction(i_SkillNumber)) + 15) * HeroSkillForm.instance.m_HeroAddition[i_SkillNumber]) + TextLocalization.Language.text("cohtap016");
 				}
 				break;
 		}
