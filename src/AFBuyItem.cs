@@ -37,8 +37,12 @@ public class AFBuyItem : MonoBehaviour {
 		return m_Next;
 	}
 
-	double Price(int i_AFNumber) {
+	double Price() {
 		return ArtifactForm.instance.GetAFHaveCount() + 1;
+	}
+
+	void OnEnable() {
+		SetSpendLabel();
 	}
 
 	public void SetSpendLabel() {
@@ -47,7 +51,7 @@ public class AFBuyItem : MonoBehaviour {
 			m_SpendLabel.text = TextLocalization.Language.text("maxlv");
 			return;
 		}
-		m_SpendLabel.text = Price(_af).ToString();
+		m_SpendLabel.text = Price().ToString();
 	}
 
 	void OnClick() {
@@ -55,7 +59,7 @@ public class AFBuyItem : MonoBehaviour {
 		int _af = NextAF();
 		if (_af < 0)
 			return;
-		if (!PXSave.canAfford(InGameCurrency.TransCrystal, Price(_af))) {
+		if (!PXSave.canAfford(InGameCurrency.TransCrystal, Price())) {
 			TextEffect.Notice(TextLocalization.Language.text("cannotAfford"));
 			return;
 		}
@@ -72,7 +76,7 @@ public class AFBuyItem : MonoBehaviour {
 			return;
 		}
 		int _af = m_Next;
-		double _price = Price(_af);
+		double _price = Price();
 		ArtifactForm _form = ArtifactForm.instance;
 		int _slot = _form.m_AFHaveCount;
 		_form.m_AFHave[_slot, 0] = _af.ToString();

@@ -16,6 +16,10 @@ public class CashItem : MonoBehaviour {
 		UIEventListener.Get(m_Btn).onClick = OnBuyClick;
 	}
 
+	void OnEnable() {
+		SetCashItem();
+	}
+
 	public void SetCashItem() {
 		m_PriceTxt.text = m_Gem.ToString("N0");
 	}
