@@ -1,3 +1,5 @@
+using System.IO;
+using System.Text.Json.Nodes;
 using Xunit;
 
 namespace Game.Tests
@@ -46,11 +48,17 @@ namespace Game.Tests
         {
             using (GameRun game = new GameRun())
             {
-                string output = game.Play(GameRun.PastIntro + GameRun.CollectMail
-                    + "click m_OtUIMenuBut\nclick OtherItemField/m_CashItem2/m_Btn\nclick m_YesBtn\nwait 2\nshow OtherItemField\n"
+                game.Play(GameRun.PastIntro + GameRun.CollectMail);
+                // A third cash item (server item 121) mailed to the player, first in the mailbox: used before gems are.
+                string state = Path.Combine(game.DataPath, "GameServer.json");
+                JsonNode server = JsonNode.Parse(File.ReadAllText(state));
+                server["mails"].AsArray().Insert(0, JsonNode.Parse("{\"mid\": 9, \"senderID\": 100000001, \"sender\": \"GM\", \"subject\": \"Gift\", "
+                    + "\"date\": \"2017-06-04 09:00:00\", \"reward\": {\"type\": 1, \"item\": \"121\", \"amount\": 1}}"));
+                File.WriteAllText(state, server.ToJsonString());
+                string output = game.Play("wait 3\n" + GameRun.CollectMail + "click MailPanel/CloseBtn\nwait 1\nclick m_OtUIMenuBut\nshow OtherItemField/m_CashItem2\n"
+                    + "click OtherItemField/m_CashItem2/m_Btn\nwait 2\nshow OtherItemField\nclick OtherItemField/m_CashItem2/m_Btn\nclick m_YesBtn\nwait 2\nshow OtherItemField\n"
                     + "click GemShopBtn\nwait 1\nclick Shop/m_Grid/m_Item/Button");
-                Assert.Matches(@"m_ProgressBar0/m_ProgressTxt0: waitAction00:01:5\d", output);
-                Assert.Contains("OtherItemField/m_GemValue: 80", output);
+                Assert.Matches(@"(?s)m_CashItem2/m_CountTxt: 1\n.*m_GemValue: 100\n.*m_CashItem2/m_CountTxt: 0\n.*m_ProgressTxt0: waitAction00:01:5\d\n.*m_GemValue: 80\n", output);
                 Assert.Contains("NOTICE: cannotAffordGem", output);
             }
         }
