@@ -1330,14 +1330,14 @@ public class PXSave
             instance.fbID = (string)saveJson["fbID"];
             instance.googleID = (string)saveJson["googleID"];
 
-            instance.level = saveJson["playerLvl"].AsInt;
+            instance.level = saveJson["level"].AsInt;
             instance.xp = (safeInt)saveJson["xp"].AsInt;
             instance.coin = (safeDouble)saveJson["coin"].AsDouble;
             instance.credit = (safeInt)saveJson["credit"].AsInt;
             instance.gem = (safeInt)saveJson["gem"].AsInt;
             instance.TransCrystal = (safeDouble)saveJson["TransCrystal"].AsDouble;
-            instance.ticketC = (safeInt)saveJson["tickC"].AsInt;
-            instance.ticketG = (safeInt)saveJson["tickG"].AsInt;
+            instance.ticketC = (safeInt)saveJson["ticketC"].AsInt;
+            instance.ticketG = (safeInt)saveJson["ticketG"].AsInt;
             instance.NowLevel = (safeInt)saveJson["NowLevel"].AsInt;
             if (saveJson["characterform"]["heronumber"] != string.Empty || saveJson["characterform"]["heronumber"] != null)
             {

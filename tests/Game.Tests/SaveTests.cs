@@ -54,11 +54,19 @@ namespace Game.Tests
             {
                 string before = game.Play(RelicTests.Start + RelicTests.Bursts(1) + "show UI_Control\nshow PXHUD/m_CoinValue0\n"
                     + "click m_OtUIMenuBut\nclick OtherItemField/m_CashItem6/m_Btn\nclick m_YesBtn\nwait 2\n", Tutorial.Day4Evening);
+                // Values no play reaches, set in the save the game wrote, are kept in the save the next start writes.
+                string state = Path.Combine(game.DataPath, "GameServer.json");
+                JsonNode server = JsonNode.Parse(File.ReadAllText(state)), save = JsonNode.Parse((string)server["save"]);
+                save["level"] = 5; save["ticketC"] = 7; save["ticketG"] = 3;
+                server["save"] = save.ToJsonString();
+                File.WriteAllText(state, server.ToJsonString());
                 string after = game.Play(Tutorial.ClosePopups + "show OfflineAttack\nclick OfflineAttack/m_CollectBtn\nwait 3\nshow UI_Control\nshow PXHUD/m_CoinValue0", "2026-12-05T04:00:00");
                 Assert.Contains("OfflineAttack/m_LevelUpTxt: cohtap111\n", after);
                 Assert.Matches(@"OfflineAttack/m_ItemTxt0/m_GetCoinTxt: [1-9]", after);
                 Assert.True(GameRun.Number(after, "m_LevelLabel") > GameRun.Number(before, "m_LevelLabel"), before + after);
                 Assert.NotEqual(Regex.Match(before, "m_CoinValue0: .*").Value, Regex.Match(after, "m_CoinValue0: .*").Value);
+                save = JsonNode.Parse((string)JsonNode.Parse(File.ReadAllText(state))["save"]);
+                Assert.Equal(new[] { 5, 7, 3 }, new[] { (int)save["level"], (int)save["ticketC"], (int)save["ticketG"] });
             }
         }
 
