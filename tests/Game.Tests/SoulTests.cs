@@ -71,18 +71,18 @@ namespace Game.Tests
         {
             using (GameRun game = new GameRun(Tutorial.Done.Value))
             {
-                // Two reincarnations bring the hero sheep: one at level 15, one entering the ranking event (Friday
-                // evening is still in the Wednesday event). The tutorial's piece SOL2011 unlocks parts SP201.
+                // Two reincarnations bring the hero sheep: one at level 15, one entering the ranking event (Monday
+                // morning is in the Monday event). The tutorial's piece SOL2011 unlocks parts SP201.
                 string first = game.Play(Tutorial.ClosePopups + Tutorial.Grind(7) + "click m_ChUIMenuBut\nclick m_ReBtn\nwait 1\n"
                     + "click m_Confirm\nwait 8\nclick m_LeaderboardBtn\nwait 1\nclick GotoRank\nwait 1\nclick HeroReincarn/m_Confirm\nwait 8\n"
                     + "show LevelSceneBG\nclick m_DialogSkipBtn\nwait 3\nclick HeroSheep(Clone)\nclick ListItem (9)\nclick m_PDItem\nclick m_SaveBtn\n"
-                    + "click RenameButton\ntype InputName Dolly\nclick SaveButton\nclick m_YesBtn\nshow PaperDollPanel\n", Tutorial.Day4Evening);
+                    + "click RenameButton\ntype InputName Dolly\nclick SaveButton\nclick m_YesBtn\nshow PaperDollPanel\n", "2026-12-07T09:00:00");
                 Assert.Contains("m_LevelMassageTxt: [FF0000]cohtap023[-] [AAAAAA]2[-]", first);
                 Assert.Contains("PaperDollPanel/m_HeroSheepName: Dolly", first);
                 string path = Path.Combine(game.DataPath, "GameServer.json");
                 Assert.Equal("201h", HeroSheep((string)JsonNode.Parse(File.ReadAllText(path))["save"]));
                 // After a restart the sheep is on the pasture dressed from the save: the wardrobe copies it and saves it again.
-                string second = game.Play("wait 3\nclick HeroSheep(Clone)\nshow PaperDollPanel\nclick m_SaveBtn\n", "2026-12-04T21:00:00");
+                string second = game.Play("wait 3\nclick HeroSheep(Clone)\nshow PaperDollPanel\nclick m_SaveBtn\n", "2026-12-07T10:00:00");
                 Assert.DoesNotContain("error", second);
                 Assert.Contains("PaperDollPanel/m_HeroSheepName: Dolly", second);
                 Assert.Contains("NOTICE: save", second);
