@@ -46,7 +46,7 @@ namespace Game.Tests
                 // Continue: the killed boss is at full HP again, and the fight spends the last points.
                 Assert.Equal(2, output.Split("m_BakemonoHP: 8K HP").Length - 1);
                 Assert.Contains("WeekBossPanel/m_CPTxt: 0 / 10", output);
-                Assert.Contains("ConfirmationWindow/m_MessageTxt: cohtap809", output);
+                Assert.Contains("ConfirmationWindow/m_MessageTxt: 10\n", output);
                 Assert.Contains("NOTICE: cannotAffordGem", output);
                 // No fight started: the level's monsters go on.
                 Assert.EndsWith("m_LevelLabel: 1", output.Split('\n').Last(l => l.Contains("m_LevelLabel")).Trim());

@@ -61,7 +61,8 @@ namespace Game.Tests
                 server["save"] = save.ToJsonString();
                 File.WriteAllText(state, server.ToJsonString());
                 string after = game.Play(Tutorial.ClosePopups + "show OfflineAttack\nclick OfflineAttack/m_CollectBtn\nwait 3\nshow UI_Control\nshow PXHUD/m_CoinValue0", "2026-12-05T04:00:00");
-                Assert.Contains("OfflineAttack/m_LevelUpTxt: cohtap111\n", after);
+                Assert.Matches(@"OfflineAttack/m_LevelUpCount: \[AA7090\]\[b\][1-9]\d*\[/b\]\[-\]\n", after);
+                Assert.Contains("OfflineAttack/m_LevelUpTxt: " + GameRun.Number(before, "m_LevelLabel") + " " + GameRun.Number(after, "m_LevelLabel") + "\n", after);
                 Assert.Matches(@"OfflineAttack/m_ItemTxt0/m_GetCoinTxt: [1-9]", after);
                 Assert.True(GameRun.Number(after, "m_LevelLabel") > GameRun.Number(before, "m_LevelLabel"), before + after);
                 Assert.NotEqual(Regex.Match(before, "m_CoinValue0: .*").Value, Regex.Match(after, "m_CoinValue0: .*").Value);

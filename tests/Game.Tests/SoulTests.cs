@@ -25,7 +25,7 @@ namespace Game.Tests
                     + GameRun.Repeat("click m_RainBtn\nshow ConfirmationWindow\nclick m_YesBtn\nwait 1\nshow PXHUD/m_GemValue0\n", 7) + "show m_Page234\n",
                     Tutorial.Day4Evening);
                 Assert.Contains("m_Page234/m_SolEmNameTxt: SOL0011\nHeroSoulEquipmentStock/m_Page234/m_SolEmLvTxt: Lv.0\n", output);
-                Assert.Equal(6, Regex.Matches(output, "m_MessageTxt: EMtxt065").Count);
+                Assert.Equal(6, Regex.Matches(output, "m_MessageTxt: SOL0011\n").Count);
                 Assert.Equal(new[] { "10", "20", "30", "50" }, Regex.Matches(output, @"m_CostTxt: (\d+) gem").Select(m => m.Groups[1].Value));
                 Assert.Equal(new[] { "150", "150", "140", "120", "90", "40", "40" },
                     Regex.Matches(output, @"m_GemValue0: (\d+)\n").Select(m => m.Groups[1].Value));
@@ -52,9 +52,9 @@ namespace Game.Tests
                 string[] steps = output.Split("NOTICE: ");
                 Assert.Contains("m_Page234/m_SolEmNameTxt: SOL2011\nHeroSoulEquipmentStock/m_Page234/m_SolEmLvTxt: Lv.1", steps[0]);
                 // Called back: off the pasture, the pasture page is empty; called: back on it and on that page.
-                Assert.StartsWith("EMtxt057", steps[steps.Length - 3]);
+                Assert.StartsWith("SOL2011 0/2\n", steps[steps.Length - 3]);
                 Assert.StartsWith("EMtxt067", steps[steps.Length - 2]);
-                Assert.StartsWith("EMtxt056", steps[steps.Length - 1]);
+                Assert.StartsWith("SOL2011 1/2\n", steps[steps.Length - 1]);
                 Assert.Contains("m_Page234/m_SolEmNameTxt: SOL2011", steps[steps.Length - 1]);
                 // Of the three looks at the pasture (before, after the call back, after the call) only the middle one misses it.
                 Assert.Single(Regex.Matches(output, "no object named SOL201\\(Clone\\)"));

@@ -15,7 +15,7 @@ namespace Game.Tests
             Assert.Matches("m_PetAllDps0: [1-9]", output);
             // Mission 5's limited-time shop item, 6's soul sheep called after the week boss, 7's relic.
             Assert.Contains("NOTICE: earn【WP101】", output);
-            Assert.Contains("NOTICE: EMtxt056", output);
+            Assert.Contains("NOTICE: SOL2011 1/2\n", output);
             Assert.Matches(@"ArtifactField/m_AFItem0/m_AFName: AF\d{3}", output);
             // Mission 8 collected too: 5 gems each for missions 1 to 4, 10 for 5 to 7 and 20 for 8, less the 20-gem shop item.
             Assert.Equal("50", Regex.Matches(output, @"PXHUD/m_GemValue0: (\d+)")[^1].Groups[1].Value);
