@@ -113,6 +113,7 @@ public class EquipmentLevelUP : MonoBehaviour {
 			// A free reset stores the current time, so the cooldown is already over and another
 			// free reset is allowed right away.
 			EquipmentForm.instance.m_ResetTime[m_Type] = GameServer.ServerTime.ToString();
+			EquipmentForm.SetEMAby();
 
 			PxTapGameControl.instance.BeforeReportBattle();
 			PXSave.save(true);
@@ -150,6 +151,7 @@ public class EquipmentLevelUP : MonoBehaviour {
 				}
 
 				EquipmentForm.instance.m_ResetTime[m_Type] = GameServer.ServerTime.ToString();
+				EquipmentForm.SetEMAby();
 
 				PxTapGameControl.instance.BeforeReportBattle();
 				PXSave.save(true);

@@ -1,5 +1,6 @@
 using System.IO;
 using System.Text.Json.Nodes;
+using System.Text.RegularExpressions;
 using Xunit;
 
 namespace Game.Tests
@@ -33,13 +34,19 @@ namespace Game.Tests
         {
             using (GameRun game = new GameRun())
             {
-                string output = game.Play(BuyWP701 + "click m_EmUIMenuBut\nclick EquipmentField/m_ListBtn\nclick m_LevelUPBtn2\nwait 1\n"
+                const string open = "click m_EmUIMenuBut\nclick EquipmentField/m_ListBtn\nclick m_LevelUPBtn2\nwait 1\n";
+                string output = game.Play(BuyWP701 + SaveTests.s_Play + open
                     + "click EquipmentLevelUPItem/m_AddBtn\nclick EquipmentLevelUP/m_SetBtn\nwait 1\nshow EquipmentLevelUP\nshow EquipmentField\n"
-                    + "click EquipmentLevelUP/m_ResetBtn\nshow ConfirmationWindow\nclick m_YesBtn");
+                    + "click EquipmentLevelUP/m_ResetBtn\nshow ConfirmationWindow\nclick m_YesBtn", Tutorial.Day1);
                 Assert.Contains("EquipmentLevelUPItem/m_LvTxt: Lv.1(+1)", output);
                 Assert.Contains("EquipmentField/m_ValueTxt0: cohtap032+20%", output);
                 Assert.Contains("ConfirmationWindow/m_CostTxt: 10 gem", output);
                 Assert.Contains("NOTICE: cannotAffordGem", output);
+                // Past the cooldown the reset is free: the bonus and the hero's tap damage drop at once.
+                const string show = "show EquipmentField/m_ValueTxt0\nclick m_ChUIMenuBut\nshow m_HeroItem/m_DpsTxt\nclick m_EmUIMenuBut\nclick EquipmentField/m_ListBtn\n";
+                output = game.Play("wait 3\n" + open + show + "click EquipmentLevelUP/m_ResetBtn\nwait 1\n" + show, "2026-12-02T01:00:00");
+                Match drop = Regex.Match(output, @"(?s)m_ValueTxt0: cohtap032\+20%\n.*m_DpsTxt: (\d+)\n.*m_ValueTxt0: cohtap032\+10%\n.*m_DpsTxt: (\d+)\n");
+                Assert.True(drop.Success && int.Parse(drop.Groups[2].Value) < int.Parse(drop.Groups[1].Value), output);
             }
         }
 

@@ -9,7 +9,7 @@ namespace Game.Tests
     public class SaveTests
     {
         // Taps for coins, then two hero levels bought, eight times over.
-        static readonly string s_Play = "click m_ChUIMenuBut\n" + GameRun.Repeat(
+        internal static readonly string s_Play = "click m_ChUIMenuBut\n" + GameRun.Repeat(
             GameRun.Repeat("tap\n", 40) + "wait 2\nclick m_HeroItem/m_LvBtn\nclick m_HeroItem/m_LvBtn\n", 8) + "wait 3\n";
         const string Show = "show PXHUD\nshow UI_Control\nshow m_HeroItem\n";
 
