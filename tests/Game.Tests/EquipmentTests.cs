@@ -1,3 +1,6 @@
+using System.IO;
+using System.Text.Json.Nodes;
+using System.Text.RegularExpressions;
 using Xunit;
 
 namespace Game.Tests
@@ -31,13 +34,19 @@ namespace Game.Tests
         {
             using (GameRun game = new GameRun())
             {
-                string output = game.Play(BuyWP701 + "click m_EmUIMenuBut\nclick EquipmentField/m_ListBtn\nclick m_LevelUPBtn2\nwait 1\n"
+                const string open = "click m_EmUIMenuBut\nclick EquipmentField/m_ListBtn\nclick m_LevelUPBtn2\nwait 1\n";
+                string output = game.Play(BuyWP701 + SaveTests.s_Play + open
                     + "click EquipmentLevelUPItem/m_AddBtn\nclick EquipmentLevelUP/m_SetBtn\nwait 1\nshow EquipmentLevelUP\nshow EquipmentField\n"
-                    + "click EquipmentLevelUP/m_ResetBtn\nshow ConfirmationWindow\nclick m_YesBtn");
+                    + "click EquipmentLevelUP/m_ResetBtn\nshow ConfirmationWindow\nclick m_YesBtn", Tutorial.Day1);
                 Assert.Contains("EquipmentLevelUPItem/m_LvTxt: Lv.1(+1)", output);
                 Assert.Contains("EquipmentField/m_ValueTxt0: cohtap032+20%", output);
                 Assert.Contains("ConfirmationWindow/m_CostTxt: 10 gem", output);
                 Assert.Contains("NOTICE: cannotAffordGem", output);
+                // Past the cooldown the reset is free: the bonus and the hero's tap damage drop at once.
+                const string show = "show EquipmentField/m_ValueTxt0\nclick m_ChUIMenuBut\nshow m_HeroItem/m_DpsTxt\nclick m_EmUIMenuBut\nclick EquipmentField/m_ListBtn\n";
+                output = game.Play("wait 3\n" + open + show + "click EquipmentLevelUP/m_ResetBtn\nwait 1\n" + show, "2026-12-02T01:00:00");
+                Match drop = Regex.Match(output, @"(?s)m_ValueTxt0: cohtap032\+20%\n.*m_DpsTxt: (\d+)\n.*m_ValueTxt0: cohtap032\+10%\n.*m_DpsTxt: (\d+)\n");
+                Assert.True(drop.Success && int.Parse(drop.Groups[2].Value) < int.Parse(drop.Groups[1].Value), output);
             }
         }
 
@@ -46,11 +55,17 @@ namespace Game.Tests
         {
             using (GameRun game = new GameRun())
             {
-                string output = game.Play(GameRun.PastIntro + GameRun.CollectMail
-                    + "click m_OtUIMenuBut\nclick OtherItemField/m_CashItem2/m_Btn\nclick m_YesBtn\nwait 2\nshow OtherItemField\n"
+                game.Play(GameRun.PastIntro + GameRun.CollectMail);
+                // A third cash item (server item 121) mailed to the player, first in the mailbox: used before gems are.
+                string state = Path.Combine(game.DataPath, "GameServer.json");
+                JsonNode server = JsonNode.Parse(File.ReadAllText(state));
+                server["mails"].AsArray().Insert(0, JsonNode.Parse("{\"mid\": 9, \"senderID\": 100000001, \"sender\": \"GM\", \"subject\": \"Gift\", "
+                    + "\"date\": \"2017-06-04 09:00:00\", \"reward\": {\"type\": 1, \"item\": \"121\", \"amount\": 1}}"));
+                File.WriteAllText(state, server.ToJsonString());
+                string output = game.Play("wait 3\n" + GameRun.CollectMail + "click MailPanel/CloseBtn\nwait 1\nclick m_OtUIMenuBut\nshow OtherItemField/m_CashItem2\n"
+                    + "click OtherItemField/m_CashItem2/m_Btn\nwait 2\nshow OtherItemField\nclick OtherItemField/m_CashItem2/m_Btn\nclick m_YesBtn\nwait 2\nshow OtherItemField\n"
                     + "click GemShopBtn\nwait 1\nclick Shop/m_Grid/m_Item/Button");
-                Assert.Matches(@"m_ProgressBar0/m_ProgressTxt0: waitAction00:01:5\d", output);
-                Assert.Contains("OtherItemField/m_GemValue: 80", output);
+                Assert.Matches(@"(?s)m_CashItem2/m_CountTxt: 1\n.*m_GemValue: 100\n.*m_CashItem2/m_CountTxt: 0\n.*m_ProgressTxt0: waitAction00:01:5\d\n.*m_GemValue: 80\n", output);
                 Assert.Contains("NOTICE: cannotAffordGem", output);
             }
         }

@@ -25,7 +25,7 @@ namespace Game.Tests
                     + GameRun.Repeat("click m_RainBtn\nshow ConfirmationWindow\nclick m_YesBtn\nwait 1\nshow PXHUD/m_GemValue0\n", 7) + "show m_Page234\n",
                     Tutorial.Day4Evening);
                 Assert.Contains("m_Page234/m_SolEmNameTxt: SOL0011\nHeroSoulEquipmentStock/m_Page234/m_SolEmLvTxt: Lv.0\n", output);
-                Assert.Equal(6, Regex.Matches(output, "m_MessageTxt: EMtxt065").Count);
+                Assert.Equal(6, Regex.Matches(output, "m_MessageTxt: SOL0011\n").Count);
                 Assert.Equal(new[] { "10", "20", "30", "50" }, Regex.Matches(output, @"m_CostTxt: (\d+) gem").Select(m => m.Groups[1].Value));
                 Assert.Equal(new[] { "150", "150", "140", "120", "90", "40", "40" },
                     Regex.Matches(output, @"m_GemValue0: (\d+)\n").Select(m => m.Groups[1].Value));
@@ -52,9 +52,9 @@ namespace Game.Tests
                 string[] steps = output.Split("NOTICE: ");
                 Assert.Contains("m_Page234/m_SolEmNameTxt: SOL2011\nHeroSoulEquipmentStock/m_Page234/m_SolEmLvTxt: Lv.1", steps[0]);
                 // Called back: off the pasture, the pasture page is empty; called: back on it and on that page.
-                Assert.StartsWith("EMtxt057", steps[steps.Length - 3]);
+                Assert.StartsWith("SOL2011 0/2\n", steps[steps.Length - 3]);
                 Assert.StartsWith("EMtxt067", steps[steps.Length - 2]);
-                Assert.StartsWith("EMtxt056", steps[steps.Length - 1]);
+                Assert.StartsWith("SOL2011 1/2\n", steps[steps.Length - 1]);
                 Assert.Contains("m_Page234/m_SolEmNameTxt: SOL2011", steps[steps.Length - 1]);
                 // Of the three looks at the pasture (before, after the call back, after the call) only the middle one misses it.
                 Assert.Single(Regex.Matches(output, "no object named SOL201\\(Clone\\)"));
@@ -71,18 +71,18 @@ namespace Game.Tests
         {
             using (GameRun game = new GameRun(Tutorial.Done.Value))
             {
-                // Two reincarnations bring the hero sheep: one at level 15, one entering the ranking event (Friday
-                // evening is still in the Wednesday event). The tutorial's piece SOL2011 unlocks parts SP201.
+                // Two reincarnations bring the hero sheep: one at level 15, one entering the ranking event (Monday
+                // morning is in the Monday event). The tutorial's piece SOL2011 unlocks parts SP201.
                 string first = game.Play(Tutorial.ClosePopups + Tutorial.Grind(7) + "click m_ChUIMenuBut\nclick m_ReBtn\nwait 1\n"
                     + "click m_Confirm\nwait 8\nclick m_LeaderboardBtn\nwait 1\nclick GotoRank\nwait 1\nclick HeroReincarn/m_Confirm\nwait 8\n"
                     + "show LevelSceneBG\nclick m_DialogSkipBtn\nwait 3\nclick HeroSheep(Clone)\nclick ListItem (9)\nclick m_PDItem\nclick m_SaveBtn\n"
-                    + "click RenameButton\ntype InputName Dolly\nclick SaveButton\nclick m_YesBtn\nshow PaperDollPanel\n", Tutorial.Day4Evening);
+                    + "click RenameButton\ntype InputName Dolly\nclick SaveButton\nclick m_YesBtn\nshow PaperDollPanel\n", "2026-12-07T09:00:00");
                 Assert.Contains("m_LevelMassageTxt: [FF0000]cohtap023[-] [AAAAAA]2[-]", first);
                 Assert.Contains("PaperDollPanel/m_HeroSheepName: Dolly", first);
                 string path = Path.Combine(game.DataPath, "GameServer.json");
                 Assert.Equal("201h", HeroSheep((string)JsonNode.Parse(File.ReadAllText(path))["save"]));
                 // After a restart the sheep is on the pasture dressed from the save: the wardrobe copies it and saves it again.
-                string second = game.Play("wait 3\nclick HeroSheep(Clone)\nshow PaperDollPanel\nclick m_SaveBtn\n", "2026-12-04T21:00:00");
+                string second = game.Play("wait 3\nclick HeroSheep(Clone)\nshow PaperDollPanel\nclick m_SaveBtn\n", "2026-12-07T10:00:00");
                 Assert.DoesNotContain("error", second);
                 Assert.Contains("PaperDollPanel/m_HeroSheepName: Dolly", second);
                 Assert.Contains("NOTICE: save", second);
