@@ -4,7 +4,6 @@ using System.Collections.Generic;
 using System.Globalization;
 using System.IO;
 using System.Linq;
-using System.Runtime.CompilerServices;
 using SimpleJSON;
 using UnityEngine;
 
@@ -92,12 +91,11 @@ public static partial class GameServer {
 	}
 
 	static string StatePath { get { return Path.Combine(EngineLoop.DataPath, "GameServer.json"); } }
-	static string SeedPath([CallerFilePath] string source = "") {
-		return Path.Combine(Path.GetDirectoryName(source), "seed.json");
-	}
+	// The seed is copied to the build output beside the program.
+	static string SeedPath { get { return Path.Combine(AppContext.BaseDirectory, "seed.json"); } }
 
 	static void Load() {
-		string file = File.Exists(StatePath) ? StatePath : SeedPath();
+		string file = File.Exists(StatePath) ? StatePath : SeedPath;
 		s_State = (JSONClass)JSON.Parse(File.ReadAllText(file));
 		Refresh();
 	}
