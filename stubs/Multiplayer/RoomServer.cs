@@ -79,6 +79,18 @@ namespace Multiplayer
 					break;
 				case "joinRoom":
 					// Seats "nick" in the first free seat of room "roomID"; the reply holds the room and the seat.
+					// A name holds one seat at a time.
+					foreach (JSONNode room in m_Rooms)
+					{
+						for (int seat = 1; seat <= 4; seat++)
+						{
+							if ((string)room["n" + seat] == (string)req["nick"])
+							{
+								reply["error"] = "inRoom";
+								return reply.ToString();
+							}
+						}
+					}
 					foreach (JSONNode room in m_Rooms)
 					{
 						if (room["roomID"].AsInt != req["roomID"].AsInt) { continue; }
