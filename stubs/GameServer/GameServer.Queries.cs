@@ -254,12 +254,16 @@ public static partial class GameServer {
 		callback(null, QnA.Length.ToString());
 	}
 
+	// The question, then the service's automatic reply, stamped a second after it.
 	public static void sendQnA(string message, ZallaDexProfileCallback callback) {
-		JSONClass entry = new JSONClass();
-		entry["isQuery"].AsBool = true;
-		entry["message"] = message;
-		entry["date"] = ServerTime.ToString(TimeFormat, Inv);
-		Arr("qna").Add(entry);
+		DateTime now = ServerTime;
+		foreach (bool query in new[] { true, false }) {
+			JSONClass entry = new JSONClass();
+			entry["isQuery"].AsBool = query;
+			entry["message"] = query ? message : Str(State["qnaAutoReply"]);
+			entry["date"] = (query ? now : now.AddSeconds(1)).ToString(TimeFormat, Inv);
+			Arr("qna").Add(entry);
+		}
 		Changed();
 		callback(null, message);
 	}

@@ -137,8 +137,8 @@ namespace Game.Tests
             {
                 game.Play(GameRun.PastIntro + "click m_BugReportBtn\nwait 1\ntype mInput My sheep ran off\nwait 1");
                 string output = game.Play("wait 3\nclick m_BugReportBtn\nwait 1\nshow BugReportController");
-                // Back later, the question is in the list under the service's greeting.
-                Assert.Contains("goes wrong.\\nShepherd: My sheep ran off", output);
+                // Back later, the question is in the list with the service's automatic reply under it.
+                Assert.Contains("Shepherd: My sheep ran off\\ncustomerService: Thank you for writing.", output);
             }
         }
     }
