@@ -31,11 +31,20 @@ namespace Game.Tests
         }
 
         [Fact]
-        public void VipRewardIsCollectedOnce()
+        public void VipRewardIsForAPaidPlayerAndCollectedOnce()
         {
             using (GameRun game = new GameRun())
             {
-                string output = game.Play(GameRun.PastIntro + "click m_DailyBtn\nwait 1\nshow VIPButt\nclick VIPButt/Btn\nwait 1\n"
+                // A new player has no VIP: the button shows none, and a click on it pays nothing.
+                string output = game.Play(GameRun.PastIntro + "click m_DailyBtn\nwait 1\nshow VIPButt\nclick VIPButt/Btn\nwait 1\nshow PXHUD/m_GemValue0", Monday);
+                Assert.Contains("VIPButt/Progress: 0 / 30", output);
+                Assert.Contains("PXHUD/m_GemValue0: 0", output);
+                // 30 days of VIP in the player's state, as a purchase would set them.
+                string path = Path.Combine(game.DataPath, "GameServer.json");
+                JsonNode state = JsonNode.Parse(File.ReadAllText(path));
+                state["achieve"]["vip"] = 30;
+                File.WriteAllText(path, state.ToJsonString());
+                output = game.Play("wait 3\nclick m_DailyBtn\nwait 1\nshow VIPButt\nclick VIPButt/Btn\nwait 1\n"
                     + "click VIPButt/Btn\nwait 1\nshow VIPButt\nshow PXHUD/m_GemValue0", Monday);
                 Assert.Contains("VIPButt/Progress: 30 / 30", output);
                 Assert.Contains("VIPButt/Progress: collected", output);

@@ -18,8 +18,10 @@ namespace Game.Tests
                 string path = Path.Combine(game.DataPath, "GameServer.json");
                 JsonNode state = JsonNode.Parse(File.ReadAllText(path));
                 state["achieve"]["NowLevelMission"] = 49;
+                // VIP, as a purchase would set it: two free tries a day.
+                state["achieve"]["vip"] = 30;
                 File.WriteAllText(path, state.ToJsonString());
-                // The mail's 100 gems and the tutorial's 50; the seed's VIP tries twice a day free, then 10, 20, 30, 50 and 80 gems.
+                // The mail's 100 gems and the tutorial's 50; VIP tries twice a day free, then 10, 20, 30, 50 and 80 gems.
                 string output = game.Play(Tutorial.ClosePopups + GameRun.CollectMail + "click MailPanel/CloseBtn\nwait 1\n"
                     + "click m_BotPetSheepBtn\nclick Btn2\nshow m_Page234\n"
                     + GameRun.Repeat("click m_RainBtn\nshow ConfirmationWindow\nclick m_YesBtn\nwait 1\nshow PXHUD/m_GemValue0\n", 7) + "show m_Page234\n",
