@@ -76,6 +76,9 @@ public static partial class GameServer {
 		for (int i = 0; i < result.Count; i++) {
 			string key = result.getKeyAt(i);
 			JSONNode v = result[i];
+			// An entered ranking event (pstate 1) stays entered against a reported 0 until a login outside its window.
+			if (key == "pstate" && v.AsInt == 1) { State["rankWindow"] = EventWindow(ServerTime); }
+			if (key == "pstate" && v.AsInt == 0 && playerStats[key].AsInt == 1) { continue; }
 			if (!(v is JSONClass)) {
 				playerStats[key] = JSON.Parse(v.ToString());
 				continue;
@@ -85,6 +88,15 @@ public static partial class GameServer {
 		}
 		Changed();
 		callback(null, playerStats);
+	}
+
+	// The stand-in's ranking event windows, as the game's language table times them: from Monday, Wednesday and Saturday 8:00.
+	static string EventWindow(DateTime time) {
+		DateTime start = time.Date.AddHours(time.Hour < 8 ? -16 : 8);
+		while (start.DayOfWeek != DayOfWeek.Monday && start.DayOfWeek != DayOfWeek.Wednesday && start.DayOfWeek != DayOfWeek.Saturday) {
+			start = start.AddDays(-1);
+		}
+		return start.ToString(TimeFormat, Inv);
 	}
 
 	static void Record(JSONClass counters, string key, double value, JSONNode block) {

@@ -81,6 +81,7 @@ public static partial class GameServer {
 			foreach (JSONNode d in Arr("dailies")) { d["collected"].AsBool = false; }
 		}
 		p["canCheckin"].AsBool = newDay;
+		if ((string)s_State["rankWindow"] != EventWindow(loginTime)) { playerStats["pstate"].AsInt = 0; }
 		Changed();
 		callback(null, playerStats.ToString());
 	}

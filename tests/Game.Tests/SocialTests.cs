@@ -58,11 +58,15 @@ namespace Game.Tests
             using (GameRun game = new GameRun())
             {
                 string output = game.Play(GameRun.PastIntro + "click m_LeaderboardBtn\nwait 1\nshow m_IsGotoRankPanel\nclick GotoRank\nwait 1\n"
-                    + "click HeroReincarn/m_Confirm\nwait 5\nshow LevelSceneBG\nclick m_LeaderboardBtn\nwait 1\nshow m_IsGotoRankPanel", Monday);
+                    + "click HeroReincarn/m_Confirm\nwait 5\nshow LevelSceneBG\nwait 90\nclick m_LeaderboardBtn\nwait 1\nshow m_IsGotoRankPanel", Monday);
                 Assert.Contains("GotoRank/m_Txt: [000000FF][005F30FF]rank01txt", output);
                 Assert.Contains("m_LevelMassageTxt: [FF0000]cohtap023[-] [AAAAAA]1[-]", output);
-                // In the event the button shows the ranking, not the offer.
+                // In the event, 90 s on and at a start in the same window, the button shows the ranking, not the offer.
                 Assert.Single(System.Text.RegularExpressions.Regex.Matches(output, "GotoRank/m_Txt"));
+                const string look = "wait 3\nclick m_LeaderboardBtn\nwait 1\nshow m_IsGotoRankPanel";
+                Assert.DoesNotContain("GotoRank/m_Txt", game.Play(look, "2026-12-15T10:00:00"));
+                // A start in the next window offers the next event.
+                Assert.Contains("GotoRank/m_Txt: [000000FF][005F30FF]rank02txt", game.Play(look, "2026-12-16T10:00:00"));
             }
             using (GameRun game = new GameRun())
             {
