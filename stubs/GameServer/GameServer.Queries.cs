@@ -139,16 +139,40 @@ public static partial class GameServer {
 			return;
 		}
 		playerStats[from].AsDouble = playerStats[from].AsDouble - rate.pay;
-		JSONNode got = Enum.IsDefined(typeof(InGameCurrency), to) ? playerStats[to] : ItemList[to];
-		got.AsInt = got.AsInt + rate.receive;
+		JSONClass message = new JSONClass();
+		// A box holds receive pieces, drawn from the equipment catalogue.
+		if (to.EndsWith("Box")) {
+			message["wpInfo"] = DrawPieces(rate.receive);
+		} else {
+			JSONNode got = Enum.IsDefined(typeof(InGameCurrency), to) ? playerStats[to] : ItemList[to];
+			got.AsInt = got.AsInt + rate.receive;
+		}
 		// Equipment counts by rarity (readme NormalWP, RareWP, LegendWP) and the daily buy counts.
 		if (rate.readme.EndsWith("WP")) { playerStats[rate.readme].AsInt = playerStats[rate.readme].AsInt + rate.receive; }
 		DailyDone[rate.readme + "BuyLimit"].AsInt = DailyDone[rate.readme + "BuyLimit"].AsInt + 1;
 		Changed();
-		JSONClass message = new JSONClass();
 		message["to"] = to;
 		message["receive"].AsInt = rate.receive;
 		callback(null, message);
+	}
+
+	// The stand-in's box draw: pieces at random from the catalogue the game ships (rarity 1 to 3), each
+	// added to the items and to its rarity's count, answered as toCur and readme.
+	static JSONArray DrawPieces(int count) {
+		string[] rarity = { null, "NormalWP", "RareWP", "LegendWP" };
+		JSONNode[] rows = Items(JSON.Parse(((UnityEngine.TextAsset)UnityEngine.Resources.Load("Config/EquipmentForm")).text)["EMData"]).Where(r => r[3].AsInt > 0).ToArray();
+		JSONArray drawn = new JSONArray();
+		for (int i = 0; i < count; i++) {
+			JSONNode row = rows[s_Random.Next(rows.Length)];
+			string piece = row[1], readme = rarity[row[3].AsInt];
+			ItemList[piece].AsInt = ItemList[piece].AsInt + 1;
+			playerStats[readme].AsInt = playerStats[readme].AsInt + 1;
+			JSONClass one = new JSONClass();
+			one["toCur"] = piece;
+			one["readme"] = readme;
+			drawn.Add(one);
+		}
+		return drawn;
 	}
 
 	// The ad counts as watched: 1 to 10 gems.

@@ -1,3 +1,7 @@
+using System.IO;
+using System.Linq;
+using System.Text.Json.Nodes;
+using System.Text.RegularExpressions;
 using Xunit;
 
 namespace Game.Tests
@@ -23,6 +27,36 @@ namespace Game.Tests
                 output = game.Play("wait 3\n" + OpenStock7xx + "show HeroEquipmentStock");
                 Assert.Contains("HeroEquipmentStock/m_EmInfo/DeleteBtn/Label: Delete", output);
                 Assert.DoesNotContain("exception", output);
+            }
+        }
+
+        // The equipment pieces in the player's items on the server.
+        static int Pieces(GameRun game)
+        {
+            JsonObject items = JsonNode.Parse(File.ReadAllText(Path.Combine(game.DataPath, "GameServer.json")))["items"].AsObject();
+            return items.Where(i => i.Key.StartsWith("WP")).Sum(i => (int)i.Value);
+        }
+
+        [Fact]
+        public void ABoxFromTheLimitedTimeShopIsChargedAndItsPiecesAreKept()
+        {
+            using (GameRun game = new GameRun(Tutorial.Done.Value))
+            {
+                // The mail's 100 gems and the tutorial's 50; the shop's fourth offer is a box of five pieces for 80 gems.
+                const string totals = "click m_EmUIMenuBut\nshow EquipmentField\nclick m_EmUIMenuBut\n";
+                int before = Pieces(game);
+                string output = game.Play("wait 15\nclick CheckinTab/CloseBtn\nwait 1\nclick collectButton\nwait 1\nclick MailPanel/CloseBtn\nwait 2\n"
+                    + totals + "click m_BotTimelimitShopBtn\nwait 1\nclick EquipmentShop/m_Item3\nshow EquipmentShop/m_SpGemTxt\nclick EquipmentShop/m_Btn\nwait 2\n"
+                    + "show PXHUD/m_GemValue0\n" + totals, Tutorial.Day4Evening);
+                Assert.Contains("EquipmentShop/m_SpGemTxt: 80", output);
+                Assert.Contains("NOTICE: earn【MiddleBox】\nPXHUD/m_GemValue0: 70", output);
+                // The box's tiles took its pieces, which are the player's on the server and in the game's totals, also after a restart.
+                Assert.DoesNotContain("error:", output);
+                Assert.Equal(before + 5, Pieces(game));
+                string[] shown = Regex.Matches(output, @"EquipmentField/m_ValueTxt\d: .*").Select(m => m.Value).ToArray();
+                Assert.NotEqual(shown.Take(6), shown.Skip(6));
+                string after = game.Play("wait 15\n" + totals, Tutorial.Day4Evening);
+                Assert.Equal(shown.Skip(6), Regex.Matches(after, @"EquipmentField/m_ValueTxt\d: .*").Select(m => m.Value));
             }
         }
 
