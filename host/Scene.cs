@@ -57,12 +57,12 @@ public static partial class Scene
         { "UI_Control.m_BakemonoNewAttackUI", 3 }, { "WeekBossPanel.m_BossBtn", 6 }, { "WeekBossPanel.m_BossName", 6 },
         { "WeekBossPanel.m_BossHP", 6 }, { "WoolControl.m_Wools", 10 }, { "DailyBossTask.m_Item", 5 },
         { "StoryControl.m_DialogueCharacters", 2 }, { "StoryControl.m_DialoguePet", 2 }, { "StoryControl.m_DialogueSheep", 2 },
-        { "EquipmentShop.m_Item", 4 }, { "EarnEquipment.m_Item", 5 }, { "NewAttackItem.m_ItemBtnLock", 3 }, { "NewAttackItem.m_ItemBtns", 3 },
+        { "EquipmentShop.m_Item", 4 }, { "NewAttackItem.m_ItemBtnLock", 3 }, { "NewAttackItem.m_ItemBtns", 3 },
         { "OfflineAttack.m_ItemObj", 3 }, { "OfflineAttack.m_ItemTxt", 2 }, { "ServerBuffActivity.m_BuffTxt", 3 },
         { "ServerBuffActivity.m_Item", 3 }, { "MailPanel.Icons", 15 }, { "MailController.buttons", 1 },
         { "HeroSoulEquipmentStock.m_PageSwitchBtn", 5 },
         { "HeroEquipmentStock.m_EqBtn", 8 }, { "PaperDollPanel.m_AnimSelectsArrow", 2 }, { "PaperDollPanel.m_ItemListObj", 11 },
-        { "SpriteNumber.m_Number", 1 },
+        { "SpriteNumber.m_Number", 1 }, { "EarnEquipment.m_Item", 5 },
     };
 
     // The scene's tagged way points that MovePath was set up from: name, tag, count.

@@ -78,10 +78,10 @@ namespace Multiplayer
 					reply["rooms"] = rooms;
 					break;
 				case "joinRoom":
-					// Seats "nick" in the first free seat of room "roomID"; the reply holds the room and the seat.
-					// A name holds one seat at a time.
+					// Seats "nick" in the first free seat of room "roomID", once; the reply holds the room and the seat.
 					foreach (JSONNode room in m_Rooms)
 					{
+						if (room["roomID"].AsInt != req["roomID"].AsInt) { continue; }
 						for (int seat = 1; seat <= 4; seat++)
 						{
 							if ((string)room["n" + seat] == (string)req["nick"])
@@ -90,10 +90,6 @@ namespace Multiplayer
 								return reply.ToString();
 							}
 						}
-					}
-					foreach (JSONNode room in m_Rooms)
-					{
-						if (room["roomID"].AsInt != req["roomID"].AsInt) { continue; }
 						for (int seat = 1; seat <= 4; seat++)
 						{
 							if (room["n" + seat] == null)
