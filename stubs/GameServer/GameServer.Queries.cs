@@ -76,6 +76,9 @@ public static partial class GameServer {
 		for (int i = 0; i < result.Count; i++) {
 			string key = result.getKeyAt(i);
 			JSONNode v = result[i];
+			// An entered ranking event (pstate 1) stays entered against a reported 0 until a login outside its window.
+			if (key == "pstate" && v.AsInt == 1) { State["rankWindow"] = EventWindow(ServerTime); }
+			if (key == "pstate" && v.AsInt == 0 && playerStats[key].AsInt == 1) { continue; }
 			if (!(v is JSONClass)) {
 				playerStats[key] = JSON.Parse(v.ToString());
 				continue;
@@ -85,6 +88,15 @@ public static partial class GameServer {
 		}
 		Changed();
 		callback(null, playerStats);
+	}
+
+	// The stand-in's ranking event windows, as the game's language table times them: from Monday, Wednesday and Saturday 8:00.
+	static string EventWindow(DateTime time) {
+		DateTime start = time.Date.AddHours(time.Hour < 8 ? -16 : 8);
+		while (start.DayOfWeek != DayOfWeek.Monday && start.DayOfWeek != DayOfWeek.Wednesday && start.DayOfWeek != DayOfWeek.Saturday) {
+			start = start.AddDays(-1);
+		}
+		return start.ToString(TimeFormat, Inv);
 	}
 
 	static void Record(JSONClass counters, string key, double value, JSONNode block) {
@@ -127,16 +139,40 @@ public static partial class GameServer {
 			return;
 		}
 		playerStats[from].AsDouble = playerStats[from].AsDouble - rate.pay;
-		JSONNode got = Enum.IsDefined(typeof(InGameCurrency), to) ? playerStats[to] : ItemList[to];
-		got.AsInt = got.AsInt + rate.receive;
+		JSONClass message = new JSONClass();
+		// A box holds receive pieces, drawn from the equipment catalogue.
+		if (to.EndsWith("Box")) {
+			message["wpInfo"] = DrawPieces(rate.receive);
+		} else {
+			JSONNode got = Enum.IsDefined(typeof(InGameCurrency), to) ? playerStats[to] : ItemList[to];
+			got.AsInt = got.AsInt + rate.receive;
+		}
 		// Equipment counts by rarity (readme NormalWP, RareWP, LegendWP) and the daily buy counts.
 		if (rate.readme.EndsWith("WP")) { playerStats[rate.readme].AsInt = playerStats[rate.readme].AsInt + rate.receive; }
 		DailyDone[rate.readme + "BuyLimit"].AsInt = DailyDone[rate.readme + "BuyLimit"].AsInt + 1;
 		Changed();
-		JSONClass message = new JSONClass();
 		message["to"] = to;
 		message["receive"].AsInt = rate.receive;
 		callback(null, message);
+	}
+
+	// The stand-in's box draw: pieces at random from the catalogue the game ships (rarity 1 to 3), each
+	// added to the items and to its rarity's count, answered as toCur and readme.
+	static JSONArray DrawPieces(int count) {
+		string[] rarity = { null, "NormalWP", "RareWP", "LegendWP" };
+		JSONNode[] rows = Items(JSON.Parse(((UnityEngine.TextAsset)UnityEngine.Resources.Load("Config/EquipmentForm")).text)["EMData"]).Where(r => r[3].AsInt > 0).ToArray();
+		JSONArray drawn = new JSONArray();
+		for (int i = 0; i < count; i++) {
+			JSONNode row = rows[s_Random.Next(rows.Length)];
+			string piece = row[1], readme = rarity[row[3].AsInt];
+			ItemList[piece].AsInt = ItemList[piece].AsInt + 1;
+			playerStats[readme].AsInt = playerStats[readme].AsInt + 1;
+			JSONClass one = new JSONClass();
+			one["toCur"] = piece;
+			one["readme"] = readme;
+			drawn.Add(one);
+		}
+		return drawn;
 	}
 
 	// The ad counts as watched: 1 to 10 gems.
@@ -254,12 +290,16 @@ public static partial class GameServer {
 		callback(null, QnA.Length.ToString());
 	}
 
+	// The question, then the service's automatic reply, stamped a second after it.
 	public static void sendQnA(string message, ZallaDexProfileCallback callback) {
-		JSONClass entry = new JSONClass();
-		entry["isQuery"].AsBool = true;
-		entry["message"] = message;
-		entry["date"] = ServerTime.ToString(TimeFormat, Inv);
-		Arr("qna").Add(entry);
+		DateTime now = ServerTime;
+		foreach (bool query in new[] { true, false }) {
+			JSONClass entry = new JSONClass();
+			entry["isQuery"].AsBool = query;
+			entry["message"] = query ? message : Str(State["qnaAutoReply"]);
+			entry["date"] = (query ? now : now.AddSeconds(1)).ToString(TimeFormat, Inv);
+			Arr("qna").Add(entry);
+		}
 		Changed();
 		callback(null, message);
 	}

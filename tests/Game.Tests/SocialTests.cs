@@ -31,11 +31,20 @@ namespace Game.Tests
         }
 
         [Fact]
-        public void VipRewardIsCollectedOnce()
+        public void VipRewardIsForAPaidPlayerAndCollectedOnce()
         {
             using (GameRun game = new GameRun())
             {
-                string output = game.Play(GameRun.PastIntro + "click m_DailyBtn\nwait 1\nshow VIPButt\nclick VIPButt/Btn\nwait 1\n"
+                // A new player has no VIP: the button shows none, and a click on it pays nothing.
+                string output = game.Play(GameRun.PastIntro + "click m_DailyBtn\nwait 1\nshow VIPButt\nclick VIPButt/Btn\nwait 1\nshow PXHUD/m_GemValue0", Monday);
+                Assert.Contains("VIPButt/Progress: 0 / 30", output);
+                Assert.Contains("PXHUD/m_GemValue0: 0", output);
+                // 30 days of VIP in the player's state, as a purchase would set them.
+                string path = Path.Combine(game.DataPath, "GameServer.json");
+                JsonNode state = JsonNode.Parse(File.ReadAllText(path));
+                state["achieve"]["vip"] = 30;
+                File.WriteAllText(path, state.ToJsonString());
+                output = game.Play("wait 3\nclick m_DailyBtn\nwait 1\nshow VIPButt\nclick VIPButt/Btn\nwait 1\n"
                     + "click VIPButt/Btn\nwait 1\nshow VIPButt\nshow PXHUD/m_GemValue0", Monday);
                 Assert.Contains("VIPButt/Progress: 30 / 30", output);
                 Assert.Contains("VIPButt/Progress: collected", output);
@@ -49,11 +58,15 @@ namespace Game.Tests
             using (GameRun game = new GameRun())
             {
                 string output = game.Play(GameRun.PastIntro + "click m_LeaderboardBtn\nwait 1\nshow m_IsGotoRankPanel\nclick GotoRank\nwait 1\n"
-                    + "click HeroReincarn/m_Confirm\nwait 5\nshow LevelSceneBG\nclick m_LeaderboardBtn\nwait 1\nshow m_IsGotoRankPanel", Monday);
+                    + "click HeroReincarn/m_Confirm\nwait 5\nshow LevelSceneBG\nwait 90\nclick m_LeaderboardBtn\nwait 1\nshow m_IsGotoRankPanel", Monday);
                 Assert.Contains("GotoRank/m_Txt: [000000FF][005F30FF]rank01txt", output);
                 Assert.Contains("m_LevelMassageTxt: [FF0000]cohtap023[-] [AAAAAA]1[-]", output);
-                // In the event the button shows the ranking, not the offer.
+                // In the event, 90 s on and at a start in the same window, the button shows the ranking, not the offer.
                 Assert.Single(System.Text.RegularExpressions.Regex.Matches(output, "GotoRank/m_Txt"));
+                const string look = "wait 3\nclick m_LeaderboardBtn\nwait 1\nshow m_IsGotoRankPanel";
+                Assert.DoesNotContain("GotoRank/m_Txt", game.Play(look, "2026-12-15T10:00:00"));
+                // A start in the next window offers the next event.
+                Assert.Contains("GotoRank/m_Txt: [000000FF][005F30FF]rank02txt", game.Play(look, "2026-12-16T10:00:00"));
             }
             using (GameRun game = new GameRun())
             {
@@ -139,8 +152,8 @@ namespace Game.Tests
             {
                 game.Play(GameRun.PastIntro + "click m_BugReportBtn\nwait 1\ntype mInput My sheep ran off\nwait 1");
                 string output = game.Play("wait 3\nclick m_BugReportBtn\nwait 1\nshow BugReportController");
-                // Back later, the question is in the list under the service's greeting.
-                Assert.Contains("goes wrong.\\nShepherd: My sheep ran off", output);
+                // Back later, the question is in the list with the service's automatic reply under it.
+                Assert.Contains("Shepherd: My sheep ran off\\ncustomerService: Thank you for writing.", output);
             }
         }
     }
