@@ -61,5 +61,8 @@ public static partial class Scene
             // Active, so the tutorial's sheep can fly before the game shows it.
             fly.gameObject.SetActive(true);
         }
+        // The ad offer's Close turns it down.
+        RewardPanel offer = game.m_RewardPanelUI;
+        offer.m_CloseBtn.AddComponent<UIButton>().onClick.Add(new EventDelegate(() => offer.gameObject.SetActive(false)));
     }
 }

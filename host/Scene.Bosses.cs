@@ -12,6 +12,7 @@ public static partial class Scene
         ActivityBossPanel activity = (ActivityBossPanel)One(typeof(ActivityBossPanel));
         GameObject bosses = daily.transform.parent.gameObject;
         ui.m_DailyBossBtn.AddComponent<OpenPanelButton>().m_Panel = bosses;
+        Closer(bosses);
         ui.m_EnterDailyBut.transform.SetParent(daily.transform, false);
         ui.m_EnterWeekBut.transform.SetParent(week.transform, false);
         ui.m_EnterActivityBut.transform.SetParent(activity.transform, false);

@@ -47,6 +47,12 @@ public static partial class Scene
             part.transform.SetParent(change.m_HeroInfo.transform, false);
         }
         change.m_HeroInfo.SetActive(false);
+        // Releasing a held hero hides its info: a second listener beside the one Init sets.
+        foreach (GameObject head in change.m_ChangeHeroBtn)
+        {
+            UIEventListener.Get(head);
+            head.AddComponent<UIEventListener>().onPress = (go, down) => { if (!down) { change.m_HeroInfo.SetActive(false); } };
+        }
         GameObject open = Button(Child(ui.gameObject, "HeroChangeBtn"));
         open.AddComponent<UIButton>().onClick.Add(new EventDelegate(change, "Init"));
 

@@ -34,8 +34,11 @@ public static partial class Scene
         atvice.m_FriendBtn = ui.m_FriendBtn;
         atvice.m_TrophyPanel.SetActive(false);
         atvice.m_DailyPanel.SetActive(false);
+        Closer(atvice.m_TrophyPanel);
+        Closer(atvice.m_DailyPanel);
         Object.DestroyImmediate(atvice.m_FriendPanel);
         atvice.m_FriendPanel = One(typeof(MjFriend)).gameObject;
+        Closer(atvice.m_FriendPanel);
         VIPButt vip = (VIPButt)One(typeof(VIPButt));
         vip.transform.SetParent(atvice.m_DailyPanel.transform, false);
         vip.gameObject.SetActive(true);
@@ -49,6 +52,7 @@ public static partial class Scene
             panel.transform.SetParent(null, false);
             panel.SetActive(false);
         }
+        Closer(ranking);
         GotoRank go = (GotoRank)One(typeof(GotoRank));
         Button(go.gameObject);
         go.transform.SetParent(offer.transform, false);
@@ -73,6 +77,7 @@ public static partial class Scene
         mine.transform.SetParent(guild.transform, false);
         guilds.transform.SetParent(guild.transform, false);
         SocialOpener("m_GuildBtn", guild.gameObject);
+        Closer(guild.gameObject);
         guilds.myPanel.baseClipRegion = new Vector4(0f, 0f, 640f, 540f);
         guilds.createName.transform.SetParent(guilds.createPanel.transform, false);
         guilds.createPanel.SetActive(false);
@@ -107,7 +112,9 @@ public static partial class Scene
         hud.profilePic.gameObject.AddComponent<OpenPanelButton>().m_Panel = profile.gameObject;
         profile.fbBindButton.AddComponent<UIButton>().onClick.Add(new EventDelegate(profile, "bindFB"));
         profile.gBindButton.AddComponent<UIButton>().onClick.Add(new EventDelegate(profile, "bindG"));
+        Closer(profile.gameObject);
         PassPanel pass = (PassPanel)One(typeof(PassPanel));
+        Closer(pass.gameObject);
         SocialOpener("m_PassBtn", pass.gameObject).transform.SetParent(profile.transform, false);
         GameObject save = SocialOpener("m_SaveBtn", null);
         save.transform.SetParent(pass.transform, false);
@@ -124,6 +131,7 @@ public static partial class Scene
         service.textList.gameObject.AddComponent<UILabel>();
         input.mInput.onSubmit.Add(new EventDelegate(input, "OnSubmit"));
         SocialOpener("m_BugReportBtn", service.gameObject);
+        Closer(service.gameObject);
     }
 
     static partial void SetupRooms()
@@ -134,6 +142,7 @@ public static partial class Scene
         Button(rooms.template.gameObject);
         Button(rooms.template.playerCountLabel.gameObject).AddComponent<UIButton>().onClick.Add(new EventDelegate(rooms.template, "ShowPlayers"));
         SocialOpener("m_RoomListBtn", rooms.gameObject);
+        Closer(rooms.gameObject);
     }
 
     /// <summary>A HUD button that opens the panel.</summary>

@@ -29,9 +29,11 @@ namespace Game.Tests
         {
             using (GameRun game = new GameRun())
             {
-                string output = game.Play(GameRun.PastIntro + "click HeroChangeBtn\nsound\nclick C4\nwait 2\nshow HeroChange\nsound\n"
+                string output = game.Play(GameRun.PastIntro + "click HeroChangeBtn\nsound\npress C4\nwait 1\nshow m_HeroInfo\nrelease C4\nwait 1\nclick C4\nwait 2\nshow HeroChange\nsound\n"
                     + "wait 33\nclick C1\nwait 2\nshow m_LevelLabel\nshow HeroChange\nwait 30\nclick C1\nwait 2\nshow m_LevelLabel\nshow HeroChange");
                 string[] parts = output.Split("m_LevelLabel");
+                // Held, the hero's info shows; released, it hides and the tap switches.
+                Assert.Single(Regex.Matches(output, "m_HeroInfo/m_HeroName: cohtap743"));
                 Assert.Matches(@"HeroChange/m_BuffObj/m_BuffTimeTxt: 00:2\d", parts[0]);
                 Assert.Contains("Buff4Cast", parts[0]);
                 // The buff is over and the 60 s cooldown refuses the tap.

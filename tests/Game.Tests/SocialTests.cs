@@ -82,6 +82,19 @@ namespace Game.Tests
             }
         }
 
+        [Fact]
+        public void GuildListReloadsWhenTheWindowIsOpenedAgain()
+        {
+            using (GameRun game = new GameRun())
+            {
+                string output = game.Play(GameRun.PastIntro + "click m_GuildBtn\nwait 1\ntype search knights\nwait 1\nclick GuildControl/CloseBtn\nwait 1\n"
+                    + "show GuildControl\nclick m_GuildBtn\nwait 1\nshow GuildListPanel");
+                // Closed, then reopened: the full list is asked for again, the search's filter gone.
+                Assert.Equal(1, output.Split("Woolly Knights").Length - 1);
+                Assert.Contains("guildName: Fluff Brigade", output);
+            }
+        }
+
         // Another player applies to the guild: the stand-in has no other clients, so the test adds the row to the server's state.
         static void Apply(GameRun game, string guildName, string nick)
         {
