@@ -39,6 +39,11 @@ public static partial class Scene
         Object.DestroyImmediate(atvice.m_FriendPanel);
         atvice.m_FriendPanel = One(typeof(MjFriend)).gameObject;
         Closer(atvice.m_FriendPanel);
+        // The "new" marks are hidden until CheckAtvice or CheckMail lights them.
+        foreach (UISprite mark in new[] { atvice.m_NewTrophyMask, atvice.m_NewDailyMask, atvice.m_NewFriendMask, ((NewMail)One(typeof(NewMail))).m_NewMailMask })
+        {
+            mark.gameObject.SetActive(false);
+        }
         VIPButt vip = (VIPButt)One(typeof(VIPButt));
         vip.transform.SetParent(atvice.m_DailyPanel.transform, false);
         vip.gameObject.SetActive(true);

@@ -1,5 +1,6 @@
 using System.IO;
 using System.Text.Json.Nodes;
+using System.Text.RegularExpressions;
 using Xunit;
 
 namespace Game.Tests
@@ -40,6 +41,22 @@ namespace Game.Tests
                 Assert.Contains("VIPButt/Progress: 30 / 30", output);
                 Assert.Contains("VIPButt/Progress: collected", output);
                 Assert.Contains("PXHUD/m_GemValue0: 20", output);
+            }
+        }
+
+        [Fact]
+        public void DailyMarkLightsForADoneMissionNotCollected()
+        {
+            using (GameRun game = new GameRun(Tutorial.Done.Value))
+            {
+                // Day 4's taps did the 1000-touch daily: the start's check lights its mark, opening the panel puts it out,
+                // and the battle report of a save after closing it lights it again.
+                string output = game.Play(Tutorial.ClosePopups + "sound\nclick m_DailyBtn\nwait 1\nclick m_DailyPanel/CloseBtn\nsound\n"
+                    + "click m_SettingBtn\nclick SaveBtn\nwait 3\nclick m_Step8_SettingPanel/CloseBtn\nsound\n", clock: Tutorial.Day4Evening);
+                MatchCollection sounds = Regex.Matches(output, "sounds: .*");
+                Assert.Contains("NewTask", sounds[0].Value);
+                Assert.DoesNotContain("NewTask", sounds[1].Value);
+                Assert.Contains("NewTask", sounds[2].Value);
             }
         }
 
