@@ -42,6 +42,17 @@ public static partial class Scene
         panel.SetActive(false);
         Object.DestroyImmediate(teach.m_Setting);
         teach.m_Setting = ui.m_SettingBtn;
+        // The other features the tutorial's missions open are the buttons the player presses too.
+        string[] gates = { "m_Friend", "m_DailyTask", "m_TrophyTask", "m_DailyBoss", "m_Rank", "m_BotHeroBtn", "m_BotPetBtn", "m_BotEquipmentBtn",
+            "m_BotArtifactBtn", "m_BotOtherItemBtn", "m_BotMailBtn" };
+        GameObject[] pressed = { ui.m_FriendBtn, ui.m_DailyBtn, ui.m_TrophyBtn, ui.m_DailyBossBtn, ui.m_LeaderboardBtn, ui.m_ChUIMenuBut, ui.m_PetUIMenuBut,
+            ui.m_EmUIMenuBut, ui.m_AFUIMenuBut, ui.m_OtUIMenuBut, One(typeof(NewMail)).gameObject };
+        for (int i = 0; i < gates.Length; i++)
+        {
+            FieldInfo gate = typeof(TeachTask).GetField(gates[i]);
+            Object.DestroyImmediate((GameObject)gate.GetValue(teach));
+            gate.SetValue(teach, pressed[i]);
+        }
         Closer(panel);
         GameObject page = Child(panel, "SettingPage");
         List<EventDelegate.Callback> shows = new List<EventDelegate.Callback>();

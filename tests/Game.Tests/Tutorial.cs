@@ -18,8 +18,8 @@ namespace Game.Tests
         /// <summary>Rounds of taps with a max hero level-up after each; every 40 rounds (longer than a boss fight) the boss button retries a lost boss.</summary>
         public static string Grind(int n)
         {
-            // Pet menu then hero menu: the hero panel is open whatever was open before.
-            string hero = "click m_PetUIMenuBut\nclick m_ChUIMenuBut\n";
+            // Features closed then hero menu: the hero panel is open whatever was open before (the pet menu is hidden until mission 3).
+            string hero = "click m_CloseFeaturesBtn\nclick m_ChUIMenuBut\n";
             return hero + "click levelxMaxBtn\n"
                 + GameRun.Repeat(hero + GameRun.Repeat(GameRun.Repeat("tap\n", 12) + "click m_HeroItem/m_LvBtn\n", 40) + "wait 2\nclick m_BossBut\nwait 1\n", n)
                 + "click m_ChUIMenuBut\n";

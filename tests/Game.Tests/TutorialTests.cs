@@ -21,5 +21,23 @@ namespace Game.Tests
             Assert.Equal("50", Regex.Matches(output, @"PXHUD/m_GemValue0: (\d+)")[^1].Groups[1].Value);
             Assert.DoesNotContain("exception", output);
         }
+
+        [Fact]
+        public void PetMenuAndDailyBossOpenWithTheirMissions()
+        {
+            const string press = "click m_PetUIMenuBut\nwait 1\nshow SummonPetField/m_Item0\nclick m_DailyBossBtn\nwait 1\nshow DailyBossTask/m_Item0\n";
+            using (GameRun game = new GameRun())
+            using (GameRun done = new GameRun(Tutorial.Done.Value))
+            {
+                // On mission 1 both buttons are hidden: pressing them opens nothing.
+                string first = game.Play(GameRun.PastIntro + press, clock: Tutorial.Day1);
+                Assert.DoesNotContain("SummonPetField/", first);
+                Assert.DoesNotContain("DailyBossTask/", first);
+                // Missions 3 and 6 opened them.
+                string later = done.Play(Tutorial.ClosePopups + press, clock: Tutorial.Day4Evening);
+                Assert.Contains("SummonPetField/m_Item0/", later);
+                Assert.Contains("DailyBossTask/m_Item0/", later);
+            }
+        }
     }
 }
