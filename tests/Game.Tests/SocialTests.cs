@@ -1,5 +1,6 @@
 using System.IO;
 using System.Text.Json.Nodes;
+using System.Text.RegularExpressions;
 using Xunit;
 
 namespace Game.Tests
@@ -53,6 +54,22 @@ namespace Game.Tests
         }
 
         [Fact]
+        public void DailyMarkLightsForADoneMissionNotCollected()
+        {
+            using (GameRun game = new GameRun(Tutorial.Done.Value))
+            {
+                // Day 4's taps did the 1000-touch daily: the start's check lights its mark, opening the panel puts it out,
+                // and the battle report of a save after closing it lights it again.
+                string output = game.Play(Tutorial.ClosePopups + "sound\nclick m_DailyBtn\nwait 1\nclick m_DailyPanel/CloseBtn\nsound\n"
+                    + "click m_SettingBtn\nclick SaveBtn\nwait 3\nclick m_Step8_SettingPanel/CloseBtn\nsound\n", clock: Tutorial.Day4Evening);
+                MatchCollection sounds = Regex.Matches(output, "sounds: .*");
+                Assert.Contains("NewTask", sounds[0].Value);
+                Assert.DoesNotContain("NewTask", sounds[1].Value);
+                Assert.Contains("NewTask", sounds[2].Value);
+            }
+        }
+
+        [Fact]
         public void RankEventStartsWithReincarnationAndSaturdaysNeedAGuild()
         {
             using (GameRun game = new GameRun())
@@ -94,6 +111,19 @@ namespace Game.Tests
                 Assert.Contains("GuildPanel/guildMaster: Shepherd", output);
                 Assert.Contains("GuildPanel/member/role: master", output);
                 Assert.Matches(@"(?m)Shepherd: Hello flock!( baa){32}(\\n|$)", output);
+            }
+        }
+
+        [Fact]
+        public void GuildListReloadsWhenTheWindowIsOpenedAgain()
+        {
+            using (GameRun game = new GameRun())
+            {
+                string output = game.Play(GameRun.PastIntro + "click m_GuildBtn\nwait 1\ntype search knights\nwait 1\nclick GuildControl/CloseBtn\nwait 1\n"
+                    + "show GuildControl\nclick m_GuildBtn\nwait 1\nshow GuildListPanel");
+                // Closed, then reopened: the full list is asked for again, the search's filter gone.
+                Assert.Equal(1, output.Split("Woolly Knights").Length - 1);
+                Assert.Contains("guildName: Fluff Brigade", output);
             }
         }
 
