@@ -49,8 +49,8 @@ namespace Game.Tests
             + GameRun.Repeat("click m_FingerFocusObj\nwait 2\n", 3) + "wait 3\n" + GameRun.Repeat("tap\n", 80)
             + "wait 5\nclick m_FingerFocusObj\nwait 3\nclick m_FingerFocusObj\nwait 4\n" + GameRun.Repeat("click m_FingerFocusObj\nwait 2\n", 5) + "wait 3\n";
 
-        /// <summary>At level 10 mission 6 collected (its crystal); mission 7: that crystal buys the first relic.</summary>
-        public static readonly string Mission7 = Grind(2) + "click m_CollectBtn\nwait 3\nclick m_CollectBtn\nwait 2\n"
+        /// <summary>At level 10 (four tries at a lost boss) mission 6 collected (its crystal); mission 7: that crystal buys the first relic.</summary>
+        public static readonly string Mission7 = Grind(4) + "click m_CollectBtn\nwait 3\nclick m_CollectBtn\nwait 2\n"
             + GameRun.Repeat("click m_FingerFocusObj\nwait 2\n", 2) + "wait 5\nclick m_DialogSkipBtn\nwait 3\nclick m_FingerFocusObj\nwait 3\n";
 
         /// <summary>Mission 7 collected; mission 8: the settings and tutorial panels opened and closed, then collected.</summary>
