@@ -8,8 +8,8 @@ namespace Game.Tests
 {
     public class EquipmentTests
     {
-        // The welcome mail's 100 gems, then WP701 from the gem shop for all of them.
-        const string BuyWP701 = GameRun.PastIntro + GameRun.CollectMail
+        // After the tutorial, the welcome mail's 100 gems, then WP701 from the gem shop for them (the tutorial's 50 left).
+        const string BuyWP701 = Tutorial.ClosePopups + GameRun.CollectMail
             + "click GemShopBtn\nwait 1\nclick Shop/m_Grid/m_Item/Button\nclick m_YesBtn\nwait 1\n";
         const string OpenStock7xx = "click m_EmUIMenuBut\nclick EquipmentField/m_ListBtn\nclick m_StockBtn\nwait 1\n"
             + "click HeroEquipmentStock/m_ListBtn\nwait 1\nclick Em7xxBtn\nwait 1\nclick HeroEquipmentStock/m_Grid/m_EqItem\n";
@@ -17,14 +17,15 @@ namespace Game.Tests
         [Fact]
         public void BoughtItemIsStoredAndPlacedOnTheMapStaysAfterRestart()
         {
-            using (GameRun game = new GameRun())
+            using (GameRun game = new GameRun(Tutorial.Done.Value))
             {
-                string output = game.Play(BuyWP701 + OpenStock7xx + "show\nclick m_FBShareBtn\nclick EditorBtn\nwait 1\nclick ApplyBtn\nwait 5");
+                string output = game.Play(BuyWP701 + OpenStock7xx + "show\nclick m_FBShareBtn\nclick EditorBtn\nwait 1\nclick ApplyBtn\nwait 5", Tutorial.Day4Evening);
                 Assert.Contains("NOTICE: earn【WP701】", output);
-                Assert.Contains("EquipmentField/m_ValueTxt0: cohtap032+10%", output);
+                // WP701's 10% beside the 2% of the tutorial's WP101.
+                Assert.Contains("EquipmentField/m_ValueTxt0: cohtap032+12%", output);
                 Assert.Contains("HeroEquipmentStock/m_EmInfo/NameTxt: WP701", output);
                 Assert.DoesNotContain("DeleteBtn/Label", output);
-                output = game.Play("wait 3\n" + OpenStock7xx + "show HeroEquipmentStock");
+                output = game.Play("wait 3\n" + OpenStock7xx + "show HeroEquipmentStock", Tutorial.Day4Evening);
                 Assert.Contains("HeroEquipmentStock/m_EmInfo/DeleteBtn/Label: Delete", output);
                 Assert.DoesNotContain("exception", output);
             }
@@ -60,43 +61,52 @@ namespace Game.Tests
             }
         }
 
+        // A number as the game shows it, 1.12K for 1120.
+        static double Shown(string text)
+        {
+            return text.EndsWith("K") ? double.Parse(text.TrimEnd('K'), System.Globalization.CultureInfo.InvariantCulture) * 1000
+                : double.Parse(text, System.Globalization.CultureInfo.InvariantCulture);
+        }
+
         [Fact]
         public void BonusPointSetRaisesLevelAndResetInCooldownAsksForGems()
         {
-            using (GameRun game = new GameRun())
+            using (GameRun game = new GameRun(Tutorial.Done.Value))
             {
+                // The tutorial's 50 gems left go on a day of pets not dying (cash item 3), so none are left for the reset.
+                // WP701's row follows the tutorial's WP101 (+2%).
                 const string open = "click m_EmUIMenuBut\nclick EquipmentField/m_ListBtn\nclick m_LevelUPBtn2\nwait 1\n";
-                string output = game.Play(BuyWP701 + SaveTests.s_Play + open
-                    + "click EquipmentLevelUPItem/m_AddBtn\nclick EquipmentLevelUP/m_SetBtn\nwait 1\nshow EquipmentLevelUP\nshow EquipmentField\n"
-                    + "click EquipmentLevelUP/m_ResetBtn\nshow ConfirmationWindow\nclick m_YesBtn", Tutorial.Day1);
-                Assert.Contains("EquipmentLevelUPItem/m_LvTxt: Lv.1(+1)", output);
-                Assert.Contains("EquipmentField/m_ValueTxt0: cohtap032+20%", output);
+                string output = game.Play(BuyWP701 + "click m_OtUIMenuBut\nclick OtherItemField/m_CashItem3/m_Btn\nclick m_YesBtn\nwait 1\n" + open
+                    + "click EquipmentLevelUPItem(Clone)/m_AddBtn\nclick EquipmentLevelUP/m_SetBtn\nwait 1\nshow EquipmentLevelUP\nshow EquipmentField\n"
+                    + "click EquipmentLevelUP/m_ResetBtn\nshow ConfirmationWindow\nclick m_YesBtn", Tutorial.Day4Evening);
+                Assert.Contains("EquipmentLevelUPItem(Clone)/m_LvTxt: Lv.1(+1)", output);
+                Assert.Contains("EquipmentField/m_ValueTxt0: cohtap032+22%", output);
                 Assert.Contains("ConfirmationWindow/m_CostTxt: 10 gem", output);
                 Assert.Contains("NOTICE: cannotAffordGem", output);
                 // Past the cooldown the reset is free: the bonus and the hero's tap damage drop at once.
                 const string show = "show EquipmentField/m_ValueTxt0\nclick m_ChUIMenuBut\nshow m_HeroItem/m_DpsTxt\nclick m_EmUIMenuBut\nclick EquipmentField/m_ListBtn\n";
-                output = game.Play("wait 3\n" + open + show + "click EquipmentLevelUP/m_ResetBtn\nwait 1\n" + show, "2026-12-02T01:00:00");
-                Match drop = Regex.Match(output, @"(?s)m_ValueTxt0: cohtap032\+20%\n.*m_DpsTxt: (\d+)\n.*m_ValueTxt0: cohtap032\+10%\n.*m_DpsTxt: (\d+)\n");
-                Assert.True(drop.Success && int.Parse(drop.Groups[2].Value) < int.Parse(drop.Groups[1].Value), output);
+                output = game.Play("wait 3\n" + open + show + "click EquipmentLevelUP/m_ResetBtn\nwait 1\n" + show, "2026-12-05T09:00:00");
+                Match drop = Regex.Match(output, @"(?s)m_ValueTxt0: cohtap032\+22%\n.*m_DpsTxt: ([\d.]+K?)\n.*m_ValueTxt0: cohtap032\+12%\n.*m_DpsTxt: ([\d.]+K?)\n");
+                Assert.True(drop.Success && Shown(drop.Groups[2].Value) < Shown(drop.Groups[1].Value), output);
             }
         }
 
         [Fact]
         public void CashItemStartsItsTimerAndShopRefusesWithoutGems()
         {
-            using (GameRun game = new GameRun())
+            using (GameRun game = new GameRun(Tutorial.Done.Value))
             {
-                game.Play(GameRun.PastIntro + GameRun.CollectMail);
                 // A third cash item (server item 121) mailed to the player, first in the mailbox: used before gems are.
                 string state = Path.Combine(game.DataPath, "GameServer.json");
                 JsonNode server = JsonNode.Parse(File.ReadAllText(state));
                 server["mails"].AsArray().Insert(0, JsonNode.Parse("{\"mid\": 9, \"senderID\": 100000001, \"sender\": \"GM\", \"subject\": \"Gift\", "
                     + "\"date\": \"2017-06-04 09:00:00\", \"reward\": {\"type\": 1, \"item\": \"121\", \"amount\": 1}}"));
                 File.WriteAllText(state, server.ToJsonString());
-                string output = game.Play("wait 3\n" + GameRun.CollectMail + "click MailPanel/CloseBtn\nwait 1\nclick m_OtUIMenuBut\nshow OtherItemField/m_CashItem2\n"
+                // The welcome mail stays unread: the tutorial's 50 gems are too few for WP701 (100) after the item (20).
+                string output = game.Play(Tutorial.ClosePopups + GameRun.CollectMail + "click MailPanel/CloseBtn\nwait 1\nclick m_OtUIMenuBut\nshow OtherItemField/m_CashItem2\n"
                     + "click OtherItemField/m_CashItem2/m_Btn\nwait 2\nshow OtherItemField\nclick OtherItemField/m_CashItem2/m_Btn\nclick m_YesBtn\nwait 2\nshow OtherItemField\n"
-                    + "click GemShopBtn\nwait 1\nclick Shop/m_Grid/m_Item/Button");
-                Assert.Matches(@"(?s)m_CashItem2/m_CountTxt: 1\n.*m_GemValue: 100\n.*m_CashItem2/m_CountTxt: 0\n.*m_ProgressTxt0: waitAction00:01:5\d\n.*m_GemValue: 80\n", output);
+                    + "click GemShopBtn\nwait 1\nclick Shop/m_Grid/m_Item/Button", Tutorial.Day4Evening);
+                Assert.Matches(@"(?s)m_CashItem2/m_CountTxt: 1\n.*m_GemValue: 50\n.*m_CashItem2/m_CountTxt: 0\n.*m_ProgressTxt0: waitAction00:01:5\d\n.*m_GemValue: 30\n", output);
                 Assert.Contains("NOTICE: cannotAffordGem", output);
             }
         }
