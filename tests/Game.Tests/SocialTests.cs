@@ -16,16 +16,18 @@ namespace Game.Tests
         [Fact]
         public void MailIsReadCollectedAndDeleted()
         {
-            using (GameRun game = new GameRun())
+            // The mailbox opens after the tutorial; its welcome mail is still unread.
+            using (GameRun game = new GameRun(Tutorial.Done.Value))
             {
-                string output = game.Play(GameRun.PastIntro + "click NewMail\nwait 1\nshow MailPanel\nclick collectButton\nwait 1\n"
-                    + "show MailPanel\nshow PXHUD/m_GemValue0\nclick delButton\nclick m_YesBtn\nwait 1\nshow MailPanel");
+                string output = game.Play(Tutorial.ClosePopups + "click NewMail\nwait 1\nshow MailPanel\nclick collectButton\nwait 1\n"
+                    + "show MailPanel\nshow PXHUD/m_GemValue0\nclick delButton\nclick m_YesBtn\nwait 1\nshow MailPanel", Tutorial.Day4Evening);
                 string[] shows = output.Split("MailPanel/mailbodyLabel");
                 Assert.Equal(4, shows.Length);
                 Assert.Contains("Welcome, shepherd!", shows[1]);
                 Assert.Contains("attachmentLabel: attach:\\ngem x100", shows[1]);
                 Assert.Contains("collectLabel: collected", shows[2]);
-                Assert.Contains("PXHUD/m_GemValue0: 100", shows[2]);
+                // The tutorial's 50 gems and the mail's 100.
+                Assert.Contains("PXHUD/m_GemValue0: 150", shows[2]);
                 Assert.Contains("subject: News", shows[3]);
                 Assert.DoesNotContain("Welcome to", shows[3]);
             }
@@ -34,12 +36,12 @@ namespace Game.Tests
         [Fact]
         public void VipRewardIsForAPaidPlayerAndCollectedOnce()
         {
-            using (GameRun game = new GameRun())
+            using (GameRun game = new GameRun(Tutorial.Done.Value))
             {
-                // A new player has no VIP: the button shows none, and a click on it pays nothing.
-                string output = game.Play(GameRun.PastIntro + "click m_DailyBtn\nwait 1\nshow VIPButt\nclick VIPButt/Btn\nwait 1\nshow PXHUD/m_GemValue0", Monday);
+                // A player past the tutorial (its 50 gems) who has not paid has no VIP: the button shows none, and a click on it pays nothing.
+                string output = game.Play(Tutorial.ClosePopups + "click m_DailyBtn\nwait 1\nshow VIPButt\nclick VIPButt/Btn\nwait 1\nshow PXHUD/m_GemValue0", Monday);
                 Assert.Contains("VIPButt/Progress: 0 / 30", output);
-                Assert.Contains("PXHUD/m_GemValue0: 0", output);
+                Assert.Contains("PXHUD/m_GemValue0: 50", output);
                 // 30 days of VIP in the player's state, as a purchase would set them.
                 string path = Path.Combine(game.DataPath, "GameServer.json");
                 JsonNode state = JsonNode.Parse(File.ReadAllText(path));
@@ -49,7 +51,7 @@ namespace Game.Tests
                     + "click VIPButt/Btn\nwait 1\nshow VIPButt\nshow PXHUD/m_GemValue0", Monday);
                 Assert.Contains("VIPButt/Progress: 30 / 30", output);
                 Assert.Contains("VIPButt/Progress: collected", output);
-                Assert.Contains("PXHUD/m_GemValue0: 20", output);
+                Assert.Contains("PXHUD/m_GemValue0: 70", output);
             }
         }
 
@@ -72,9 +74,10 @@ namespace Game.Tests
         [Fact]
         public void RankEventStartsWithReincarnationAndSaturdaysNeedAGuild()
         {
-            using (GameRun game = new GameRun())
+            // The ranking opens after the tutorial.
+            using (GameRun game = new GameRun(Tutorial.Done.Value))
             {
-                string output = game.Play(GameRun.PastIntro + "click m_LeaderboardBtn\nwait 1\nshow m_IsGotoRankPanel\nclick GotoRank\nwait 1\n"
+                string output = game.Play(Tutorial.ClosePopups + "click m_LeaderboardBtn\nwait 1\nshow m_IsGotoRankPanel\nclick GotoRank\nwait 1\n"
                     + "click HeroReincarn/m_Confirm\nwait 5\nshow LevelSceneBG\nwait 90\nclick m_LeaderboardBtn\nwait 1\nshow m_IsGotoRankPanel", Monday);
                 Assert.Contains("GotoRank/m_Txt: [000000FF][005F30FF]rank01txt", output);
                 Assert.Contains("m_LevelMassageTxt: [FF0000]cohtap023[-] [AAAAAA]1[-]", output);
@@ -85,9 +88,9 @@ namespace Game.Tests
                 // A start in the next window offers the next event.
                 Assert.Contains("GotoRank/m_Txt: [000000FF][005F30FF]rank02txt", game.Play(look, "2026-12-16T10:00:00"));
             }
-            using (GameRun game = new GameRun())
+            using (GameRun game = new GameRun(Tutorial.Done.Value))
             {
-                string output = game.Play(GameRun.PastIntro + "click m_LeaderboardBtn\nwait 1\nshow m_IsGotoRankPanel\nclick GotoRank\nwait 1", "2026-12-19T10:00:00");
+                string output = game.Play(Tutorial.ClosePopups + "click m_LeaderboardBtn\nwait 1\nshow m_IsGotoRankPanel\nclick GotoRank\nwait 1", "2026-12-19T10:00:00");
                 Assert.Contains("rank03txt", output);
                 Assert.Contains("NOTICE: Gtxt1", output);
             }
@@ -96,14 +99,15 @@ namespace Game.Tests
         [Fact]
         public void GuildIsSearchedCreatedAndChattedIn()
         {
-            using (GameRun game = new GameRun())
+            using (GameRun game = new GameRun(Tutorial.Done.Value))
             {
-                string output = game.Play(GameRun.PastIntro + GameRun.CollectMail + EnterRank + "click m_GuildBtn\nwait 1\ntype search knights\nwait 1\nshow GuildListPanel\n"
+                string output = game.Play(Tutorial.ClosePopups + GameRun.CollectMail + EnterRank + "click m_GuildBtn\nwait 1\ntype search knights\nwait 1\nshow GuildListPanel\n"
                     + "click createButton\ntype createName Fleece Guard Brotherhood of the Hills\nwait 1\nshow PXHUD/m_GemValue0\n"
                     + "type myInput Hello flock!" + GameRun.Repeat(" baa", 47) + "\nwait 1", Monday);
                 Assert.Contains("button/guildName: Woolly Knights", output);
                 Assert.DoesNotContain("Fluff Brigade", output);
-                Assert.Contains("PXHUD/m_GemValue0: 50", output);
+                // The tutorial's 50 gems and the mail's 100, less the guild's 50.
+                Assert.Contains("PXHUD/m_GemValue0: 100", output);
                 // Back later: the guild window shows the player's guild and the line from the server.
                 output = game.Play("wait 3\nclick m_GuildBtn\nwait 1\nshow GuildPanel", Monday);
                 // The 37-character name was cut to 20, the 200-character line to 140.
@@ -145,9 +149,9 @@ namespace Game.Tests
         [Fact]
         public void GuildMasterAcceptsThenRemovesAMember()
         {
-            using (GameRun game = new GameRun())
+            using (GameRun game = new GameRun(Tutorial.Done.Value))
             {
-                game.Play(GameRun.PastIntro + GameRun.CollectMail + EnterRank + "click m_GuildBtn\nwait 1\nclick createButton\ntype createName Fleece Guard\nwait 1", Monday);
+                game.Play(Tutorial.ClosePopups + GameRun.CollectMail + EnterRank + "click m_GuildBtn\nwait 1\nclick createButton\ntype createName Fleece Guard\nwait 1", Monday);
                 Apply(game, "Fleece Guard", "Tess|Farmer");
                 string output = game.Play("wait 3\nclick m_GuildBtn\nwait 1\nclick AcceptBtn\nwait 1\nshow GuildPanel\n"
                     + "click member(Clone)\nwait 1\nclick m_YesBtn\nwait 1\nshow GuildPanel", Monday);
@@ -164,10 +168,11 @@ namespace Game.Tests
         [Fact]
         public void ProfileFriendsAndAccountShowThePlayer()
         {
-            using (GameRun game = new GameRun())
+            // The friend button opens after the tutorial.
+            using (GameRun game = new GameRun(Tutorial.Done.Value))
             {
-                string output = game.Play(GameRun.PastIntro + "click profilePic\nwait 1\nclick m_PassBtn\nwait 1\nshow MjProfile\nshow PassPanel\n"
-                    + "click m_FriendBtn\nclick m_InviteButton\nwait 1\nshow MjFriend");
+                string output = game.Play(Tutorial.ClosePopups + "click profilePic\nwait 1\nclick m_PassBtn\nwait 1\nshow MjProfile\nshow PassPanel\n"
+                    + "click m_FriendBtn\nclick m_InviteButton\nwait 1\nshow MjFriend", Tutorial.Day4Evening);
                 Assert.Contains("MjProfile/m_UID: 100123456", output);
                 Assert.Contains("PassPanel/pass: wool4821", output);
                 Assert.Contains("MjFriend/myFriends: 1", output);
