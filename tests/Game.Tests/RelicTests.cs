@@ -38,9 +38,11 @@ namespace Game.Tests
         [Fact]
         public void BuyWithoutTransCrystalIsRefused()
         {
-            using (GameRun game = new GameRun())
+            // Relics open at mission 7, whose crystal bought the first: after the tutorial none is left for the second.
+            using (GameRun game = new GameRun(Tutorial.Done.Value))
             {
-                string output = game.Play(GameRun.PastIntro + "click m_AFUIMenuBut\nshow ArtifactField\nclick AFBuyItem\nwait 3\nshow ArtifactShow");
+                string output = game.Play(Tutorial.ClosePopups + "click m_AFUIMenuBut\nshow ArtifactField\nclick AFBuyItem\nwait 3\nshow ArtifactShow",
+                    clock: Tutorial.Day4Evening);
                 Assert.Contains("ArtifactField/m_AFValue: 0", output);
                 Assert.Contains("NOTICE: cannotAfford", output);
                 Assert.DoesNotContain("ArtifactShow/", output);
