@@ -21,10 +21,11 @@ namespace Game.Tests
         [Fact]
         public void ProgressIsTheSameAfterARestart()
         {
+            // The hero menu opens with mission 1; mission 2 is collected first, as its panel, shown again while it waits, closes the menu.
             using (GameRun game = new GameRun())
             {
-                string[] before = Progress(game.Play(GameRun.PastIntro + s_Play + Show));
-                string[] after = Progress(game.Play("wait 3\nclick m_ChUIMenuBut\n" + Show));
+                string[] before = Progress(game.Play(Tutorial.Missions1And2 + "click m_CollectBtn\nwait 3\n" + s_Play + Show, Tutorial.Day1));
+                string[] after = Progress(game.Play("wait 3\nclick m_ChUIMenuBut\n" + Show, Tutorial.Day1));
                 Assert.Contains(before, l => Regex.IsMatch(l, @"m_HeroItem/m_LvTxt: [3-9]$"));
                 Assert.Equal(before, after);
             }
