@@ -8,20 +8,19 @@ namespace Game.Tests
         [Fact]
         public void DailyBossKilledPaysItsTrophy()
         {
-            // Eight kills on level 1 with the hero levelled up on the way; the boss falls in about 300 of the
+            // The daily boss opens after the tutorial; a gold burst spent on hero levels fells it in well under the
             // taps that its 30 s allow. The kill's story plays, and is skipped.
-            string strong = GameRun.PastIntro + "click m_ChUIMenuBut\n"
-                + GameRun.Repeat(GameRun.Repeat("tap\n", 40) + "wait 2\nclick m_HeroItem/m_LvBtn\nclick m_HeroItem/m_LvBtn\n", 8) + "wait 3\n";
-            using (GameRun game = new GameRun())
+            using (GameRun game = new GameRun(Tutorial.Done.Value))
             {
-                string output = game.Play(strong + "click m_DailyBossBtn\nclick m_EnterDailyBut\nwait 5\nshow UI_Control/m_LevelLabel\n"
+                string output = game.Play(RelicTests.Start + RelicTests.Bursts(1) + "click m_DailyBossBtn\nclick m_EnterDailyBut\nwait 5\nshow UI_Control/m_LevelLabel\n"
                     + GameRun.Repeat(GameRun.Repeat("tap\n", 20) + "show StoryControl/m_DialogTxt\n", 21)
                     + "wait 5\nclick m_DialogSkipBtn\nwait 3\nclick m_DialogSkipBtn\nwait 8\n"
-                    + "show PXHUD/m_GemValue0\nclick m_DailyBossBtn\nshow DailyBossTask/m_Item0");
+                    + "show PXHUD/m_GemValue0\nclick m_DailyBossBtn\nshow DailyBossTask/m_Item0", clock: Tutorial.Day4Evening);
                 Assert.Contains("UI_Control/m_LevelLabel: Daily", output);
                 Assert.Contains("StoryControl/m_DialogTxt: Story02", output);
                 Assert.Contains("NOTICE: earn 5 gem", output);
-                Assert.Contains("PXHUD/m_GemValue0: 5", output);
+                // The tutorial's 50 gems and the mail's 100, less the burst's 30, and the trophy's 5.
+                Assert.Contains("PXHUD/m_GemValue0: 125", output);
                 Assert.Contains("m_Item0/Btn/qtyLabel: collected", output);
             }
         }
@@ -29,15 +28,19 @@ namespace Game.Tests
         [Fact]
         public void WeekBossFightShowsDamageAndNeedsPoints()
         {
-            // A new player's week boss has no timer until tutorial mission 6: 100 taps of 100 kill it.
-            // Each fight costs 5 of the 10 points; then entering is refused, as the 50 gems for more can't be paid.
+            // After the tutorial (mission 6 spent 5 of the 10 points) the player's 50 gems buy the points back; 100 taps
+            // of 100 kill the boss well within its time. Each fight costs 5 of the 10 points; then entering is refused, as
+            // no gems are left for more.
             string fight = "click m_YesBtn\nwait 8\n" + GameRun.Repeat("tap\n", 20) + "show UI_Control/m_BakemonoHP\n"
                 + GameRun.Repeat("tap\n", 100) + "wait 8\nshow WeekBossChallengeResults\n";
-            string open = "click m_DailyBossBtn\nclick m_WeekTab\nwait 1\nshow WeekBossPanel\nclick m_EnterWeekBut\n";
-            using (GameRun game = new GameRun())
+            const string tab = "click m_DailyBossBtn\nclick m_WeekTab\nwait 1\n", enter = "show WeekBossPanel\nclick m_EnterWeekBut\n";
+            using (GameRun game = new GameRun(Tutorial.Done.Value))
             {
-                string output = game.Play(GameRun.PastIntro + open + fight + "click m_ContinueBtn\nwait 2\n" + fight
-                    + "click m_BackBtn\nwait 8\n" + open + "show ConfirmationWindow\nclick m_YesBtn\nwait 1\nshow UI_Control/m_LevelLabel");
+                string output = game.Play(Tutorial.ClosePopups + tab + "click m_BuyCPBtn\nclick m_YesBtn\nwait 2\nshow PXHUD/m_GemValue0\n"
+                    + enter + fight + "click m_ContinueBtn\nwait 2\n" + fight
+                    + "click m_BackBtn\nwait 8\n" + tab + enter + "show ConfirmationWindow\nclick m_YesBtn\nwait 1\nshow UI_Control/m_LevelLabel",
+                    clock: Tutorial.Day4Evening);
+                Assert.Contains("PXHUD/m_GemValue0: 0", output);
                 Assert.Contains("WeekBossPanel/m_CPTxt: 10 / 10", output);
                 Assert.Contains("WeekBossPanel/m_BossHP0: 10K / 10K", output);
                 Assert.Contains("UI_Control/m_BakemonoHP: 8K HP", output);
@@ -49,7 +52,7 @@ namespace Game.Tests
                 Assert.Contains("ConfirmationWindow/m_MessageTxt: 10\n", output);
                 Assert.Contains("NOTICE: cannotAffordGem", output);
                 // No fight started: the level's monsters go on.
-                Assert.EndsWith("m_LevelLabel: 1", output.Split('\n').Last(l => l.Contains("m_LevelLabel")).Trim());
+                Assert.Matches(@"m_LevelLabel: \d+$", output.Split('\n').Last(l => l.Contains("m_LevelLabel")).Trim());
             }
         }
 
