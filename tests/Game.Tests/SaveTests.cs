@@ -36,14 +36,14 @@ namespace Game.Tests
         {
             using (GameRun game = new GameRun())
             {
-                string[] before = Progress(game.Play(GameRun.PastIntro + s_Play + Show));
+                string[] before = Progress(game.Play(Tutorial.Missions1And2 + "click m_CollectBtn\nwait 3\n" + s_Play + Show, Tutorial.Day1));
                 // The second start keeps the save it read as the backup.
-                game.Play("wait 3\n");
+                game.Play("wait 3\n", Tutorial.Day1);
                 string state = Path.Combine(game.DataPath, "GameServer.json");
                 JsonNode server = JsonNode.Parse(File.ReadAllText(state));
                 server["save"] = "%%damaged";
                 File.WriteAllText(state, server.ToJsonString());
-                string[] after = Progress(game.Play("wait 3\nclick m_ChUIMenuBut\n" + Show));
+                string[] after = Progress(game.Play("wait 3\nclick m_ChUIMenuBut\n" + Show, Tutorial.Day1));
                 Assert.Equal(before, after);
             }
         }
