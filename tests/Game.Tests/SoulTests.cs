@@ -38,7 +38,16 @@ namespace Game.Tests
                 int wins = Regex.Matches(output, "NOTICE: getItem \\[0066FF\\]SOL0011").Count;
                 Assert.Equal(6 - wins, Regex.Matches(output, "NOTICE: getCoin").Count);
                 Assert.Contains("m_Page234/m_SolEmNameTxt: SOL0011\nHeroSoulEquipmentStock/m_Page234/m_SolEmLvTxt: Lv." + wins + "\n", output);
-                if (wins > 0) { Assert.Contains("m_Page234/m_AllDamageTxt: cohtap032: ", output); }
+                // Without a win yet, the next days' two free tries go on until one wins.
+                for (int day = 5; wins == 0 && day <= 12; day++)
+                {
+                    output = game.Play(Tutorial.ClosePopups + "click m_BotPetSheepBtn\nclick Btn2\n"
+                        + GameRun.Repeat("click m_RainBtn\nclick m_YesBtn\nwait 1\n", 2) + "show m_Page234\n", "2026-12-" + day.ToString("00") + "T20:00:00");
+                    wins = Regex.Matches(output, "NOTICE: getItem \\[0066FF\\]SOL0011").Count;
+                }
+                // A won piece is a level of it, and its damage bonus shows.
+                Assert.Contains("HeroSoulEquipmentStock/m_Page234/m_SolEmLvTxt: Lv." + wins + "\n", output);
+                Assert.Contains("m_Page234/m_AllDamageTxt: cohtap032: ", output);
             }
         }
 
