@@ -10,16 +10,16 @@ namespace Game.Tests
         {
             using (GameRun game = new GameRun())
             {
-                // No coins yet: the greyed button takes no touch.
-                string output = game.Play(GameRun.PastIntro + "click m_ChUIMenuBut\nclick m_HeroItem/m_LvBtn\nshow m_HeroItem/m_LvTxt\n"
-                    + GameRun.Repeat(GameRun.Repeat("tap\n", 8) + "wait 1\n", 6)
-                    + "wait 3\nshow PXHUD/m_CoinValue0\nshow m_HeroItem\nclick m_HeroItem/m_LvBtn\nshow PXHUD/m_CoinValue0\nshow m_HeroItem");
-                Assert.Contains("m_HeroItem/m_LvTxt: 1", output.Split("PXHUD")[0]);
+                // Mission 1's guided level-up leaves the hero at level 2 with one coin: the greyed button takes no touch.
+                string output = game.Play(Tutorial.Missions1And2 + "click m_CollectBtn\nwait 3\nclick m_ChUIMenuBut\nclick m_HeroItem/m_LvBtn\nshow m_HeroItem/m_LvTxt\n"
+                    + GameRun.Repeat(GameRun.Repeat("tap\n", 16) + "wait 2\n", 14)
+                    + "wait 3\nshow PXHUD/m_CoinValue0\nshow m_HeroItem\nclick m_HeroItem/m_LvBtn\nshow PXHUD/m_CoinValue0\nshow m_HeroItem", clock: Tutorial.Day1);
+                Assert.Contains("m_HeroItem/m_LvTxt: 2", output.Split("PXHUD")[0]);
                 string[] halves = output.Split("m_HeroItem/m_BtnText");
                 int coins = GameRun.Number(halves[0], "m_CoinValue0"), price = GameRun.Number(halves[0], "m_SpendCoinTxt");
                 Assert.True(coins >= price, output);
                 Assert.Equal(coins - price, GameRun.Number(halves[1], "m_CoinValue0"));
-                Assert.Equal(2, GameRun.Number(halves[1], "m_LvTxt"));
+                Assert.Equal(3, GameRun.Number(halves[1], "m_LvTxt"));
                 Assert.True(GameRun.Number(halves[1], "m_DpsTxt") > GameRun.Number(halves[0], "m_DpsTxt"), output);
             }
         }
@@ -61,26 +61,19 @@ namespace Game.Tests
             }
         }
 
-        // The welcome mail's gems buy a gold burst; it pays for a pet and hero levels. Three days
-        // later (clearing the first stage saves the time) the pet's idle coins buy hero level 50
-        // and the first skill.
-        static readonly string SaveForSkill = GameRun.PastIntro + GameRun.CollectMail
-            + "click m_OtUIMenuBut\nclick OtherItemField/m_CashItem0/m_Btn\nclick m_YesBtn\nwait 8\nclick m_PetUIMenuBut\n"
-            + GameRun.Repeat("click SummonPetField/m_Item0/m_Btn\n", 16) + "click m_ChUIMenuBut\nclick levelxMaxBtn\nclick m_HeroItem/m_LvBtn\nwait 60\n";
-
         [Fact]
         public void SkillCastBlastsThenCoolsDownAndIgnoresTaps()
         {
-            using (GameRun game = new GameRun())
+            using (GameRun game = new GameRun(Tutorial.Done.Value))
             {
-                game.Play(SaveForSkill, clock: "2026-12-13T18:00:00");
-                string output = game.Play("wait 3\nclick m_DialogSkipBtn\nwait 3\nclick m_OfflineCoinBtn\nwait 3\nclick m_ChUIMenuBut\nclick levelx10Btn\n"
-                    + "click m_HeroItem/m_LvBtn\nclick m_HeroItem/m_LvBtn\nshow m_HeroItem/m_LvTxt\nshow m_HeroSkillItem0\nclick m_HeroSkillItem0/m_Btn\n"
+                // Past the tutorial the hero is past level 50; the tutorial's gems buy a gold burst that pays for the first skill.
+                string output = game.Play(Tutorial.ClosePopups + "click m_OtUIMenuBut\nclick OtherItemField/m_CashItem0/m_Btn\nclick m_YesBtn\nwait 8\nclick m_ChUIMenuBut\n"
+                    + "show m_HeroItem/m_LvTxt\nshow m_HeroSkillItem0\nclick m_HeroSkillItem0/m_Btn\n"
                     + "show m_HeroSkillItem0/m_LvTxt\nsound\nclick m_HeroSkill0/m_SkillIconUI\nshow m_HeroSkill0\nwait 2\n"
                     + "sound\nshow m_HeroSkill0\nwait 5\nclick m_HeroSkill0/m_SkillIconUI\nwait 1\nsound\nshow m_HeroSkill0\nsound\n"
                     + "press m_HeroSkill0/m_SkillIconUI\nwait 1\nshow Tooltip\nrelease m_HeroSkill0/m_SkillIconUI\nwait 2\nshow Tooltip",
-                    clock: "2026-12-16T19:00:00");
-                Assert.Contains("m_HeroItem/m_LvTxt: 50", output);
+                    clock: Tutorial.Day4Evening);
+                Assert.True(GameRun.Number(output, "m_HeroItem/m_LvTxt") >= 50, output);
                 Assert.Contains("m_HeroSkillItem0/m_Btn/m_BtnTitle: cohtap103", output);
                 Assert.Contains("m_HeroSkillItem0/m_LvTxt: 1", output);
                 string[] parts = output.Split("sounds:");
@@ -98,10 +91,11 @@ namespace Game.Tests
         [Fact]
         public void FriendAndGuildSkillsComeFromTheServerLists()
         {
-            using (GameRun game = new GameRun())
+            using (GameRun game = new GameRun(Tutorial.Done.Value))
             {
+                // Past the tutorial (mail, ranking and guild open only then), on a Monday: the ranking event is on.
                 // The seed's one friend: the friend skill at level 1, cast for 30 s, then 3000 s of cooldown.
-                string output = game.Play(GameRun.PastIntro + "show GuildSkill\nclick FriendSkill/m_Icon\nwait 2\nshow FriendSkill\n"
+                string output = game.Play(Tutorial.ClosePopups + "show GuildSkill\nclick FriendSkill/m_Icon\nwait 2\nshow FriendSkill\n"
                     + "click FriendSkill/m_SkillIcon\nshow HeroSkillInOf\nwait 30\nshow FriendSkill/m_TimeTxt\n" + GameRun.CollectMail
                     + SocialTests.EnterRank
                     + "click m_GuildBtn\nwait 1\nclick createButton\ntype createName Fleece Guard\nwait 1", "2026-12-14T10:00:00");
@@ -112,7 +106,7 @@ namespace Game.Tests
                 Assert.Contains("HeroSkillInOf/m_Cd: cohtap022: 3000 sec", output);
                 Assert.Matches(@"FriendSkill/m_TimeTxt: 49:[23]\d", output);
                 // In a guild of its own, at the next start: the guild skill at level 1.
-                output = game.Play("wait 3\nclick GuildSkill/m_Icon\nwait 2\nshow GuildSkill", "2026-12-14T11:00:00");
+                output = game.Play(Tutorial.ClosePopups + "click GuildSkill/m_Icon\nwait 2\nshow GuildSkill", "2026-12-14T11:00:00");
                 Assert.Contains("GuildSkill/m_SkillUit: cohtap032 x 1.1", output);
                 Assert.Matches(@"GuildSkill/m_TimeTxt: 00:2\d", output);
             }
