@@ -12,11 +12,12 @@ namespace Game.Tests
         {
             using (GameRun g = new GameRun())
             {
-                g.Play(GameRun.PastIntro, clock: "2026-12-13T18:00:00");
-                // The second day's check-in unlocks the first slide style, picked in the hero panel.
-                string output = g.Play("wait 3\nclick m_DialogSkipBtn\nwait 8\n" + Kill
+                // The first missions open the hero menu; mission 1's taps killed the first sheep.
+                g.Play(Tutorial.Missions1And2, clock: "2026-12-13T18:00:00");
+                // The second day's check-in unlocks the first slide style, picked in the hero panel; the tenth kill brings the boss.
+                string output = g.Play("wait 3\nclick m_CollectBtn\nwait 8\n" + Kill
                     + "click m_ChUIMenuBut\nclick SlideAttack/m_ItemListBtn\nwait 1\nclick SlideAttack/m_ItemList/m_ItemBtns0\nwait 1\n"
-                    + "show SlideAttack\nclick m_ChUIMenuBut\n" + GameRun.Repeat(Kill, 9)
+                    + "show SlideAttack\nclick m_ChUIMenuBut\n" + GameRun.Repeat(Kill, 8)
                     + "wait 6\nshow FloatTextPanel\nsound\n"
                     + GameRun.Repeat("swipe SlideAttack1(Clone) SlideAttack1(Clone)/m_Aims\nwait 1\n", 5)
                     + "sound\nshow UI_Control\n", clock: "2026-12-14T18:00:00");
@@ -51,11 +52,12 @@ namespace Game.Tests
         {
             using (GameRun g = new GameRun())
             {
-                // A thousand counted taps unlock the first touch style at the next start; a new player's one-damage taps
-                // leave a sheep standing long enough for the twenty-tap combo.
-                string before = g.Play(GameRun.PastIntro + GameRun.Repeat("tap\n", 3000) + "sound\n");
-                string output = g.Play("wait 5\nclick m_DialogSkipBtn\nwait 3\nclick m_ChUIMenuBut\nclick TouchAttack/m_ItemListBtn\nwait 1\n"
-                    + "click TouchAttack/m_ItemList/m_ItemBtns0\nwait 1\nshow TouchAttack\nclick m_ChUIMenuBut\nsound\n" + GameRun.Repeat("tap\n", 60) + "wait 3\nsound\n");
+                // A thousand counted taps unlock the first touch style at the next start (the first missions open the hero menu).
+                string before = g.Play(Tutorial.Missions1And2 + GameRun.Repeat("tap\n", 3000) + "sound\n", clock: Tutorial.Day1);
+                // The twenty-tap combo, then no tap until the bomb lands: the level-2 hero's taps alone don't fell a level-4 sheep first.
+                string output = g.Play("wait 5\nclick m_CollectBtn\nwait 3\nclick m_ChUIMenuBut\nclick TouchAttack/m_ItemListBtn\nwait 1\n"
+                    + "click TouchAttack/m_ItemList/m_ItemBtns0\nwait 1\nshow TouchAttack\nclick m_ChUIMenuBut\nsound\n" + GameRun.Repeat("tap\n", 22) + "wait 3\nsound\n",
+                    clock: Tutorial.Day1Later);
                 Assert.DoesNotContain("NasBoom", before);
                 Assert.Contains("TouchAttack/m_ItemName: Touch1", output);
                 Assert.Contains("NasBoom", output);
