@@ -5,18 +5,22 @@ namespace Game.Tests
 {
     public class PetTests
     {
-        // Taps until the first pet's 50 coins are earned, then opens the pet menu and summons it.
-        const string Summon = "wait 5\nclick m_PetUIMenuBut\nshow PXHUD/m_CoinValue0\nshow SummonPetField/m_Item0\n"
-            + "click SummonPetField/m_Item0/m_Btn\nshow PXHUD/m_CoinValue0\n";
+        // The second start of the first day: mission 2 collected, played on to level 3, where mission 3's guide opens the pet
+        // menu (its gift pays the first pet) and summons the first pet, the coins and the pet's row read around the summon.
+        static readonly string Summon = "wait 4\nclick m_CollectBtn\nwait 3\n" + Tutorial.Grind(5) + "click m_CollectBtn\nwait 2\nclick m_DialogSkipBtn\nwait 3\n"
+            + "click m_FingerFocusObj\nwait 1\nshow PXHUD/m_CoinValue0\nshow SummonPetField/m_Item0\nclick m_FingerFocusObj\nshow PXHUD/m_CoinValue0\n"
+            + "wait 2\nclick m_DialogSkipBtn\nwait 3\nclick m_FingerFocusObj\nwait 3\nclick m_CollectBtn\nwait 3\n";
 
         [Fact]
         public void SummonedPetHitsOnItsOwnAndLevelsUp()
         {
             using (GameRun game = new GameRun())
             {
-                string output = game.Play(GameRun.PastIntro + GameRun.Repeat("tap\n", 800) + Summon
-                    + "wait 1\nshow UI_Control/m_BakemonoHP\nwait 3\nshow UI_Control/m_BakemonoHP\nshow SummonPetField/m_Item0\n"
-                    + GameRun.Repeat("tap\n", 700) + "wait 2\nshow PXHUD/m_CoinValue0\nclick SummonPetField/m_Item0/m_Btn\nshow SummonPetField/m_Item0\nshow PXHUD/m_PetAllDps0");
+                game.Play(Tutorial.Missions1And2, clock: Tutorial.Day1);
+                string output = game.Play(Summon
+                    + "wait 1\nshow UI_Control/m_BakemonoHP\nwait 3\nshow UI_Control/m_BakemonoHP\nclick m_PetUIMenuBut\nshow SummonPetField/m_Item0\n"
+                    + GameRun.Repeat("tap\n", 1500) + "wait 2\nshow PXHUD/m_CoinValue0\nclick SummonPetField/m_Item0/m_Btn\nshow SummonPetField/m_Item0\nshow PXHUD/m_PetAllDps0",
+                    clock: Tutorial.Day1Later);
                 double price = GameRun.Number(output, "SummonPetField/m_Item0/m_SpendCoinTxt", 0);
                 Assert.Equal(price, GameRun.Number(output, "PXHUD/m_CoinValue0", 0) - GameRun.Number(output, "PXHUD/m_CoinValue0", 1));
                 Assert.Contains("SummonPetField/m_Item0/m_Btn/m_BtnTitle: summon", output);
@@ -32,13 +36,13 @@ namespace Game.Tests
         [Fact]
         public void PetLevelStepsOfTenAndMaxPayTheShownPrice()
         {
-            using (GameRun game = new GameRun())
+            using (GameRun game = new GameRun(Tutorial.Done.Value))
             {
-                // The welcome mail's gems buy a gold burst; the summoned pet is levelled ×10, then as far as the coins go.
+                // The tutorial's gems buy a gold burst; the pet summoned in mission 3 is levelled ×10, then as far as the coins go.
                 const string row = "show PXHUD/m_CoinValue0\nshow SummonPetField/m_Item0\n";
-                string output = game.Play(GameRun.PastIntro + GameRun.CollectMail + "click m_OtUIMenuBut\nclick OtherItemField/m_CashItem0/m_Btn\n"
-                    + "click m_YesBtn\nwait 8\nclick m_PetUIMenuBut\nclick SummonPetField/m_Item0/m_Btn\nclick levelx10Btn\n" + row
-                    + "click SummonPetField/m_Item0/m_Btn\n" + row + "click levelxMaxBtn\n" + row + "click SummonPetField/m_Item0/m_Btn\n" + row);
+                string output = game.Play(Tutorial.ClosePopups + "click m_OtUIMenuBut\nclick OtherItemField/m_CashItem0/m_Btn\n"
+                    + "click m_YesBtn\nwait 8\nclick m_PetUIMenuBut\nclick levelx10Btn\n" + row
+                    + "click SummonPetField/m_Item0/m_Btn\n" + row + "click levelxMaxBtn\n" + row + "click SummonPetField/m_Item0/m_Btn\n" + row, clock: Tutorial.Day4Evening);
                 MatchCollection coins = Regex.Matches(output, @"m_CoinValue0: ([\d.]+)(K?)"), prices = Regex.Matches(output, @"m_SpendCoinTxt: ([\d.]+)(K?)");
                 for (int i = 0; i < 3; i += 2)
                 {
@@ -59,10 +63,10 @@ namespace Game.Tests
         [Fact]
         public void IdleCoinsOfferedAtALaterStart()
         {
-            using (GameRun game = new GameRun())
+            using (GameRun game = new GameRun(Tutorial.Done.Value))
             {
-                game.Play(GameRun.PastIntro + GameRun.Repeat("tap\n", 800) + Summon, clock: "2026-12-13T18:00:00");
-                string output = game.Play("wait 3\nshow PXHUD/m_CoinValue0\nclick m_OfflineCoinBtn\nwait 3\nshow PXHUD/m_CoinValue0", clock: "2026-12-13T23:00:00");
+                // The tutorial's last start, at noon on day 4, had the pet mission 3 summoned.
+                string output = game.Play("wait 3\nshow PXHUD/m_CoinValue0\nclick m_OfflineCoinBtn\nwait 3\nshow PXHUD/m_CoinValue0", clock: Tutorial.Day4Evening);
                 Assert.Matches(@"NOTICE: cohtap126 [1-9][\d.]*K? coin", output);
                 MatchCollection coins = Regex.Matches(output, "PXHUD/m_CoinValue0: (.*)");
                 Assert.NotEqual(coins[0].Value, coins[1].Value);
