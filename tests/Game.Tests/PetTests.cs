@@ -38,10 +38,11 @@ namespace Game.Tests
         {
             using (GameRun game = new GameRun(Tutorial.Done.Value))
             {
-                // The tutorial's gems buy a gold burst; the pet summoned in mission 3 is levelled ×10, then as far as the coins go.
+                // The pet's idle coins since the tutorial's noon start (a gold burst's millions would hide the price in the shown
+                // coins); the pet summoned in mission 3 is levelled ×10, then as far as the coins go.
                 const string row = "show PXHUD/m_CoinValue0\nshow SummonPetField/m_Item0\n";
-                string output = game.Play(Tutorial.ClosePopups + "click m_OtUIMenuBut\nclick OtherItemField/m_CashItem0/m_Btn\n"
-                    + "click m_YesBtn\nwait 8\nclick m_PetUIMenuBut\nclick levelx10Btn\n" + row
+                string output = game.Play("wait 3\nclick m_OfflineCoinBtn\nwait 3\n" + Tutorial.ClosePopups
+                    + "click m_PetUIMenuBut\nclick levelx10Btn\n" + row
                     + "click SummonPetField/m_Item0/m_Btn\n" + row + "click levelxMaxBtn\n" + row + "click SummonPetField/m_Item0/m_Btn\n" + row, clock: Tutorial.Day4Evening);
                 MatchCollection coins = Regex.Matches(output, @"m_CoinValue0: ([\d.]+)(K?)"), prices = Regex.Matches(output, @"m_SpendCoinTxt: ([\d.]+)(K?)");
                 for (int i = 0; i < 3; i += 2)

@@ -25,37 +25,39 @@ namespace Game.Tests
                 + "click m_ChUIMenuBut\n";
         }
 
+        // The mission panel's collect button is named by its path: the reward sheep's offer (mission 4 on) has one too.
+
         /// <summary>Day 1: mission 1 (tap, hero level-up) done and collected, mission 2 (level info) done.</summary>
-        public static readonly string Missions1And2 = GameRun.PastIntro + "click m_CollectBtn\nwait 1\nclick m_FingerFocusObj\n"
+        public static readonly string Missions1And2 = GameRun.PastIntro + "click m_MissonPanel/m_CollectBtn\nwait 1\nclick m_FingerFocusObj\n"
             + GameRun.Repeat("tap\n", 30) + "wait 4\nclick m_DialogSkipBtn\nwait 3\n" + GameRun.Repeat("click m_FingerFocusObj\nwait 1\n", 3)
-            + "wait 2\nclick m_CollectBtn\nwait 5\nclick m_CollectBtn\nwait 2\nclick m_FingerFocusObj\nwait 3\n";
+            + "wait 2\nclick m_MissonPanel/m_CollectBtn\nwait 5\nclick m_MissonPanel/m_CollectBtn\nwait 2\nclick m_FingerFocusObj\nwait 3\n";
 
         // Each later mission is collected, then played on to the level where the next one opens, then guided.
 
         /// <summary>The next start: mission 2 collected; at level 3 mission 3, the first pet summoned.</summary>
-        public static readonly string Mission3 = "wait 4\nclick m_CollectBtn\nwait 3\n" + Grind(5) + "click m_CollectBtn\nwait 2\nclick m_DialogSkipBtn\nwait 3\n"
+        public static readonly string Mission3 = "wait 4\nclick m_MissonPanel/m_CollectBtn\nwait 3\n" + Grind(5) + "click m_MissonPanel/m_CollectBtn\nwait 2\nclick m_DialogSkipBtn\nwait 3\n"
             + "click m_FingerFocusObj\nwait 1\nclick m_FingerFocusObj\nwait 2\nclick m_DialogSkipBtn\nwait 3\nclick m_FingerFocusObj\nwait 3\n";
 
         /// <summary>Day 4: the pet's idle coins buy hero levels; mission 3 collected, mission 4 (catch the flying sheep) done.</summary>
-        public static readonly string Mission4 = "wait 4\nclick m_OfflineCoinBtn\nwait 2\nclick m_CollectBtn\nwait 3\n" + Grind(4)
-            + "click m_CollectBtn\nwait 2\nclick m_DialogSkipBtn\nwait 3\nclick m_FingerFocusObj\nwait 3\n";
+        public static readonly string Mission4 = "wait 4\nclick m_OfflineCoinBtn\nwait 2\nclick m_MissonPanel/m_CollectBtn\nwait 3\n" + Grind(4)
+            + "click m_MissonPanel/m_CollectBtn\nwait 2\nclick m_DialogSkipBtn\nwait 3\nclick m_FingerFocusObj\nwait 3\n";
 
         /// <summary>Mission 4 collected; at level 9 mission 5: an item bought in the limited-time shop, looked at in storage, placed.</summary>
-        public static readonly string Mission5 = "click m_CollectBtn\nwait 3\n" + Grind(7) + "click m_CollectBtn\nwait 2\nclick m_DialogSkipBtn\nwait 3\n"
+        public static readonly string Mission5 = "click m_MissonPanel/m_CollectBtn\nwait 3\n" + Grind(7) + "click m_MissonPanel/m_CollectBtn\nwait 2\nclick m_DialogSkipBtn\nwait 3\n"
             + GameRun.Repeat("click m_FingerFocusObj\nwait 2\n", 9) + "click ApplyBtn\nwait 2\nclick m_FingerFocusObj\nwait 3\n";
 
         /// <summary>Mission 5 collected; mission 6: daily boss panel, the week boss entered and beaten, a soul sheep called.</summary>
-        public static readonly string Mission6 = "click m_CollectBtn\nwait 3\nclick m_CollectBtn\nwait 2\nclick m_DialogSkipBtn\nwait 3\n"
+        public static readonly string Mission6 = "click m_MissonPanel/m_CollectBtn\nwait 3\nclick m_MissonPanel/m_CollectBtn\nwait 2\nclick m_DialogSkipBtn\nwait 3\n"
             + GameRun.Repeat("click m_FingerFocusObj\nwait 2\n", 3) + "wait 3\n" + GameRun.Repeat("tap\n", 80)
             + "wait 5\nclick m_FingerFocusObj\nwait 3\nclick m_FingerFocusObj\nwait 4\n" + GameRun.Repeat("click m_FingerFocusObj\nwait 2\n", 5) + "wait 3\n";
 
         /// <summary>At level 10 (four tries at a lost boss) mission 6 collected (its crystal); mission 7: that crystal buys the first relic.</summary>
-        public static readonly string Mission7 = Grind(4) + "click m_CollectBtn\nwait 3\nclick m_CollectBtn\nwait 2\n"
+        public static readonly string Mission7 = Grind(4) + "click m_MissonPanel/m_CollectBtn\nwait 3\nclick m_MissonPanel/m_CollectBtn\nwait 2\n"
             + GameRun.Repeat("click m_FingerFocusObj\nwait 2\n", 2) + "wait 5\nclick m_DialogSkipBtn\nwait 3\nclick m_FingerFocusObj\nwait 3\n";
 
         /// <summary>Mission 7 collected; mission 8: the settings and tutorial panels opened and closed, then collected.</summary>
-        public static readonly string Mission8 = "click m_CollectBtn\nwait 3\nclick m_CollectBtn\nwait 2\n" + GameRun.Repeat("click m_FingerFocusObj\nwait 2\n", 2)
-            + "click m_Step8_TutorialPanel/CloseBtn\nclick m_Step8_SettingPanel/CloseBtn\nwait 2\nclick m_DialogSkipBtn\nwait 3\nclick m_CollectBtn\nwait 3\n";
+        public static readonly string Mission8 = "click m_MissonPanel/m_CollectBtn\nwait 3\nclick m_MissonPanel/m_CollectBtn\nwait 2\n" + GameRun.Repeat("click m_FingerFocusObj\nwait 2\n", 2)
+            + "click m_Step8_TutorialPanel/CloseBtn\nclick m_Step8_SettingPanel/CloseBtn\nwait 2\nclick m_DialogSkipBtn\nwait 3\nclick m_MissonPanel/m_CollectBtn\nwait 3\n";
 
         /// <summary>A data folder whose player has played the whole tutorial, played once for every test that copies it.</summary>
         public static readonly Lazy<GameRun> Done = new Lazy<GameRun>(() =>
