@@ -1,4 +1,3 @@
-using System.IO;
 using System.Linq;
 using System.Text.Json.Nodes;
 using System.Text.RegularExpressions;
@@ -34,7 +33,7 @@ namespace Game.Tests
         // The equipment pieces in the player's items on the server.
         static int Pieces(GameRun game)
         {
-            JsonObject items = JsonNode.Parse(File.ReadAllText(Path.Combine(game.DataPath, "GameServer.json")))["items"].AsObject();
+            JsonObject items = game.State()["items"].AsObject();
             return items.Where(i => i.Key.StartsWith("WP")).Sum(i => (int)i.Value);
         }
 
@@ -97,11 +96,8 @@ namespace Game.Tests
             using (GameRun game = new GameRun(Tutorial.Done.Value))
             {
                 // A third cash item (server item 121) mailed to the player, first in the mailbox: used before gems are.
-                string state = Path.Combine(game.DataPath, "GameServer.json");
-                JsonNode server = JsonNode.Parse(File.ReadAllText(state));
-                server["mails"].AsArray().Insert(0, JsonNode.Parse("{\"mid\": 9, \"senderID\": 100000001, \"sender\": \"GM\", \"subject\": \"Gift\", "
-                    + "\"date\": \"2017-06-04 09:00:00\", \"reward\": {\"type\": 1, \"item\": \"121\", \"amount\": 1}}"));
-                File.WriteAllText(state, server.ToJsonString());
+                game.EditState(server => server["mails"].AsArray().Insert(0, JsonNode.Parse("{\"mid\": 9, \"senderID\": 100000001, \"sender\": \"GM\", "
+                    + "\"subject\": \"Gift\", \"date\": \"2017-06-04 09:00:00\", \"reward\": {\"type\": 1, \"item\": \"121\", \"amount\": 1}}")));
                 // The welcome mail stays unread: the tutorial's 50 gems are too few for WP701 (100) after the item (20).
                 string output = game.Play(Tutorial.ClosePopups + GameRun.CollectMail + "click MailPanel/CloseBtn\nwait 1\nclick m_OtUIMenuBut\nshow OtherItemField/m_CashItem2\n"
                     + "click OtherItemField/m_CashItem2/m_Btn\nwait 2\nshow OtherItemField\nclick OtherItemField/m_CashItem2/m_Btn\nclick m_YesBtn\nwait 2\nshow OtherItemField\n"

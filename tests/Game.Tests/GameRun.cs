@@ -2,6 +2,7 @@ using System;
 using System.Diagnostics;
 using System.IO;
 using System.Linq;
+using System.Text.Json.Nodes;
 using System.Text.RegularExpressions;
 
 namespace Game.Tests
@@ -39,6 +40,20 @@ namespace Game.Tests
         public GameRun(GameRun from) : this()
         {
             foreach (string file in Directory.GetFiles(from.DataPath)) { File.Copy(file, Path.Combine(DataPath, Path.GetFileName(file))); }
+        }
+
+        /// <summary>The server stand-in's state of this player, as the last start left it.</summary>
+        public JsonNode State()
+        {
+            return JsonNode.Parse(File.ReadAllText(Path.Combine(DataPath, "GameServer.json")));
+        }
+
+        /// <summary>Changes the player's server state between starts, as a purchase or another client would.</summary>
+        public void EditState(Action<JsonNode> edit)
+        {
+            JsonNode state = State();
+            edit(state);
+            File.WriteAllText(Path.Combine(DataPath, "GameServer.json"), state.ToJsonString());
         }
 
         /// <summary>Starts the game, sends the commands and quit, and returns what it printed; a command that

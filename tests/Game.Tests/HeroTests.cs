@@ -67,8 +67,7 @@ namespace Game.Tests
             using (GameRun game = new GameRun(Tutorial.Done.Value))
             {
                 // Past the tutorial the hero is past level 50; the tutorial's gems buy a gold burst that pays for the first skill.
-                string output = game.Play(Tutorial.ClosePopups + "click m_OtUIMenuBut\nclick OtherItemField/m_CashItem0/m_Btn\nclick m_YesBtn\nwait 8\nclick m_ChUIMenuBut\n"
-                    + "show m_HeroItem/m_LvTxt\nshow m_HeroSkillItem0\nclick m_HeroSkillItem0/m_Btn\n"
+                string output = game.Play(Tutorial.ClosePopups + RelicTests.Bursts(1) + "show m_HeroItem/m_LvTxt\nshow m_HeroSkillItem0\nclick m_HeroSkillItem0/m_Btn\n"
                     + "show m_HeroSkillItem0/m_LvTxt\nsound\nclick m_HeroSkill0/m_SkillIconUI\nshow m_HeroSkill0\nwait 2\n"
                     + "sound\nshow m_HeroSkill0\nwait 5\nclick m_HeroSkill0/m_SkillIconUI\nwait 1\nsound\nshow m_HeroSkill0\nsound\n"
                     + "press m_HeroSkill0/m_SkillIconUI\nwait 1\nshow Tooltip\nrelease m_HeroSkill0/m_SkillIconUI\nwait 2\nshow Tooltip",

@@ -1,4 +1,3 @@
-using System.IO;
 using System.Linq;
 using System.Text.Json.Nodes;
 using System.Text.RegularExpressions;
@@ -39,10 +38,7 @@ namespace Game.Tests
                 string[] before = Progress(game.Play(Tutorial.Missions1And2 + "click m_CollectBtn\nwait 3\n" + s_Play + Show, Tutorial.Day1));
                 // The second start keeps the save it read as the backup.
                 game.Play("wait 3\n", Tutorial.Day1);
-                string state = Path.Combine(game.DataPath, "GameServer.json");
-                JsonNode server = JsonNode.Parse(File.ReadAllText(state));
-                server["save"] = "%%damaged";
-                File.WriteAllText(state, server.ToJsonString());
+                game.EditState(server => server["save"] = "%%damaged");
                 string[] after = Progress(game.Play("wait 3\nclick m_ChUIMenuBut\n" + Show, Tutorial.Day1));
                 Assert.Equal(before, after);
             }
@@ -56,19 +52,20 @@ namespace Game.Tests
                 string before = game.Play(RelicTests.Start + RelicTests.Bursts(1) + "show UI_Control\nshow PXHUD/m_CoinValue0\n"
                     + "click m_OtUIMenuBut\nclick OtherItemField/m_CashItem6/m_Btn\nclick m_YesBtn\nwait 2\n", Tutorial.Day4Evening);
                 // Values no play reaches, set in the save the game wrote, are kept in the save the next start writes.
-                string state = Path.Combine(game.DataPath, "GameServer.json");
-                JsonNode server = JsonNode.Parse(File.ReadAllText(state)), save = JsonNode.Parse((string)server["save"]);
-                save["level"] = 5; save["ticketC"] = 7; save["ticketG"] = 3;
-                server["save"] = save.ToJsonString();
-                File.WriteAllText(state, server.ToJsonString());
+                game.EditState(server =>
+                {
+                    JsonNode save = JsonNode.Parse((string)server["save"]);
+                    save["level"] = 5; save["ticketC"] = 7; save["ticketG"] = 3;
+                    server["save"] = save.ToJsonString();
+                });
                 string after = game.Play(Tutorial.ClosePopups + "show OfflineAttack\nclick OfflineAttack/m_CollectBtn\nwait 3\nshow UI_Control\nshow PXHUD/m_CoinValue0", "2026-12-05T04:00:00");
                 Assert.Matches(@"OfflineAttack/m_LevelUpCount: \[AA7090\]\[b\][1-9]\d*\[/b\]\[-\]\n", after);
                 Assert.Contains("OfflineAttack/m_LevelUpTxt: " + GameRun.Number(before, "m_LevelLabel") + " " + GameRun.Number(after, "m_LevelLabel") + "\n", after);
                 Assert.Matches(@"OfflineAttack/m_ItemTxt0/m_GetCoinTxt: [1-9]", after);
                 Assert.True(GameRun.Number(after, "m_LevelLabel") > GameRun.Number(before, "m_LevelLabel"), before + after);
                 Assert.NotEqual(Regex.Match(before, "m_CoinValue0: .*").Value, Regex.Match(after, "m_CoinValue0: .*").Value);
-                save = JsonNode.Parse((string)JsonNode.Parse(File.ReadAllText(state))["save"]);
-                Assert.Equal(new[] { 5, 7, 3 }, new[] { (int)save["level"], (int)save["ticketC"], (int)save["ticketG"] });
+                JsonNode saved = JsonNode.Parse((string)game.State()["save"]);
+                Assert.Equal(new[] { 5, 7, 3 }, new[] { (int)saved["level"], (int)saved["ticketC"], (int)saved["ticketG"] });
             }
         }
 

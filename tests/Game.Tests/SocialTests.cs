@@ -1,4 +1,3 @@
-using System.IO;
 using System.Text.Json.Nodes;
 using System.Text.RegularExpressions;
 using Xunit;
@@ -43,10 +42,7 @@ namespace Game.Tests
                 Assert.Contains("VIPButt/Progress: 0 / 30", output);
                 Assert.Contains("PXHUD/m_GemValue0: 50", output);
                 // 30 days of VIP in the player's state, as a purchase would set them.
-                string path = Path.Combine(game.DataPath, "GameServer.json");
-                JsonNode state = JsonNode.Parse(File.ReadAllText(path));
-                state["achieve"]["vip"] = 30;
-                File.WriteAllText(path, state.ToJsonString());
+                game.EditState(state => state["achieve"]["vip"] = 30);
                 output = game.Play("wait 3\nclick m_DailyBtn\nwait 1\nshow VIPButt\nclick VIPButt/Btn\nwait 1\n"
                     + "click VIPButt/Btn\nwait 1\nshow VIPButt\nshow PXHUD/m_GemValue0", Monday);
                 Assert.Contains("VIPButt/Progress: 30 / 30", output);
@@ -134,16 +130,16 @@ namespace Game.Tests
         // Another player applies to the guild: the stand-in has no other clients, so the test adds the row to the server's state.
         static void Apply(GameRun game, string guildName, string nick)
         {
-            string path = Path.Combine(game.DataPath, "GameServer.json");
-            JsonNode state = JsonNode.Parse(File.ReadAllText(path));
-            foreach (JsonNode guild in state["guilds"].AsArray())
+            game.EditState(state =>
             {
-                if ((string)guild["guildName"] == guildName)
+                foreach (JsonNode guild in state["guilds"].AsArray())
                 {
-                    guild["members"].AsArray().Add(new JsonObject { ["id"] = 100000204, ["nick"] = nick, ["role"] = 0 });
+                    if ((string)guild["guildName"] == guildName)
+                    {
+                        guild["members"].AsArray().Add(new JsonObject { ["id"] = 100000204, ["nick"] = nick, ["role"] = 0 });
+                    }
                 }
-            }
-            File.WriteAllText(path, state.ToJsonString());
+            });
         }
 
         [Fact]

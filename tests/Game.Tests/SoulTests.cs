@@ -1,4 +1,3 @@
-using System.IO;
 using System.Linq;
 using System.Text.Json.Nodes;
 using System.Text.RegularExpressions;
@@ -15,12 +14,12 @@ namespace Game.Tests
             {
                 // A state edit: a piece not owned is rummaged from the highest level reached 49 on (IsRainSoulSheep),
                 // far beyond what a test can play to (about level 11 after the tutorial).
-                string path = Path.Combine(game.DataPath, "GameServer.json");
-                JsonNode state = JsonNode.Parse(File.ReadAllText(path));
-                state["achieve"]["NowLevelMission"] = 49;
-                // VIP, as a purchase would set it: two free tries a day.
-                state["achieve"]["vip"] = 30;
-                File.WriteAllText(path, state.ToJsonString());
+                game.EditState(state =>
+                {
+                    state["achieve"]["NowLevelMission"] = 49;
+                    // VIP, as a purchase would set it: two free tries a day.
+                    state["achieve"]["vip"] = 30;
+                });
                 // The mail's 100 gems and the tutorial's 50; VIP tries twice a day free, then 10, 20, 30, 50 and 80 gems.
                 string output = game.Play(Tutorial.ClosePopups + GameRun.CollectMail + "click MailPanel/CloseBtn\nwait 1\n"
                     + "click m_BotPetSheepBtn\nclick Btn2\nshow m_Page234\n"
@@ -90,14 +89,13 @@ namespace Game.Tests
                     + "click RenameButton\ntype InputName Dolly\nclick SaveButton\nclick m_YesBtn\nshow PaperDollPanel\n", "2026-12-07T09:00:00");
                 Assert.Contains("m_LevelMassageTxt: [FF0000]cohtap023[-] [AAAAAA]2[-]", first);
                 Assert.Contains("PaperDollPanel/m_HeroSheepName: Dolly", first);
-                string path = Path.Combine(game.DataPath, "GameServer.json");
-                Assert.Equal("201h", HeroSheep((string)JsonNode.Parse(File.ReadAllText(path))["save"]));
+                Assert.Equal("201h", HeroSheep((string)game.State()["save"]));
                 // After a restart the sheep is on the pasture dressed from the save: the wardrobe copies it and saves it again.
                 string second = game.Play("wait 3\nclick HeroSheep(Clone)\nshow PaperDollPanel\nclick m_SaveBtn\n", "2026-12-07T10:00:00");
                 Assert.DoesNotContain("error", second);
                 Assert.Contains("PaperDollPanel/m_HeroSheepName: Dolly", second);
                 Assert.Contains("NOTICE: save", second);
-                JsonNode state = JsonNode.Parse(File.ReadAllText(path));
+                JsonNode state = game.State();
                 Assert.Equal("201h", HeroSheep((string)state["save"]));
                 Assert.Equal("Shepherd|Dolly", (string)state["player"]["nick"]);
             }
