@@ -22,11 +22,12 @@ namespace Game.Tests
             return string.Concat(System.Linq.Enumerable.Repeat(commands, n));
         }
 
-        /// <summary>The number the output shows for the label: the last, or the one at that place.</summary>
-        public static int Number(string output, string label, int which = -1)
+        /// <summary>The number the output shows for the label, its unit counted (3.66K is 3660): the last, or the one at that place.</summary>
+        public static double Number(string output, string label, int which = -1)
         {
-            MatchCollection found = Regex.Matches(output, Regex.Escape(label) + @": (\d+)");
-            return int.Parse(found[which < 0 ? found.Count - 1 : which].Groups[1].Value);
+            MatchCollection found = Regex.Matches(output, Regex.Escape(label) + @": ([\d.]+)([KMBT]?)");
+            Match m = found[which < 0 ? found.Count - 1 : which];
+            return double.Parse(m.Groups[1].Value, System.Globalization.CultureInfo.InvariantCulture) * Math.Pow(1000, " KMBT".IndexOf(m.Groups[2].Value, StringComparison.Ordinal));
         }
 
         public readonly string DataPath = Path.Combine(Path.GetTempPath(), "game-test-" + Guid.NewGuid().ToString("N"));

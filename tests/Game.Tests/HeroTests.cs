@@ -16,7 +16,7 @@ namespace Game.Tests
                     + "wait 3\nshow PXHUD/m_CoinValue0\nshow m_HeroItem\nclick m_HeroItem/m_LvBtn\nshow PXHUD/m_CoinValue0\nshow m_HeroItem", clock: Tutorial.Day1);
                 Assert.Contains("m_HeroItem/m_LvTxt: 2", output.Split("PXHUD")[0]);
                 string[] halves = output.Split("m_HeroItem/m_BtnText");
-                int coins = GameRun.Number(halves[0], "m_CoinValue0"), price = GameRun.Number(halves[0], "m_SpendCoinTxt");
+                double coins = GameRun.Number(halves[0], "m_CoinValue0"), price = GameRun.Number(halves[0], "m_SpendCoinTxt");
                 Assert.True(coins >= price, output);
                 Assert.Equal(coins - price, GameRun.Number(halves[1], "m_CoinValue0"));
                 Assert.Equal(3, GameRun.Number(halves[1], "m_LvTxt"));

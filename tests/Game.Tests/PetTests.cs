@@ -21,8 +21,9 @@ namespace Game.Tests
                     + "wait 1\nshow UI_Control/m_BakemonoHP\nwait 3\nshow UI_Control/m_BakemonoHP\nclick m_PetUIMenuBut\nshow SummonPetField/m_Item0\n"
                     + GameRun.Repeat("tap\n", 1500) + "wait 2\nshow PXHUD/m_CoinValue0\nclick SummonPetField/m_Item0/m_Btn\nshow SummonPetField/m_Item0\nshow PXHUD/m_PetAllDps0",
                     clock: Tutorial.Day1Later);
+                // A wallet past 1000 shows two decimals of K.
                 double price = GameRun.Number(output, "SummonPetField/m_Item0/m_SpendCoinTxt", 0);
-                Assert.Equal(price, GameRun.Number(output, "PXHUD/m_CoinValue0", 0) - GameRun.Number(output, "PXHUD/m_CoinValue0", 1));
+                Assert.InRange(GameRun.Number(output, "PXHUD/m_CoinValue0", 0) - GameRun.Number(output, "PXHUD/m_CoinValue0", 1) - price, -10, 10);
                 Assert.Contains("SummonPetField/m_Item0/m_Btn/m_BtnTitle: summon", output);
                 // No tap between the two readings: the pet's hits move the HP.
                 Assert.NotEqual(Regex.Matches(output, "m_BakemonoHP: (.*)")[0].Value, Regex.Matches(output, "m_BakemonoHP: (.*)")[1].Value);
@@ -44,21 +45,16 @@ namespace Game.Tests
                 string output = game.Play("wait 3\nclick m_OfflineCoinBtn\nwait 3\n" + Tutorial.ClosePopups
                     + "click m_PetUIMenuBut\nclick levelx10Btn\n" + row
                     + "click SummonPetField/m_Item0/m_Btn\n" + row + "click levelxMaxBtn\n" + row + "click SummonPetField/m_Item0/m_Btn\n" + row, clock: Tutorial.Day4Evening);
-                MatchCollection coins = Regex.Matches(output, @"m_CoinValue0: ([\d.]+)(K?)"), prices = Regex.Matches(output, @"m_SpendCoinTxt: ([\d.]+)(K?)");
                 for (int i = 0; i < 3; i += 2)
                 {
-                    Assert.InRange(Coins(coins[i]) - Coins(coins[i + 1]) - Coins(prices[i]), -10, 10);
+                    Assert.InRange(GameRun.Number(output, "m_CoinValue0", i) - GameRun.Number(output, "m_CoinValue0", i + 1)
+                        - GameRun.Number(output, "m_SpendCoinTxt", i), -10, 10);
                 }
                 Assert.Equal(1, GameRun.Number(output, "SummonPetField/m_Item0/m_LvTxt", 0));
                 Assert.Equal(11, GameRun.Number(output, "SummonPetField/m_Item0/m_LvTxt", 1));
                 Assert.True(GameRun.Number(output, "SummonPetField/m_Item0/m_LvTxt", 3) > 12, output);
                 Assert.Equal("cannotAfford", Regex.Matches(output, @"m_Item0/m_Btn/m_BtnText: (.*)")[3].Groups[1].Value);
             }
-        }
-
-        static double Coins(Match m)
-        {
-            return double.Parse(m.Groups[1].Value, System.Globalization.CultureInfo.InvariantCulture) * (m.Groups[2].Value == "K" ? 1000 : 1);
         }
 
         [Fact]

@@ -59,8 +59,8 @@ namespace Game.Tests
                 string output = game.Play(Start + Peel + Reincarnate15(2, true) + "click m_AFUIMenuBut\nshow ArtifactField\n"
                     + "click AFBuyItem\nwait 1\nshow ArtifactShow\nwait 6\nshow ArtifactShow\nclick ArtifactShow/m_BG\nwait 1\n"
                     + "show ArtifactField/m_AFItem1\nshow PXHUD/m_AFValue0\nclick m_AFItem1/m_InfoBtn\nshow AFInfo", clock: Tutorial.Day4Evening);
-                int crystals = GameRun.Number(output, "ArtifactField/m_AFValue");
-                int price = GameRun.Number(output, "AFBuyItem/m_SpendLabel");
+                double crystals = GameRun.Number(output, "ArtifactField/m_AFValue");
+                double price = GameRun.Number(output, "AFBuyItem/m_SpendLabel");
                 Assert.Equal(2, price);
                 Assert.Contains("HeroReincarn/m_PeelingCount: cohtap028( 1 )", output);
                 Assert.True(crystals >= price, output);
@@ -92,7 +92,7 @@ namespace Game.Tests
                     + "click m_AFUIMenuBut\nshow ArtifactField/m_AFItem0\nshow PXHUD\nclick m_AFItem0/m_Btn\nwait 2\nshow ArtifactField/m_AFItem0\nshow PXHUD", "2026-12-07T04:00:00");
                 Assert.Contains("NOTICE: earn 2 TransCrystal", output);
                 string[] halves = output.Split("ArtifactField/m_AFItem0/m_AFName");
-                int price = GameRun.Number(halves[1], "m_SpendLabel");
+                double price = GameRun.Number(halves[1], "m_SpendLabel");
                 Assert.Equal(GameRun.Number(halves[1], "PXHUD/m_AFValue0") - price, GameRun.Number(halves[2], "PXHUD/m_AFValue0"));
                 Assert.Contains("m_AFLv: [00FFF4FF]1[-]", halves[1]);
                 Assert.Contains("m_AFLv: [00FFF4FF]2[-]", halves[2]);
