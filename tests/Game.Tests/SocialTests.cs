@@ -56,10 +56,11 @@ namespace Game.Tests
         {
             using (GameRun game = new GameRun(Tutorial.Done.Value))
             {
-                // Day 4's taps did the 1000-touch daily: the start's check lights its mark, opening the panel puts it out,
-                // and the battle report of a save after closing it lights it again.
-                string output = game.Play(Tutorial.ClosePopups + "sound\nclick m_DailyBtn\nwait 1\nclick m_DailyPanel/CloseBtn\nsound\n"
-                    + "click m_SettingBtn\nclick SaveBtn\nwait 3\nclick m_Step8_SettingPanel/CloseBtn\nsound\n", clock: Tutorial.Day4Evening);
+                // A thousand taps do the 1000-touch daily: a save's battle report lights its mark (unless the start's check did),
+                // opening the panel puts it out, and the battle report of a save after closing it lights it again.
+                const string save = "click m_SettingBtn\nclick SaveBtn\nwait 3\nclick m_Step8_SettingPanel/CloseBtn\n";
+                string output = game.Play(Tutorial.ClosePopups + GameRun.Repeat("tap\n", 1000) + save + "sound\nclick m_DailyBtn\nwait 1\nclick m_DailyPanel/CloseBtn\nsound\n"
+                    + save + "sound\n", clock: Tutorial.Day4Evening);
                 MatchCollection sounds = Regex.Matches(output, "sounds: .*");
                 Assert.Contains("NewTask", sounds[0].Value);
                 Assert.DoesNotContain("NewTask", sounds[1].Value);
