@@ -1,4 +1,5 @@
 using System;
+using System.Text.RegularExpressions;
 
 namespace Game.Tests
 {
@@ -46,8 +47,9 @@ namespace Game.Tests
         public static readonly string Mission5 = "click m_MissonPanel/m_CollectBtn\nwait 3\n" + Grind(7) + "click m_MissonPanel/m_CollectBtn\nwait 2\nclick m_DialogSkipBtn\nwait 3\n"
             + GameRun.Repeat("click m_FingerFocusObj\nwait 2\n", 9) + "click ApplyBtn\nwait 2\nclick m_FingerFocusObj\nwait 3\n";
 
-        /// <summary>Mission 5 collected; mission 6: daily boss panel, the week boss entered and beaten, a soul sheep called.</summary>
-        public static readonly string Mission6 = "click m_MissonPanel/m_CollectBtn\nwait 3\nclick m_MissonPanel/m_CollectBtn\nwait 2\nclick m_DialogSkipBtn\nwait 3\n"
+        /// <summary>A boss fight from the last grind over (30 s), mission 5 collected; mission 6: daily boss panel, the week boss entered and
+        /// beaten, a soul sheep called.</summary>
+        public static readonly string Mission6 = "wait 10\nclick m_MissonPanel/m_CollectBtn\nwait 3\nclick m_MissonPanel/m_CollectBtn\nwait 2\nclick m_DialogSkipBtn\nwait 3\n"
             + GameRun.Repeat("click m_FingerFocusObj\nwait 2\n", 3) + "wait 3\n" + GameRun.Repeat("tap\n", 80)
             + "wait 5\nclick m_FingerFocusObj\nwait 3\nclick m_FingerFocusObj\nwait 4\n" + GameRun.Repeat("click m_FingerFocusObj\nwait 2\n", 5) + "wait 3\n";
 
@@ -59,15 +61,25 @@ namespace Game.Tests
         public static readonly string Mission8 = "click m_MissonPanel/m_CollectBtn\nwait 3\nclick m_MissonPanel/m_CollectBtn\nwait 2\n" + GameRun.Repeat("click m_FingerFocusObj\nwait 2\n", 2)
             + "click m_Step8_TutorialPanel/CloseBtn\nclick m_Step8_SettingPanel/CloseBtn\nwait 2\nclick m_DialogSkipBtn\nwait 3\nclick m_MissonPanel/m_CollectBtn\nwait 3\n";
 
-        /// <summary>A data folder whose player has played the whole tutorial, played once for every test that copies it.</summary>
+        /// <summary>A data folder whose player has played the whole tutorial, played once for every test that copies it. The commands
+        /// can't react to the game's random draws (a lost boss in the way of a guide), so a play that misses a mission is played
+        /// again from the start, up to three times.</summary>
         public static readonly Lazy<GameRun> Done = new Lazy<GameRun>(() =>
         {
-            GameRun game = new GameRun();
-            const string show = "show TeachTask\nshow PXHUD\n";
-            Output = game.Play(Missions1And2 + show, clock: Day1) + game.Play(Mission3 + show, clock: Day1Later)
-                + game.Play(Mission4 + show + Mission5 + show + "show HeroEquipmentStock\n" + Mission6 + show + Mission7 + show + "show ArtifactField\n"
-                    + Mission8 + show, clock: Day4);
-            return game;
+            for (int attempt = 1; ; attempt++)
+            {
+                GameRun game = new GameRun();
+                const string show = "show TeachTask\nshow PXHUD\n";
+                bool last = attempt == 3;
+                Output = game.Play(Missions1And2 + show, clock: Day1, failureExpected: !last) + game.Play(Mission3 + show, clock: Day1Later, failureExpected: !last)
+                    + game.Play(Mission4 + show + Mission5 + show + "show HeroEquipmentStock\n" + Mission6 + show + Mission7 + show + "show ArtifactField\n"
+                        + Mission8 + show, clock: Day4, failureExpected: !last);
+                if (last || (Output.Contains("m_MissonMessage: M807End") && !Regex.IsMatch(Output, "(?m)^error: ")))
+                {
+                    return game;
+                }
+                game.Dispose();
+            }
         });
 
         /// <summary>What the tutorial's starts printed, the mission panel and the HUD after each mission.</summary>
