@@ -7,9 +7,8 @@ namespace Game.Tests
     {
         // The second start of the first day: mission 2 collected, played on to level 3, where mission 3's guide opens the pet
         // menu (its gift pays the first pet) and summons the first pet, the coins and the pet's row read around the summon.
-        static readonly string Summon = "wait 4\nclick m_CollectBtn\nwait 3\n" + Tutorial.Grind(5) + "click m_CollectBtn\nwait 2\nclick m_DialogSkipBtn\nwait 3\n"
-            + "click m_FingerFocusObj\nwait 1\nshow PXHUD/m_CoinValue0\nshow SummonPetField/m_Item0\nclick m_FingerFocusObj\nshow PXHUD/m_CoinValue0\n"
-            + "wait 2\nclick m_DialogSkipBtn\nwait 3\nclick m_FingerFocusObj\nwait 3\nclick m_CollectBtn\nwait 3\n";
+        static readonly string Summon = Tutorial.Mission3ToSummon + "show PXHUD/m_CoinValue0\nshow SummonPetField/m_Item0\nclick m_FingerFocusObj\nshow PXHUD/m_CoinValue0\n"
+            + Tutorial.Mission3AfterSummon + "click m_MissonPanel/m_CollectBtn\nwait 3\n";
 
         [Fact]
         public void SummonedPetHitsOnItsOwnAndLevelsUp()

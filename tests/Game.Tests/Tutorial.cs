@@ -35,9 +35,15 @@ namespace Game.Tests
 
         // Each later mission is collected, then played on to the level where the next one opens, then guided.
 
+        /// <summary>The next start: mission 2 collected; at level 3 mission 3's guide, up to the press that summons the first pet.</summary>
+        public static readonly string Mission3ToSummon = "wait 4\nclick m_MissonPanel/m_CollectBtn\nwait 3\n" + Grind(5) + "click m_MissonPanel/m_CollectBtn\nwait 2\n"
+            + "click m_DialogSkipBtn\nwait 3\nclick m_FingerFocusObj\nwait 1\n";
+
+        /// <summary>Mission 3's guide after that press.</summary>
+        public const string Mission3AfterSummon = "wait 2\nclick m_DialogSkipBtn\nwait 3\nclick m_FingerFocusObj\nwait 3\n";
+
         /// <summary>The next start: mission 2 collected; at level 3 mission 3, the first pet summoned.</summary>
-        public static readonly string Mission3 = "wait 4\nclick m_MissonPanel/m_CollectBtn\nwait 3\n" + Grind(5) + "click m_MissonPanel/m_CollectBtn\nwait 2\nclick m_DialogSkipBtn\nwait 3\n"
-            + "click m_FingerFocusObj\nwait 1\nclick m_FingerFocusObj\nwait 2\nclick m_DialogSkipBtn\nwait 3\nclick m_FingerFocusObj\nwait 3\n";
+        public static readonly string Mission3 = Mission3ToSummon + "click m_FingerFocusObj\n" + Mission3AfterSummon;
 
         /// <summary>Day 4: the pet's idle coins buy hero levels; mission 3 collected, mission 4 (catch the flying sheep) done.</summary>
         public static readonly string Mission4 = "wait 4\nclick m_OfflineCoinBtn\nwait 2\nclick m_MissonPanel/m_CollectBtn\nwait 3\n" + Grind(4)
