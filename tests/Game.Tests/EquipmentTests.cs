@@ -60,13 +60,6 @@ namespace Game.Tests
             }
         }
 
-        // A number as the game shows it, 1.12K for 1120.
-        static double Shown(string text)
-        {
-            return text.EndsWith("K") ? double.Parse(text.TrimEnd('K'), System.Globalization.CultureInfo.InvariantCulture) * 1000
-                : double.Parse(text, System.Globalization.CultureInfo.InvariantCulture);
-        }
-
         [Fact]
         public void BonusPointSetRaisesLevelAndResetInCooldownAsksForGems()
         {
@@ -85,8 +78,8 @@ namespace Game.Tests
                 // Past the cooldown the reset is free: the bonus and the hero's tap damage drop at once.
                 const string show = "show EquipmentField/m_ValueTxt0\nclick m_ChUIMenuBut\nshow m_HeroItem/m_DpsTxt\nclick m_EmUIMenuBut\nclick EquipmentField/m_ListBtn\n";
                 output = game.Play("wait 3\n" + open + show + "click EquipmentLevelUP/m_ResetBtn\nwait 1\n" + show, "2026-12-05T09:00:00");
-                Match drop = Regex.Match(output, @"(?s)m_ValueTxt0: cohtap032\+22%\n.*m_DpsTxt: ([\d.]+K?)\n.*m_ValueTxt0: cohtap032\+12%\n.*m_DpsTxt: ([\d.]+K?)\n");
-                Assert.True(drop.Success && Shown(drop.Groups[2].Value) < Shown(drop.Groups[1].Value), output);
+                Match drop = Regex.Match(output, @"(?s)m_ValueTxt0: cohtap032\+22%\n.*m_DpsTxt: [\d.]+K?\n.*m_ValueTxt0: cohtap032\+12%\n.*m_DpsTxt: [\d.]+K?\n");
+                Assert.True(drop.Success && GameRun.Number(drop.Value, "m_DpsTxt", 1) < GameRun.Number(drop.Value, "m_DpsTxt", 0), output);
             }
         }
 

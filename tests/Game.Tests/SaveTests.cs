@@ -94,9 +94,7 @@ namespace Game.Tests
                 string output = game.Play(Tutorial.ClosePopups + open + "click m_Step8_SettingPanel/CloseBtn\nsound\n" + GameRun.Repeat(GameRun.Repeat("tap\n", 10) + "wait 1\n", 15)
                     + "sound\n" + open, Tutorial.Day4Evening);
                 int hits = Regex.Matches(output.Split("sounds:")[2].Split('\n')[0], "Attack").Count;
-                double[] taps = Regex.Matches(output, @"AllStatistics/m_TouchCount: ([\d.]+)(K?)")
-                    .Select(m => double.Parse(m.Groups[1].Value) * (m.Groups[2].Value == "K" ? 1000 : 1)).ToArray();
-                double counted = taps[1] - taps[0];
+                double counted = GameRun.Number(output, "AllStatistics/m_TouchCount", 1) - GameRun.Number(output, "AllStatistics/m_TouchCount", 0);
                 Assert.True(hits > 10 && counted > 0, output);
                 Assert.InRange(counted, hits - 10, hits + 10);
                 Assert.Contains("AllStatistics/m_NowDPSRatio: 0", output);
