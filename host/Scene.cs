@@ -65,6 +65,12 @@ public static partial class Scene
         { "SpriteNumber.m_Number", 1 }, { "EarnEquipment.m_Item", 5 },
     };
 
+    // Rows that the code turns on only as it fills them, so the scene holds them hidden till then.
+    static readonly HashSet<string> s_HiddenRows = new HashSet<string>
+    {
+        "ArtifactField.m_AFItem", "ServerBuffActivity.m_Item", "EquipmentShop.m_Item",
+    };
+
     // The scene's tagged way points that MovePath was set up from: name, tag, count.
     static readonly string[,] s_Points =
     {
@@ -295,6 +301,7 @@ public static partial class Scene
         for (int i = 0; i < n; i++)
         {
             GameObject go = Child(owner.gameObject, f.Name + i);
+            if (s_HiddenRows.Contains(f.DeclaringType.Name + "." + f.Name)) { go.SetActive(false); }
             if (element == typeof(GameObject)) { rows.SetValue(go, i); continue; }
             if (element == typeof(Transform)) { rows.SetValue(go.transform, i); continue; }
             Component row = IsScript(element) ? Part(owner, f.Name + i, element, go) : go.AddComponent(element);

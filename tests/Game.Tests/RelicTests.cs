@@ -41,8 +41,10 @@ namespace Game.Tests
             // Relics open at mission 7, whose crystal bought the first: after the tutorial none is left for the second.
             using (GameRun game = new GameRun(Tutorial.Done.Value))
             {
-                string output = game.Play(Tutorial.ClosePopups + "click m_AFUIMenuBut\nshow ArtifactField\nclick AFBuyItem\nwait 3\nshow ArtifactShow",
-                    clock: Tutorial.Day4Evening);
+                // The rows of relics not owned are hidden: a press on one does nothing.
+                string output = game.Play(Tutorial.ClosePopups + "click m_AFUIMenuBut\nshow ArtifactField\nclick m_AFItem1/m_InfoBtn\nclick m_AFItem5/m_Btn\n"
+                    + "click AFBuyItem\nwait 3\nshow ArtifactShow", clock: Tutorial.Day4Evening);
+                Assert.DoesNotContain("exception", output);
                 Assert.Contains("ArtifactField/m_AFValue: 0", output);
                 Assert.Contains("NOTICE: cannotAfford", output);
                 Assert.DoesNotContain("ArtifactShow/", output);
