@@ -57,6 +57,7 @@ public static partial class Scene
             panel.transform.SetParent(null, false);
             panel.SetActive(false);
         }
+        Closer(offer);
         Closer(ranking);
         GotoRank go = (GotoRank)One(typeof(GotoRank));
         Button(go.gameObject);

@@ -7,10 +7,13 @@ public static partial class Scene
     {
         HeroSoulEquipmentStock stock = (HeroSoulEquipmentStock)One(typeof(HeroSoulEquipmentStock));
         TeachTask teach = (TeachTask)One(typeof(TeachTask));
-        // A won piece's name and picture sit in the panel its close hides.
+        // A won piece's name, picture, frame and close sit in the panel its close hides, hidden till a piece is won.
         EquipmentEran eran = (EquipmentEran)One(typeof(EquipmentEran));
-        eran.m_NameTxt.transform.SetParent(eran.m_Panel.transform, false);
-        eran.m_Icon.transform.SetParent(eran.m_Panel.transform, false);
+        foreach (Component part in new Component[] { eran.m_NameTxt, eran.m_Icon, eran.m_Form, eran.m_CloseBtn.transform })
+        {
+            part.transform.SetParent(eran.m_Panel.transform, false);
+        }
+        eran.m_Panel.SetActive(false);
         // The page tabs are buttons named as the stock reads them; the first card is the grid's first row.
         for (int i = 0; i < stock.m_PageSwitchBtn.Length; i++) { Button(stock.m_PageSwitchBtn[i]).name = "Btn" + (i + 1); }
         stock.m_SolEmItems = new[] { stock.m_SolEmItem };

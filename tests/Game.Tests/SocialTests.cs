@@ -87,8 +87,10 @@ namespace Game.Tests
             }
             using (GameRun game = new GameRun(Tutorial.Done.Value))
             {
-                string output = game.Play(Tutorial.ClosePopups + "click m_LeaderboardBtn\nwait 1\nshow m_IsGotoRankPanel\nclick GotoRank\nwait 1", "2026-12-19T10:00:00");
-                Assert.Contains("rank03txt", output);
+                // Refused, the offer is closed without entering.
+                string output = game.Play(Tutorial.ClosePopups + "click m_LeaderboardBtn\nwait 1\nshow m_IsGotoRankPanel\nclick GotoRank\nwait 1\n"
+                    + "click m_IsGotoRankPanel/CloseBtn\nwait 1\nshow m_IsGotoRankPanel", "2026-12-19T10:00:00");
+                Assert.Single(System.Text.RegularExpressions.Regex.Matches(output, "rank03txt"));
                 Assert.Contains("NOTICE: Gtxt1", output);
             }
         }
