@@ -301,7 +301,8 @@ public static partial class GameServer {
 			Arr("qna").Add(entry);
 		}
 		Changed();
-		callback(null, message);
+		// Answered on a later frame, as over the network: the client echoes the question first.
+		NextFrame(() => callback(null, message));
 	}
 
 	// The previous save is kept for DownLoadOldSave. An in-process server has no upload limit to skip.

@@ -184,7 +184,9 @@ namespace Game.Tests
         {
             using (GameRun game = new GameRun())
             {
-                game.Play(GameRun.PastIntro + "click m_BugReportBtn\nwait 1\ntype mInput My sheep ran off\nwait 1");
+                // The question is echoed, the reply line under it.
+                Assert.Contains("Shepherd: My sheep ran off\\n[FFAA00]bugreportAutoReply[-]",
+                    game.Play(GameRun.PastIntro + "click m_BugReportBtn\nwait 1\ntype mInput My sheep ran off\nwait 1\nshow BugReportController"));
                 string output = game.Play("wait 3\nclick m_BugReportBtn\nwait 1\nshow BugReportController");
                 // Back later, the question is in the list with the service's automatic reply under it.
                 Assert.Contains("Shepherd: My sheep ran off\\ncustomerService: Thank you for writing.", output);
