@@ -35,14 +35,14 @@ namespace Game.Tests
             // Past the tutorial's fourth mission the reward sheep fly every 100 to 129 seconds.
             using (GameRun g = new GameRun(Tutorial.Done.Value))
             {
-                string output = g.Play("wait 100\nshow PXHUD\n" + GameRun.Repeat("tap m_FlyReward0/m_Bakemono\nwait 2\n", 18)
+                double coin = (double)g.State()["stats"]["coin"], gem = (double)g.State()["stats"]["gem"];
+                string output = g.Play("wait 100\n" + GameRun.Repeat("tap m_FlyReward0/m_Bakemono\nwait 2\n", 18)
                     + "click RewardPanel/m_SeeBtn\nwait 1\nclick RewardPanel/m_CollectBtn\nwait 3\nsound\nshow\n", clock: Tutorial.Day4Evening);
                 Assert.Contains("Touchmoney", output);
-                // The wallet before the catch and after it: more coins, more gems (the ad offer), or a boosted skill's timer.
-                string[] halves = output.Split("sounds: ");
-                bool paid = GameRun.Number(halves[1], "m_CoinValue0") > GameRun.Number(halves[0], "m_CoinValue0")
-                    || GameRun.Number(halves[1], "m_GemValue0") > GameRun.Number(halves[0], "m_GemValue0")
-                    || System.Text.RegularExpressions.Regex.IsMatch(halves[1], "m_BuffTimeTxt\\d: \\d\\d:\\d\\d");
+                // The player's coins and gems as its state keeps them, before the catch and after it (saved on leaving): more coins,
+                // more gems (the ad offer), or a boosted skill's timer.
+                bool paid = (double)g.State()["stats"]["coin"] > coin || (double)g.State()["stats"]["gem"] > gem
+                    || System.Text.RegularExpressions.Regex.IsMatch(output.Split("sounds: ")[1], "m_BuffTimeTxt\\d: \\d\\d:\\d\\d");
                 Assert.True(paid, output);
             }
         }
