@@ -298,10 +298,11 @@ public static partial class Scene
         if (IsScript(element) && s_Rows.TryGetValue(element, out rows) && rows.Length == n) { return rows; }
         rows = Array.CreateInstance(element, n);
         if (!typeof(UnityEngine.Object).IsAssignableFrom(element)) { return rows; }
+        bool hidden = s_HiddenRows.Contains(f.DeclaringType.Name + "." + f.Name);
         for (int i = 0; i < n; i++)
         {
             GameObject go = Child(owner.gameObject, f.Name + i);
-            if (s_HiddenRows.Contains(f.DeclaringType.Name + "." + f.Name)) { go.SetActive(false); }
+            if (hidden) { go.SetActive(false); }
             if (element == typeof(GameObject)) { rows.SetValue(go, i); continue; }
             if (element == typeof(Transform)) { rows.SetValue(go.transform, i); continue; }
             Component row = IsScript(element) ? Part(owner, f.Name + i, element, go) : go.AddComponent(element);

@@ -35,14 +35,15 @@ namespace Game.Tests
             // Past the tutorial's fourth mission the reward sheep fly every 100 to 129 seconds.
             using (GameRun g = new GameRun(Tutorial.Done.Value))
             {
-                double coin = (double)g.State()["stats"]["coin"], gem = (double)g.State()["stats"]["gem"];
+                System.Text.Json.Nodes.JsonNode before = g.State()["stats"];
                 // The skill bar after each try: a boosted skill's buff (15 s or so) may be over by the end.
                 string output = g.Play("wait 100\n" + GameRun.Repeat("tap m_FlyReward0/m_Bakemono\nwait 2\nshow UI_Control\n", 18)
                     + "click RewardPanel/m_SeeBtn\nwait 1\nclick RewardPanel/m_CollectBtn\nwait 3\nsound\nshow\n", clock: Tutorial.Day4Evening);
                 Assert.Contains("Touchmoney", output);
                 // The player's coins and gems as its state keeps them, before the catch and after it (saved on leaving): more coins,
                 // more gems (the ad offer), or a boosted skill's timer.
-                bool paid = (double)g.State()["stats"]["coin"] > coin || (double)g.State()["stats"]["gem"] > gem
+                System.Text.Json.Nodes.JsonNode after = g.State()["stats"];
+                bool paid = (double)after["coin"] > (double)before["coin"] || (double)after["gem"] > (double)before["gem"]
                     || System.Text.RegularExpressions.Regex.IsMatch(output, "m_BuffTimeTxt\\d: \\d\\d:\\d\\d");
                 Assert.True(paid, output);
             }
