@@ -9,10 +9,13 @@ public class BugReportController : MonoBehaviour {
 	private bool firstEnq;
 
 	void Update () {
-		// Input selection and keyboard visibility are only checked while the input is selected;
+		// While the input is deselected, the panel returns to zero once the keyboard is hidden;
 		// the keyboard check runs last, so its result decides the position.
-		if (!myInput.mInput.isSelected)
+		if (!myInput.mInput.isSelected) {
+			if (!TouchScreenKeyboard.visible)
+				transform.localPosition = Vector3.zero;
 			return;
+		}
 
 		if (myInput.mInput.isSelected)
 			transform.localPosition = new Vector3(0, 550f, 0);
