@@ -205,6 +205,11 @@ public class EquipmentLevelUP : MonoBehaviour {
 			} else {
 				// A one-slot array keeps CloseUI's loop valid when there is nothing to clone.
 				m_Items = new EquipmentLevelUPItem[1];
+
+				if ((int)ArtifactForm.instance.GetAFHaveCount() > 0 && int.Parse(ArtifactForm.instance.GetAFData(int.Parse(ArtifactForm.instance.GetAFHave(0, 0)), 3)) > 9000) {
+					m_Item.SetItem(m_Type, 0);
+				}
+
 				m_idx = 1;
 			}
 

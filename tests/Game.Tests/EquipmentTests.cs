@@ -68,9 +68,19 @@ namespace Game.Tests
                 // The tutorial's 50 gems left go on a day of pets not dying (cash item 3), so none are left for the reset.
                 // WP701's row follows the tutorial's WP101 (+2%).
                 const string open = "click m_EmUIMenuBut\nclick EquipmentField/m_ListBtn\nclick m_LevelUPBtn2\nwait 1\n";
-                string output = game.Play(BuyWP701 + "click m_OtUIMenuBut\nclick OtherItemField/m_CashItem3/m_Btn\nclick m_YesBtn\nwait 1\n" + open
+                // The tutorial's one relic, drawn at random, is one that takes points: it has its own row, and a point of its kind.
+                game.EditState(server =>
+                {
+                    JsonObject items = server["items"].AsObject();
+                    foreach (string key in items.Select(item => item.Key).Where(name => name.StartsWith("AF")).ToList()) { items.Remove(key); }
+                    items["AF020"] = 1;
+                });
+                string relic = "click m_EmUIMenuBut\nclick EquipmentField/m_ListBtn\nclick m_LevelUPBtn0\nwait 1\n"
+                    + "click EquipmentLevelUPItem/m_AddBtn\nclick EquipmentLevelUP/m_SetBtn\nwait 1\nshow EquipmentLevelUP\nclick EquipmentLevelUP/m_CloseBtn\n";
+                string output = game.Play(BuyWP701 + relic + "click m_OtUIMenuBut\nclick OtherItemField/m_CashItem3/m_Btn\nclick m_YesBtn\nwait 1\n" + open
                     + "click EquipmentLevelUPItem(Clone)/m_AddBtn\nclick EquipmentLevelUP/m_SetBtn\nwait 1\nshow EquipmentLevelUP\nshow EquipmentField\n"
                     + "click EquipmentLevelUP/m_ResetBtn\nshow ConfirmationWindow\nclick m_YesBtn", Tutorial.Day4Evening);
+                Assert.Contains("EquipmentLevelUPItem/m_ItemNameTxt: AF020\nEquipmentLevelUP/m_Parent/EquipmentLevelUPItem/m_LvTxt: Lv.1(+1)", output);
                 Assert.Contains("EquipmentLevelUPItem(Clone)/m_LvTxt: Lv.1(+1)", output);
                 Assert.Contains("EquipmentField/m_ValueTxt0: cohtap032+22%", output);
                 Assert.Contains("ConfirmationWindow/m_CostTxt: 10 gem", output);
