@@ -49,9 +49,12 @@ public class EquipmentMapEdit : MonoBehaviour
 
     private void MobileInput()
     {
-        // Reads touch 0 with no count check, so it relies on a touch being present while dragging.
+        // Reads touch 0, so it does nothing while no touch is present.
         // The point is tested against the EM polygon before the move, so the object stays put
         // outside it.
+        if (Input.touchCount == 0)
+            return;
+
         bool isIn = MovePath.IsObjPosInEMPolygon(PxTapGameControl.instance.m_SheepCamera.ScreenToWorldPoint(Input.touches[0].position));
 
         // A z of 1 places the object one unit in front of the camera.
