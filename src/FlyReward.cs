@@ -303,11 +303,16 @@ public class FlyReward : MonoBehaviour
 			}
 			int num3 = num;
 			// If the chosen skill is in state 2 or 4 it steps through 2..4 until a usable one is
-			// found; returning to the start gives num 0.
+			// found; returning to the start, or passing 4 when starting from 1, gives num 0.
 			while (HeroSkillForm.GetSkillState(num) == 2 || HeroSkillForm.GetSkillState(num) == 4)
 			{
 				if (num == 4)
 				{
+					if (num3 == 1)
+					{
+						num = 0;
+						break;
+					}
 					num = 2;
 				}
 				else
@@ -376,6 +381,11 @@ public class FlyReward : MonoBehaviour
 			{
 				if (num == 5)
 				{
+					if (num3 == 1)
+					{
+						num = 0;
+						break;
+					}
 					num = 2;
 				}
 				else
