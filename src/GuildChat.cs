@@ -16,6 +16,7 @@ public class GuildChat : MonoBehaviour
 	{
 		if (!myInput.isSelected)
 		{
+			transform.localPosition = Vector3.zero;
 			return;
 		}
 		
@@ -92,10 +93,10 @@ public class GuildChat : MonoBehaviour
 					}
 				}
 			}
-			if (enabled)
-			{
-				GoUtil.Delay(RefreshChat, 3.6f, true);
-			}
+		}
+		if (enabled)
+		{
+			GoUtil.Delay(RefreshChat, 3.6f, true);
 		}
 	}
 	
