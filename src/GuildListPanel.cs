@@ -266,6 +266,7 @@ public class GuildListPanel : MBehaviour
 	{
 		if (err != null)
 		{
+			Loading.Hide();
 			TextEffect.Notice(TextLocalization.Language.text("reportFail"));
 			return;
 		}
