@@ -539,6 +539,7 @@ public class HeroChange : MonoBehaviour
         for (int i = 0; i < m_ChangeCoolDownMask.Length; i++)
         {
             m_ChangeCoolDownMask[i].fillAmount = 1;
+            m_ChangeCoolDownMask[i].SetActive(true);
         }
         // Loops every 0.1 s until the stored end time passes; an empty or null end time ends the
         // cooldown at once.
