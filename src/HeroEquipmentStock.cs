@@ -636,7 +636,7 @@ public class HeroEquipmentStock : MonoBehaviour
                 if (HeroForm.m_EMAxx[tmpIndex].ToString() == this.m_NowEMNumber)
                 {
                     Destroy(this.m_NowEMObj.gameObject);
-                    HeroForm.m_EMObj[tmpIndex].gameObject.SetActive(true);
+                    HeroForm.m_EMObj[tmpIndex].GetComponent<GFXS>().SetOpen(Vector3.zero);
                 }
                 else
                 {
