@@ -483,7 +483,8 @@ public class HeroSkill : MonoBehaviour
         float _Time = HeroSkillForm.GetDurationTime(m_SkillNumber) * (1 + ArtifactForm.instance.m_Skill5_HT / 100);
         // Example: level 2, function 10, no points, addition 1 gives 2 × 10 + 40 = 60 added to
         // m_DamageBuff.
-        HeroForm.instance.m_DamageBuff += ((HeroSkillForm.GetSkillLv(m_SkillNumber) + (int)EquipmentForm.instance.m_SkillPoints[m_SkillNumber] + (int)EquipmentForm.instance.m_AllSkillPoints + (int)HeroForm.instance.m_ChangeBuffSkillLevel) * HeroSkillForm.GetSkillFunction(m_SkillNumber) + 40f) * HeroSkillForm.instance.m_HeroAddition[m_SkillNumber];
+        double _Damage = ((HeroSkillForm.GetSkillLv(m_SkillNumber) + (int)EquipmentForm.instance.m_SkillPoints[m_SkillNumber] + (int)EquipmentForm.instance.m_AllSkillPoints + (int)HeroForm.instance.m_ChangeBuffSkillLevel) * HeroSkillForm.GetSkillFunction(m_SkillNumber) + 40f) * HeroSkillForm.instance.m_HeroAddition[m_SkillNumber];
+        HeroForm.instance.m_DamageBuff += _Damage;
 
         DateTime _St = GameServer.ServerTime.AddSeconds(_Time);
         TimeSpan _Et = _St.Subtract(GameServer.ServerTime);
@@ -496,7 +497,7 @@ public class HeroSkill : MonoBehaviour
         }
         m_StartMaskUI.fillAmount = 0.0f;
         m_StartMaskUI.SetActive(false);
-        HeroForm.instance.m_DamageBuff -= ((HeroSkillForm.GetSkillLv(m_SkillNumber) + (int)EquipmentForm.instance.m_SkillPoints[m_SkillNumber] + (int)EquipmentForm.instance.m_AllSkillPoints + (int)HeroForm.instance.m_ChangeBuffSkillLevel) * HeroSkillForm.GetSkillFunction(m_SkillNumber) + 40f) * HeroSkillForm.instance.m_HeroAddition[m_SkillNumber];
+        HeroForm.instance.m_DamageBuff -= _Damage;
         HeroSkillForm.instance.m_SkillState[m_SkillNumber] = 3;
         m_CDMaskUI.fillAmount = 1;
         m_CDMaskUI.SetActive(true);
