@@ -32,8 +32,10 @@ public class LevelBakemono : MonoBehaviour {
 		// 文字列の入出 例:"5,6"
 		string[] number = 	TextLocalization.Language.text("LevelAddNumber").Split ( ',' );
 		// 文字列の入出 例:"2017-04-04"
-		System.DateTime start = System.Convert.ToDateTime(  TextLocalization.Language.text("LevelAddStart") );
-		System.DateTime end = System.Convert.ToDateTime(  TextLocalization.Language.text("LevelAddEnd"));
+		System.DateTime start;
+		System.DateTime.TryParse(  TextLocalization.Language.text("LevelAddStart"), out start );
+		System.DateTime end;
+		System.DateTime.TryParse(  TextLocalization.Language.text("LevelAddEnd"), out end );
 
 		// 6,7,8 は1ステージの羊の数に追加される要素
 		if ( TextLocalization.Language.text ("LevelAddNumber") != "LevelAddNumber" && number.Length > 0 &&  start < GameServer.ServerTime && end > GameServer.ServerTime ) {
