@@ -147,6 +147,9 @@ public class MailPanel : MonoBehaviour {
 				reward.collect();
 				Loading.Hide();
 			}
+			if(reward.type == RewardType.pet) {
+				Loading.Hide();
+			}
 			if(reward.type == RewardType.item) {
 				// Item rewards need rewardString to parse as an integer; int.Parse throws
 				// otherwise.
@@ -223,6 +226,9 @@ public class MailPanel : MonoBehaviour {
 			PxTapGameControl.instance.UIUpdateNOW();
 			PXSave.save(true);
 			delButton.SetActive(true);            
+		} else {
+			Loading.Hide();
+			TextEffect.Notice(Language.text("confirmResumeGame"));
 		}
 	}
 
