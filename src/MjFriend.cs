@@ -41,6 +41,7 @@ public class MjFriend : MonoBehaviour
 	{
 		if (!m_SearchInput.isSelected)
 		{
+			transform.localPosition = Vector3.zero;
 			return;
 		}
 		
