@@ -81,7 +81,7 @@ public class MjRoomItem : MBehaviour
 			}
 		}
 
-		plus.enabled = (json["mode"].AsInt | 2) == 2;
+		plus.enabled = (json["mode"].AsInt & 2) == 2;
 		SetActive(true);
 	}
 
