@@ -106,6 +106,10 @@ public class NewAttackTouchEffect : MonoBehaviour {
 	}
 	
 	IEnumerator AttackAnimation(){
+		if(PxTapGameControl.instance.m_NowBakemono==null){
+			Damage();
+			yield break;
+		}
 		Vector3 _pos = PxTapGameControl.instance.m_NowBakemono.GetRangePostion ();
 		// Flies at 20 units per second until it reaches the target exactly. MoveTowards reaches
 		// the target, so the loop ends.
