@@ -203,7 +203,7 @@ public class PaperDollObj : MBehaviour
 		//脚
 		for (int i = 0; i < m_Foots.Length; i++)
 		{
-			// Feet and foot decorations copy only sprite and draw order, not their transforms.
+			// Feet copy only sprite and draw order, not their transforms.
 			m_Foots[i].sprite = i_obj.m_Foots[i].sprite;
 			m_Foots[i].sortingOrder = i_obj.m_Foots[i].sortingOrder;
 		}
@@ -212,6 +212,9 @@ public class PaperDollObj : MBehaviour
 		for (int i = 0; i < m_FtD.Length; i++)
 		{
 			m_FtD[i].sprite = i_obj.m_FtD[i].sprite;
+			m_FtD[i].transform.localPosition = i_obj.m_FtD[i].transform.localPosition;
+			m_FtD[i].transform.eulerAngles = i_obj.m_FtD[i].transform.eulerAngles;
+			m_FtD[i].transform.localScale = i_obj.m_FtD[i].transform.localScale;
 			m_FtD[i].sortingOrder = i_obj.m_FtD[i].sortingOrder;
 		}
 
