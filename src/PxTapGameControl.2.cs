@@ -159,15 +159,15 @@ public partial class PxTapGameControl : MonoBehaviour {
 
         WWW _www = new WWW(PXHUD.instance.EventPanels.m_URL + "?lang=" + SystemSettings.SettingData.instance.language);
 
-        while (_www.progress < 1.0f) {
+        while (!_www.isDone) {
             // The event image download fills the 40%-90% band; progress 0.5 shows 0.4 + 0.25 =
             // 0.65.
             Loading.ShowProgress(0.4f + (_www.progress * 0.5f));
             yield return new WaitForEndOfFrame();
         }
 
-        // Reached only after progress hits 1, so the texture is complete when passed to the event
-        // panel.
+        // Reached once the download has finished or failed; the texture is complete only when it
+        // succeeded.
         PXHUD.instance.EventPanels.Init(_www.texture);
 
         if (PXSave.instance.DailyBoss == 0) {
