@@ -124,7 +124,8 @@ public partial class PxTapGameControl : MonoBehaviour {
 			for(float i=0;i<_Size;i+=Time.deltaTime*0.65f)
 			{
 				i = Mathf.Min(_Size,i);
-				_BossEffect.SetScale(new Vector3(i,i,i));
+				if(_BossEffect!=null)
+					_BossEffect.SetScale(new Vector3(i,i,i));
 				yield return new WaitForFixedUpdate();
 			}
 			if(m_NowBakemono!=null)
@@ -148,7 +149,8 @@ public partial class PxTapGameControl : MonoBehaviour {
 			}
 			DarkTonic.MasterAudio.MasterAudio.PlaySoundAndForget("WeekBossShow");
 			Wobble();
-			_BossEffect.SetClose();
+			if(_BossEffect!=null)
+				_BossEffect.SetClose();
 			if(m_NowBakemono!=null)
 			{
 				float _MaxSize = m_NowBakemono.transform.localScale.x*5f;
@@ -229,7 +231,10 @@ public partial class PxTapGameControl : MonoBehaviour {
 		m_isType = 0;
 
 		if(m_WBKill)
-			Destroy(m_NowBakemono.gameObject);
+		{
+			if(m_NowBakemono!=null)
+				Destroy(m_NowBakemono.gameObject);
+		}
 		else
 			StartCoroutine(WBNigeru());
 
@@ -245,7 +250,7 @@ public partial class PxTapGameControl : MonoBehaviour {
 			if(m_WeekOrActivity==0)
 			{
 				// Index 0 to 4 maps to a fixed item, and anything else falls to LG. The same table
-				// appears in WBLeftHP and ABLeftHP, and all three must match.
+				// appears in WBLeftHP, ABLeftHP and BossHPItemName, and all must match.
 				switch(m_WeekBossUI.m_SelectBoss)
 				{
 				case 0:
@@ -322,7 +327,7 @@ public partial class PxTapGameControl : MonoBehaviour {
 	void WBLeftHP(string err, string message)
 	{
 		Loading.Hide();
-		// On error only the loading indicator is hidden, and the results screen is not opened.
+		// On error a retry prompt is shown instead of the results screen.
 		if(err==null)
 		{
 			string _itemname = null;
@@ -351,6 +356,8 @@ public partial class PxTapGameControl : MonoBehaviour {
 			m_WeekBossResultsUI.OpenUI(m_WBKillinfoJSON,m_TotalDMG,m_WeekBossUI.m_WBBossDate[m_WeekBossUI.m_SelectBoss].BossName,GameServer.ItemList[_itemname].AsDouble,m_WeekBossUI.m_WBBossDate[m_WeekBossUI.m_SelectBoss].BossHP,(int)m_WeekBossUI.m_CPMax,m_WeekBossUI.m_UseCP);
 			m_WeekBossUI.m_CPMax = m_WBKillinfoJSON["cpInfo"]["cpmax"].AsInt;
 		}
+		else
+			ConfirmationWindow.Create(TextLocalization.Language.text("confirmResumeGame"), RetryBossItemUse);
 	}
 
 	void ABLeftHP(string err, string message)
@@ -383,6 +390,30 @@ public partial class PxTapGameControl : MonoBehaviour {
 			m_WeekBossResultsUI.OpenUI(m_WBKillinfoJSON,m_TotalDMG,m_ActivityBossUI.m_ABBossDate[m_ActivityBossUI.m_SelectBoss].BossName,GameServer.ItemList[_itemname].AsDouble,m_ActivityBossUI.m_ABBossDate[m_ActivityBossUI.m_SelectBoss].BossHP,(int)m_ActivityBossUI.m_CPMax,m_ActivityBossUI.m_UseCP);
 			m_ActivityBossUI.m_CPMax = m_WBKillinfoJSON["cpInfo"]["cpmax"].AsInt;
 		}
+		else
+			ConfirmationWindow.Create(TextLocalization.Language.text("confirmResumeGame"), RetryBossItemUse);
+	}
+
+	private string BossHPItemName(string i_prefix, int i_select)
+	{
+		string[] _names = {"NHP","RHP","SRHP","SSRHP","URHP"};
+		return i_prefix + ((i_select>=0 && i_select<_names.Length) ? _names[i_select] : "LGHP");
+	}
+
+	private void RetryBossItemUse(bool value)
+	{
+		if(!value)
+		{
+			OnExitWeekClick(m_WeekBossResultsUI.m_BackBtn);
+			return;
+		}
+		Loading.WaitShow();
+		string _itemname = m_WeekOrActivity==0 ? BossHPItemName("WB",m_WeekBossUI.m_SelectBoss) : BossHPItemName("AB",m_ActivityBossUI.m_SelectBoss);
+		int _dmg = Mathf.Min((int)m_TotalDMG,GameServer.ItemList[_itemname].AsInt);
+		if(m_WeekOrActivity==0)
+			GameServer.itemQuery(new ItemQuery (ItemAction.use,_itemname,_dmg),WBLeftHP);
+		else
+			GameServer.itemQuery(new ItemQuery (ItemAction.use,_itemname,_dmg),ABLeftHP);
 	}
 
 
