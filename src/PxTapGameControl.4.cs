@@ -39,7 +39,8 @@ public partial class PxTapGameControl : MonoBehaviour {
 		for(float i =0; i <_Size; i+=Time.deltaTime*0.65f)
 		{
 			i = Mathf.Min(_Size, i);
-			_BossEffect.SetScale(new Vector3(i,i,i));
+			if (_BossEffect != null)
+				_BossEffect.SetScale(new Vector3(i,i,i));
 			yield return new WaitForFixedUpdate();
 		}
 		if (m_NowBakemono != null)
@@ -66,7 +67,8 @@ public partial class PxTapGameControl : MonoBehaviour {
 
 		MasterAudio.PlaySoundAndForget ("WeekBossShow");
 		Wobble ();
-		_BossEffect.SetClose ();
+		if (_BossEffect != null)
+			_BossEffect.SetClose ();
 		
 		// Size starts at a fifth of _MaxSize (the current scale) and rises toward it as the
 		// monster nears (-25,15,0), with spin that speeds up on the way; for example, a scale of 1
