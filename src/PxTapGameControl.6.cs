@@ -538,7 +538,7 @@ public partial class PxTapGameControl : MonoBehaviour
 
         // The loop ends when either bar reaches its resting position. Positions are cast to int,
         // so steps of under one unit stop it.
-        while (_TopY > 0 && _BotY < 0) {
+        while (_TopY > _Pos.y && _BotY < -_Pos.y) {
             _TopY = Mathf.Max((int)m_Clontrol.m_TopUI.localPosition.y, (int)_Pos.y);
             _BotY = Mathf.Min((int)m_Clontrol.m_BotUI.localPosition.y, -(int)_Pos.y);
             
