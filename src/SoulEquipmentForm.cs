@@ -223,6 +223,7 @@ public class SoulEquipmentForm : MonoBehaviour {
 
         // Reset before re-adding so rows are refilled from index 0.
         instance.m_SolEmCount = 0;
+        Array.Clear(instance.m_SolEmHave, 0, instance.m_SolEmHave.Length);
         for (int i = 0; i < GameServer.ItemList.Count; i++)
         {
             // Any item key containing "SOL" anywhere is treated as soul equipment, and its value
