@@ -280,52 +280,52 @@ public class FlyReward : MonoBehaviour
 	private void BuffBallNot()
 	{
 		float value = Random.Range(0f, m_addSkill + m_addCoin);
-		int num = 0;
+		int skill = 0;
 		if (value > 0f && value <= m_addSkill)
 		{
 			// Range(1, 8365) yields 1 to 8364, split into four equal bands for skills 1 to 4.
-			int num2 = Random.Range(1, 8365);
-			if (num2 <= 2091)
+			int roll = Random.Range(1, 8365);
+			if (roll <= 2091)
 			{
-				num = 1;
+				skill = 1;
 			}
-			else if (num2 > 2091 && num2 <= 4182)
+			else if (roll > 2091 && roll <= 4182)
 			{
-				num = 2;
+				skill = 2;
 			}
-			else if (num2 > 4182 && num2 <= 6273)
+			else if (roll > 4182 && roll <= 6273)
 			{
-				num = 3;
+				skill = 3;
 			}
-			else if (num2 > 6273 && num2 <= 8364)
+			else if (roll > 6273 && roll <= 8364)
 			{
-				num = 4;
+				skill = 4;
 			}
-			int num3 = num;
+			int first = skill;
 			// If the chosen skill is in state 2 or 4 it steps through 2..4 until a usable one is
-			// found; returning to the start, or passing 4 when starting from 1, gives num 0.
-			while (HeroSkillForm.GetSkillState(num) == 2 || HeroSkillForm.GetSkillState(num) == 4)
+			// found; returning to the start, or passing 4 when starting from 1, gives skill 0.
+			while (HeroSkillForm.GetSkillState(skill) == 2 || HeroSkillForm.GetSkillState(skill) == 4)
 			{
-				if (num == 4)
+				if (skill == 4)
 				{
-					if (num3 == 1)
+					if (first == 1)
 					{
-						num = 0;
+						skill = 0;
 						break;
 					}
-					num = 2;
+					skill = 2;
 				}
 				else
 				{
-					num++;
+					skill++;
 				}
-				if (num == num3)
+				if (skill == first)
 				{
-					num = 0;
+					skill = 0;
 					break;
 				}
 			}
-			if (num == 0)
+			if (skill == 0)
 			{
 				// When no skill can be buffed the draw is pushed past m_addSkill, falling into the
 				// coin band.
@@ -334,15 +334,15 @@ public class FlyReward : MonoBehaviour
 		}
 		if (value > 0f && value <= m_addSkill)
 		{
-			m_HeroSkill[num].BuffSkill();
+			m_HeroSkill[skill].BuffSkill();
 			return;
 		}
 		if (value > m_addSkill && value <= m_addSkill + m_addCoin)
 		{
 			// Spray count is ceil(m_BossMoney x 10) capped at 6; the coin value adds the pet and
 			// server bonus percents, e.g. 20 + 10 gives x1.3.
-			int value2 = ((!(PxTapGameControl.instance.m_BossMoney * 10.0 < 6.0)) ? 6 : ((int)System.Math.Ceiling(PxTapGameControl.instance.m_BossMoney * 10.0)));
-			SprayCGValue.instance.SetCoin(value2, System.Math.Ceiling(PxTapGameControl.instance.m_BossMoney * 10.0) * (1.0 + (PetForm.GetPetSkillCoin() + (double)HeroForm.instance.m_AddCoinServerBuff) / 100.0), GetBakemonoPosition());
+			int sprayCount = ((!(PxTapGameControl.instance.m_BossMoney * 10.0 < 6.0)) ? 6 : ((int)System.Math.Ceiling(PxTapGameControl.instance.m_BossMoney * 10.0)));
+			SprayCGValue.instance.SetCoin(sprayCount, System.Math.Ceiling(PxTapGameControl.instance.m_BossMoney * 10.0) * (1.0 + (PetForm.GetPetSkillCoin() + (double)HeroForm.instance.m_AddCoinServerBuff) / 100.0), GetBakemonoPosition());
 			FloatTextPanel.FloatShow(ACValue.instance.SetString(System.Math.Ceiling(PxTapGameControl.instance.m_BossMoney * 10.0)), 20, 1, m_Bakemono.transform.position / PxTapGameControl.instance.m_SheepCamera.orthographicSize, 3f, 2f, new Vector3(0f, 200f, 0f));
 		}
 	}
@@ -352,80 +352,80 @@ public class FlyReward : MonoBehaviour
 		// Like BuffBallNot but with a gem band and a fifth outcome that opens the skill reward
 		// panel.
 		float value = Random.Range(0f, m_addSkill + m_addGem + m_addCoin);
-		int num = 0;
+		int skill = 0;
 		if (value > 0f && value <= m_addSkill)
 		{
-			int num2 = Random.Range(1, 9999);
-			if (num2 <= 2091)
+			int roll = Random.Range(1, 9999);
+			if (roll <= 2091)
 			{
-				num = 1;
+				skill = 1;
 			}
-			else if (num2 > 2091 && num2 <= 4182)
+			else if (roll > 2091 && roll <= 4182)
 			{
-				num = 2;
+				skill = 2;
 			}
-			else if (num2 > 4182 && num2 <= 6273)
+			else if (roll > 4182 && roll <= 6273)
 			{
-				num = 3;
+				skill = 3;
 			}
-			else if (num2 > 6273 && num2 <= 8364)
+			else if (roll > 6273 && roll <= 8364)
 			{
-				num = 4;
+				skill = 4;
 			}
-			else if (num2 > 8364 && num2 <= 9998)
+			else if (roll > 8364 && roll <= 9998)
 			{
-				num = 5;
+				skill = 5;
 			}
-			int num3 = num;
-			while (HeroSkillForm.GetSkillState(num) == 2 || HeroSkillForm.GetSkillState(num) == 4)
+			int first = skill;
+			while (HeroSkillForm.GetSkillState(skill) == 2 || HeroSkillForm.GetSkillState(skill) == 4)
 			{
-				if (num == 5)
+				if (skill == 5)
 				{
-					if (num3 == 1)
+					if (first == 1)
 					{
-						num = 0;
+						skill = 0;
 						break;
 					}
-					num = 2;
+					skill = 2;
 				}
 				else
 				{
-					num++;
+					skill++;
 				}
-				if (num == num3)
+				if (skill == first)
 				{
-					num = 0;
+					skill = 0;
 					break;
 				}
 			}
-			if (num == 0)
+			if (skill == 0)
 			{
 				value = m_addSkill + 1f;
 			}
 		}
 		if (value > 0f && value <= m_addSkill)
 		{
-			if (num == 5)
+			if (skill == 5)
 			{
 				PxTapGameControl.instance.m_RewardPanelUI.OpenUI("skill", 0.0);
 			}
 			else
 			{
-				m_HeroSkill[num].BuffSkill();
+				m_HeroSkill[skill].BuffSkill();
 			}
 		}
 		else if (value > m_addSkill && value <= m_addSkill + m_addCoin)
 		{
 			// About 77 percent of coin draws pay directly; the rest open the reward panel with 50
 			// x m_BossMoney plus bonus.
-			int num4 = Random.Range(1, 9999);
-			if (num4 <= 7685)
+			int roll = Random.Range(1, 9999);
+			if (roll <= 7685)
 			{
-				int value2 = ((!(PxTapGameControl.instance.m_BossMoney * 10.0 < 6.0)) ? 6 : ((int)System.Math.Ceiling(PxTapGameControl.instance.m_BossMoney * 10.0)));
-				SprayCGValue.instance.SetCoin(value2, System.Math.Ceiling(PxTapGameControl.instance.m_BossMoney * 10.0) * (1.0 + (PetForm.GetPetSkillCoin() + (double)HeroForm.instance.m_AddCoinServerBuff) / 100.0), GetBakemonoPosition());
+				int sprayCount = ((!(PxTapGameControl.instance.m_BossMoney * 10.0 < 6.0)) ? 6 : ((int)System.Math.Ceiling(PxTapGameControl.instance.m_BossMoney * 10.0)));
+				SprayCGValue.instance.SetCoin(sprayCount, System.Math.Ceiling(PxTapGameControl.instance.m_BossMoney * 10.0) * (1.0 + (PetForm.GetPetSkillCoin() + (double)HeroForm.instance.m_AddCoinServerBuff) / 100.0), GetBakemonoPosition());
 				FloatTextPanel.FloatShow(ACValue.instance.SetString(System.Math.Ceiling(PxTapGameControl.instance.m_BossMoney * 10.0) * (1.0 + (PetForm.GetPetSkillCoin() + (double)HeroForm.instance.m_AddCoinServerBuff) / 100.0)), 20, 1, m_Bakemono.transform.position / PxTapGameControl.instance.m_SheepCamera.orthographicSize, 3f, 2f, new Vector3(0f, 200f, 0f));
 			}
-			else if (num4 > 7685 && num4 <= 9999)
+			else if (roll > 7685 && roll <= 9999)
 			{
 				PxTapGameControl.instance.m_RewardPanelUI.OpenUI("coin", PxTapGameControl.instance.m_BossMoney * 50.0 * (1.0 + (PetForm.GetPetSkillCoin() + (double)HeroForm.instance.m_AddCoinServerBuff) / 100.0));
 			}
