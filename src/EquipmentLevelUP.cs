@@ -183,7 +183,7 @@ public class EquipmentLevelUP : MonoBehaviour {
 
 			// m_Items holds only the clones, so it has one fewer slot than there are entries; the
 			// template m_Item is reused as the first entry.
-			if ((int)ArtifactForm.instance.GetAFHaveCount() - 1 > 0) {
+			if (ArtifactForm.instance.GetAFHaveCount() - 1 > 0) {
 				m_Items = new EquipmentLevelUPItem[ArtifactForm.instance.GetAFHaveCount()-1];
 
 				for (int i = 0; i < ArtifactForm.instance.GetAFHaveCount(); i++) {
@@ -206,7 +206,7 @@ public class EquipmentLevelUP : MonoBehaviour {
 				// A one-slot array keeps CloseUI's loop valid when there is nothing to clone.
 				m_Items = new EquipmentLevelUPItem[1];
 
-				if ((int)ArtifactForm.instance.GetAFHaveCount() > 0 && int.Parse(ArtifactForm.instance.GetAFData(int.Parse(ArtifactForm.instance.GetAFHave(0, 0)), 3)) > 9000) {
+				if (ArtifactForm.instance.GetAFHaveCount() > 0 && int.Parse(ArtifactForm.instance.GetAFData(int.Parse(ArtifactForm.instance.GetAFHave(0, 0)), 3)) > 9000) {
 					m_Item.SetItem(m_Type, 0);
 				}
 

@@ -1064,7 +1064,7 @@ public class PXSave
 
         PxTapGameControl.instance.m_PetCount = petcount;
 
-        int haveCount = (int)ArtifactForm.instance.GetAFHaveCount();
+        int haveCount = ArtifactForm.instance.GetAFHaveCount();
         int addCount = haveCount;
         for (int i = 0; i < ElbeTix.GameServer.ItemList.Count; i++)
         {
