@@ -246,55 +246,7 @@ public partial class PxTapGameControl : MonoBehaviour {
 			// The response's "info" field is parsed a second time as its own JSON, so
 			// m_WBKillinfoJSON holds only that inner object.
 			m_WBKillinfoJSON = (SimpleJSON.JSONClass)SimpleJSON.JSONNode.Parse(m_WBKillinfoJSON["info"].ToString());
-			string _itemname = null;
-			if(m_WeekOrActivity==0)
-			{
-				// Index 0 to 4 maps to a fixed item, and anything else falls to LG. The same table
-				// appears in WBLeftHP, ABLeftHP and BossHPItemName, and all must match.
-				switch(m_WeekBossUI.m_SelectBoss)
-				{
-				case 0:
-					_itemname = "WBNHP";
-					break;
-				case 1:
-					_itemname = "WBRHP";
-					break;
-				case 2:
-					_itemname = "WBSRHP";
-					break;
-				case 3:
-					_itemname = "WBSSRHP";
-					break;
-				case 4:
-					_itemname = "WBURHP";
-					break;
-				default:
-					_itemname = "WBLGHP";
-					break;
-				}
-			}else{
-				switch(m_ActivityBossUI.m_SelectBoss)
-				{
-				case 0:
-					_itemname = "ABNHP";
-					break;
-				case 1:
-					_itemname = "ABRHP";
-					break;
-				case 2:
-					_itemname = "ABSRHP";
-					break;
-				case 3:
-					_itemname = "ABSSRHP";
-					break;
-				case 4:
-					_itemname = "ABURHP";
-					break;
-				default:
-					_itemname = "ABLGHP";
-					break;
-				}
-			}
+			string _itemname = m_WeekOrActivity==0 ? BossHPItemName("WB",m_WeekBossUI.m_SelectBoss) : BossHPItemName("AB",m_ActivityBossUI.m_SelectBoss);
 			// The reported damage is truncated to int and capped at the HP item count. For
 			// example, 1500.7 dealt against 1200 left sends 1200.
 			int _dmg = Mathf.Min((int)m_TotalDMG,GameServer.ItemList[_itemname].AsInt);
@@ -330,28 +282,7 @@ public partial class PxTapGameControl : MonoBehaviour {
 		// On error a retry prompt is shown instead of the results screen.
 		if(err==null)
 		{
-			string _itemname = null;
-			switch(m_WeekBossUI.m_SelectBoss)
-			{
-			case 0:
-				_itemname = "WBNHP";
-				break;
-			case 1:
-				_itemname = "WBRHP";
-				break;
-			case 2:
-				_itemname = "WBSRHP";
-				break;
-			case 3:
-				_itemname = "WBSSRHP";
-				break;
-			case 4:
-				_itemname = "WBURHP";
-				break;
-			default:
-				_itemname = "WBLGHP";
-				break;
-			}
+			string _itemname = BossHPItemName("WB",m_WeekBossUI.m_SelectBoss);
 			// GameServer.ItemList is read again after the use query returns.
 			m_WeekBossResultsUI.OpenUI(m_WBKillinfoJSON,m_TotalDMG,m_WeekBossUI.m_WBBossDate[m_WeekBossUI.m_SelectBoss].BossName,GameServer.ItemList[_itemname].AsDouble,m_WeekBossUI.m_WBBossDate[m_WeekBossUI.m_SelectBoss].BossHP,(int)m_WeekBossUI.m_CPMax,m_WeekBossUI.m_UseCP);
 			m_WeekBossUI.m_CPMax = m_WBKillinfoJSON["cpInfo"]["cpmax"].AsInt;
@@ -365,28 +296,7 @@ public partial class PxTapGameControl : MonoBehaviour {
 		Loading.Hide();
 		if(err==null)
 		{
-			string _itemname = null;
-			switch(m_ActivityBossUI.m_SelectBoss)
-			{
-			case 0:
-				_itemname = "ABNHP";
-				break;
-			case 1:
-				_itemname = "ABRHP";
-				break;
-			case 2:
-				_itemname = "ABSRHP";
-				break;
-			case 3:
-				_itemname = "ABSSRHP";
-				break;
-			case 4:
-				_itemname = "ABURHP";
-				break;
-			default:
-				_itemname = "ABLGHP";
-				break;
-			}
+			string _itemname = BossHPItemName("AB",m_ActivityBossUI.m_SelectBoss);
 			m_WeekBossResultsUI.OpenUI(m_WBKillinfoJSON,m_TotalDMG,m_ActivityBossUI.m_ABBossDate[m_ActivityBossUI.m_SelectBoss].BossName,GameServer.ItemList[_itemname].AsDouble,m_ActivityBossUI.m_ABBossDate[m_ActivityBossUI.m_SelectBoss].BossHP,(int)m_ActivityBossUI.m_CPMax,m_ActivityBossUI.m_UseCP);
 			m_ActivityBossUI.m_CPMax = m_WBKillinfoJSON["cpInfo"]["cpmax"].AsInt;
 		}
@@ -394,6 +304,7 @@ public partial class PxTapGameControl : MonoBehaviour {
 			ConfirmationWindow.Create(TextLocalization.Language.text("confirmResumeGame"), RetryBossItemUse);
 	}
 
+	// The boss's HP item: index 0 to 4 maps to a fixed item, and anything else falls to LG.
 	private string BossHPItemName(string i_prefix, int i_select)
 	{
 		string[] _names = {"NHP","RHP","SRHP","SSRHP","URHP"};
