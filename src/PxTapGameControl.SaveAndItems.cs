@@ -138,7 +138,7 @@ public partial class PxTapGameControl : MonoBehaviour {
 			l_NoticeText = "牧場設備已經全部修復完成囉~聽說現正夯的減肥術就是是除毛了，只是等了好久怎麼還沒..咩~";
 			
 			if(PetForm.GetPetMaxRebornTime() >= GameServer.ServerTime){
-				l_Time = (int)TimeSpan.Parse(PetForm.GetPetMaxRebornTime().ToString()).TotalSeconds + 10;
+				l_Time = (int)PetForm.GetPetMaxRebornTime().Subtract(GameServer.ServerTime).TotalSeconds + 10;
 				SA_Singleton<UM_NotificationController>.Instance.ScheduleLocalNotification(l_Title, l_NoticeText, l_Time);
 			}
 			
@@ -212,8 +212,8 @@ public partial class PxTapGameControl : MonoBehaviour {
 	void NewServerTime(string err, string message){
 		if(err == null){
 			DeBug("新伺服器時間:" + Convert.ToDateTime(message).ToString() + "\n舊伺服器時間:" + m_LoadServerTime.ToString() + "\n相對伺服器時間:" + m_LoadServerTime.AddSeconds(m_GameDuration));
-			TimeSpan _oldTimeServer = new TimeSpan(m_LoadServerTime.AddSeconds(m_GameDuration).Hour, m_LoadServerTime.AddSeconds(m_GameDuration).Minute, m_LoadServerTime.AddSeconds(m_GameDuration).Second);
-			TimeSpan _newTimeServer = new TimeSpan(Convert.ToDateTime(message).Hour, Convert.ToDateTime(message).Minute, Convert.ToDateTime(message).Second);
+			TimeSpan _oldTimeServer = new TimeSpan((int)m_LoadServerTime.AddSeconds(m_GameDuration).Subtract(DateTime.MinValue).TotalDays, m_LoadServerTime.AddSeconds(m_GameDuration).Hour, m_LoadServerTime.AddSeconds(m_GameDuration).Minute, m_LoadServerTime.AddSeconds(m_GameDuration).Second);
+			TimeSpan _newTimeServer = new TimeSpan((int)Convert.ToDateTime(message).Subtract(DateTime.MinValue).TotalDays, Convert.ToDateTime(message).Hour, Convert.ToDateTime(message).Minute, Convert.ToDateTime(message).Second);
 			if(_newTimeServer.TotalSeconds / _oldTimeServer.TotalSeconds < 1.0f){
 				TextEffect.Notice(TextLocalization.Language.text("confirmResumeGame"));
 				SceneManager.LoadSceneAsync("loading");
