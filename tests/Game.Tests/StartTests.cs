@@ -19,6 +19,18 @@ namespace Game.Tests
         }
 
         [Fact]
+        public void ServerTimeCheckOverMidnightFindsNoCheat()
+        {
+            using (GameRun game = new GameRun())
+            {
+                // Started five minutes before midnight: the check 300 s on reads the server's time past midnight, the game's just before.
+                string output = game.Play(GameRun.PastIntro + "wait 330\nshow UI_Control/m_LevelLabel", "2026-12-04T23:54:59.99");
+                Assert.DoesNotContain("NOTICE: confirmResumeGame", output);
+                Assert.Contains("UI_Control/m_LevelLabel: 1", output);
+            }
+        }
+
+        [Fact]
         public void TapsKillTheMonsterAndPayCoins()
         {
             using (GameRun game = new GameRun())
