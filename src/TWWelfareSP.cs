@@ -271,9 +271,7 @@ public class OfflineAttack : MonoBehaviour
 
         double dpsPercent = (1 + PetForm.GetPetSkillAllAtk() / 100f) * (1 + PetForm.instance.m_DDMGpasu / 100f);
         double nowArtifactDPS = (1 + tmp / 100f) * (1 + ArtifactForm.instance.m_TouchDamage / 100f);
-        // Both sums are cast to int and divided by the int 100, so only each full 100 percent
-        // counts. For example, 150 gives a factor of 2.
-        double tmpDam2 = (1 + (((int)EquipmentForm.GetAllDamage() + (int)SoulEquipmentForm.GetAllDamage()) / 100)) * (1.0f + ((int)EquipmentForm.GetTouchDamage() + (int)SoulEquipmentForm.GetTouchDamage()) / 100);
+        double tmpDam2 = (1 + (((int)EquipmentForm.GetAllDamage() + (int)SoulEquipmentForm.GetAllDamage()) / 100f)) * (1.0f + ((int)EquipmentForm.GetTouchDamage() + (int)SoulEquipmentForm.GetTouchDamage()) / 100f);
         // Offline DPS is the hero's level times 1.05 to the power of the level, times all the
         // multipliers, plus pet DPS and its bonus percentage.
         m_NowOfflineDPS =

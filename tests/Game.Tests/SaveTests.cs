@@ -69,6 +69,31 @@ namespace Game.Tests
             }
         }
 
+        [Fact]
+        public void OfflineDamageCountsAnEquipmentBonusUnder100Percent()
+        {
+            using (GameRun game = new GameRun(Tutorial.Done.Value))
+            {
+                game.Play(RelicTests.Start + "click m_OtUIMenuBut\nclick OtherItemField/m_CashItem6/m_Btn\nclick m_YesBtn\nwait 2\n", Tutorial.Day4Evening);
+                // 49 WP101 give 98% damage. The tutorial's relic and hero level, which its random draws decide, are set, and the stage
+                // back to 13: its boss has 6 times a monster's HP, the next one's 7 times, and a monster's HP grows by 1.57 a stage.
+                game.EditState(server =>
+                {
+                    JsonObject items = server["items"].AsObject();
+                    foreach (string key in items.Select(item => item.Key).Where(name => name.StartsWith("AF")).ToList()) { items.Remove(key); }
+                    items["AF006"] = 1;
+                    items["WP101"] = 49;
+                    JsonNode save = JsonNode.Parse((string)server["save"]);
+                    save["NowLevel"] = 12;
+                    save["characterform"]["lv"] = 55;
+                    server["save"] = save.ToJsonString();
+                });
+                // Twice the damage beats stage 13's boss in the 30 s a boss gives, not stage 14's.
+                string output = game.Play(Tutorial.ClosePopups + "show OfflineAttack", "2026-12-05T04:00:00");
+                Assert.Contains("OfflineAttack/m_LevelUpTxt: 13 14\n", output);
+            }
+        }
+
         const string OpenSettings = "wait 8\nclick m_SettingBtn\n";
 
         [Fact]
