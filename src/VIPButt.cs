@@ -89,11 +89,10 @@ public class VIPButt : MonoBehaviour {
 	void OnCollect(string error, string message)
 	{
 		Loading.Hide();
-        // The "vip" count goes down by one on every reply, including a failed one.
-        ElbeTix.GameServer.Achieve["vip"].AsDouble--;
 
         if (error == null)
 		{
+			ElbeTix.GameServer.Achieve["vip"].AsDouble--;
 			// Marked collected locally only after the server accepts, so a failed request can be
 			// retried.
 			NewAtvice.VIPTrophy[0].collected = true;
