@@ -60,6 +60,14 @@ namespace Game.Tests
             }
         }
 
+        /// <summary>Gives the player's server state that one relic in place of the ones it has.</summary>
+        internal static void OnlyRelic(JsonNode server, string relic)
+        {
+            JsonObject items = server["items"].AsObject();
+            foreach (string key in items.Select(item => item.Key).Where(name => name.StartsWith("AF")).ToList()) { items.Remove(key); }
+            items[relic] = 1;
+        }
+
         [Fact]
         public void BonusPointSetRaisesLevelAndResetInCooldownAsksForGems()
         {
@@ -69,12 +77,7 @@ namespace Game.Tests
                 // WP701's row follows the tutorial's WP101 (+2%).
                 const string open = "click m_EmUIMenuBut\nclick EquipmentField/m_ListBtn\nclick m_LevelUPBtn2\nwait 1\n";
                 // The tutorial's one relic, drawn at random, is one that takes points: it has its own row, and a point of its kind.
-                game.EditState(server =>
-                {
-                    JsonObject items = server["items"].AsObject();
-                    foreach (string key in items.Select(item => item.Key).Where(name => name.StartsWith("AF")).ToList()) { items.Remove(key); }
-                    items["AF020"] = 1;
-                });
+                game.EditState(server => OnlyRelic(server, "AF020"));
                 string relic = "click m_EmUIMenuBut\nclick EquipmentField/m_ListBtn\nclick m_LevelUPBtn0\nwait 1\n"
                     + "click EquipmentLevelUPItem/m_AddBtn\nclick EquipmentLevelUP/m_SetBtn\nwait 1\nshow EquipmentLevelUP\nclick EquipmentLevelUP/m_CloseBtn\n";
                 string output = game.Play(BuyWP701 + relic + "click m_OtUIMenuBut\nclick OtherItemField/m_CashItem3/m_Btn\nclick m_YesBtn\nwait 1\n" + open

@@ -79,10 +79,8 @@ namespace Game.Tests
                 // back to 13: its boss has 6 times a monster's HP, the next one's 7 times, and a monster's HP grows by 1.57 a stage.
                 game.EditState(server =>
                 {
-                    JsonObject items = server["items"].AsObject();
-                    foreach (string key in items.Select(item => item.Key).Where(name => name.StartsWith("AF")).ToList()) { items.Remove(key); }
-                    items["AF006"] = 1;
-                    items["WP101"] = 49;
+                    EquipmentTests.OnlyRelic(server, "AF006");
+                    server["items"]["WP101"] = 49;
                     JsonNode save = JsonNode.Parse((string)server["save"]);
                     save["NowLevel"] = 12;
                     save["characterform"]["lv"] = 55;
