@@ -9,10 +9,10 @@ namespace Game.Tests
         internal const string Start = Tutorial.ClosePopups + GameRun.CollectMail
             + "click MailPanel/CloseBtn\nwait 1\nclick m_ChUIMenuBut\nclick levelxMaxBtn\n";
 
-        /// <summary>n gold bursts (30 gems each), spent on hero levels.</summary>
+        /// <summary>n gold bursts (30 gems each), their coins all landed (the last flies in at most 6.4 s), spent on hero levels.</summary>
         internal static string Bursts(int n)
         {
-            return GameRun.Repeat("click m_OtUIMenuBut\nclick OtherItemField/m_CashItem0/m_Btn\nclick m_YesBtn\nwait 6\n", n) + "click m_ChUIMenuBut\nclick m_HeroItem/m_LvBtn\n";
+            return GameRun.Repeat("click m_OtUIMenuBut\nclick OtherItemField/m_CashItem0/m_Btn\nclick m_YesBtn\nwait 7\n", n) + "click m_ChUIMenuBut\nclick m_HeroItem/m_LvBtn\n";
         }
 
         /// <summary>A boss lost before (the tutorial may end so) is called back while a monster stands untouched; then n rounds
