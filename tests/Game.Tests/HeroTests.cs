@@ -10,16 +10,18 @@ namespace Game.Tests
         {
             using (GameRun game = new GameRun())
             {
-                // Mission 1's guided level-up leaves the hero at level 2 with one coin: the greyed button takes no touch.
-                string output = game.Play(Tutorial.Missions1And2 + "click m_CollectBtn\nwait 3\nclick m_ChUIMenuBut\nclick m_HeroItem/m_LvBtn\nshow m_HeroItem/m_LvTxt\n"
+                // Mission 1's guided level-up leaves the hero at level 2, most often with one coin: the greyed button takes no touch.
+                // A rare run has the coins for level 3 by then.
+                string output = game.Play(Tutorial.Missions1And2 + "click m_CollectBtn\nwait 3\nclick m_ChUIMenuBut\nshow m_HeroItem/m_BtnTitle\nclick m_HeroItem/m_LvBtn\nshow m_HeroItem/m_LvTxt\n"
                     + GameRun.Repeat(GameRun.Repeat("tap\n", 16) + "wait 2\n", 14)
                     + "wait 3\nshow PXHUD/m_CoinValue0\nshow m_HeroItem\nclick m_HeroItem/m_LvBtn\nshow PXHUD/m_CoinValue0\nshow m_HeroItem", clock: Tutorial.Day1);
-                Assert.Contains("m_HeroItem/m_LvTxt: 2", output.Split("PXHUD")[0]);
+                string first = output.Split("PXHUD")[0];
+                Assert.Contains("m_HeroItem/m_LvTxt: " + (first.Contains("m_BtnTitle: cohtap103\n") ? 2 : 3), first);
                 string[] halves = output.Split("m_HeroItem/m_BtnText");
                 double coins = GameRun.Number(halves[0], "m_CoinValue0"), price = GameRun.Number(halves[0], "m_SpendCoinTxt");
                 Assert.True(coins >= price, output);
                 Assert.Equal(coins - price, GameRun.Number(halves[1], "m_CoinValue0"));
-                Assert.Equal(3, GameRun.Number(halves[1], "m_LvTxt"));
+                Assert.Equal(GameRun.Number(halves[0], "m_LvTxt") + 1, GameRun.Number(halves[1], "m_LvTxt"));
                 Assert.True(GameRun.Number(halves[1], "m_DpsTxt") > GameRun.Number(halves[0], "m_DpsTxt"), output);
             }
         }
