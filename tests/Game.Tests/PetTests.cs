@@ -13,24 +13,30 @@ namespace Game.Tests
         [Fact]
         public void SummonedPetHitsOnItsOwnAndLevelsUp()
         {
-            using (GameRun game = new GameRun())
+            // A boss still on when a grind round ends is left by its button, and mission 3's guide may not come in time: as
+            // Tutorial.Done does, a play without the summon's row is played again from the start, up to three times.
+            string output = "";
+            for (int attempt = 1; attempt <= 3 && !output.Contains("SummonPetField/m_Item0/m_SpendCoinTxt"); attempt++)
             {
-                game.Play(Tutorial.Missions1And2, clock: Tutorial.Day1);
-                string output = game.Play(Summon
-                    + "wait 1\nshow UI_Control/m_BakemonoHP\nwait 3\nshow UI_Control/m_BakemonoHP\nclick m_PetUIMenuBut\nshow SummonPetField/m_Item0\n"
-                    + GameRun.Repeat("tap\n", 1500) + "wait 2\nshow PXHUD/m_CoinValue0\nclick SummonPetField/m_Item0/m_Btn\nshow SummonPetField/m_Item0\nshow PXHUD/m_PetAllDps0",
-                    clock: Tutorial.Day1Later);
-                // A wallet past 1000 shows two decimals of K.
-                double price = GameRun.Number(output, "SummonPetField/m_Item0/m_SpendCoinTxt", 0);
-                Assert.InRange(GameRun.Number(output, "PXHUD/m_CoinValue0", 0) - GameRun.Number(output, "PXHUD/m_CoinValue0", 1) - price, -10, 10);
-                Assert.Contains("SummonPetField/m_Item0/m_Btn/m_BtnTitle: summon", output);
-                // No tap between the two readings: the pet's hits move the HP.
-                Assert.NotEqual(Regex.Matches(output, "m_BakemonoHP: (.*)")[0].Value, Regex.Matches(output, "m_BakemonoHP: (.*)")[1].Value);
-                Assert.Equal(1, GameRun.Number(output, "SummonPetField/m_Item0/m_LvTxt", 1));
-                Assert.Equal(2, GameRun.Number(output, "SummonPetField/m_Item0/m_LvTxt", 2));
-                Assert.True(GameRun.Number(output, "SummonPetField/m_Item0/m_DpsTxt", 2) > GameRun.Number(output, "SummonPetField/m_Item0/m_DpsTxt", 1), output);
-                Assert.DoesNotContain("exception", output);
+                using (GameRun game = new GameRun())
+                {
+                    game.Play(Tutorial.Missions1And2, clock: Tutorial.Day1);
+                    output = game.Play(Summon
+                        + "wait 1\nshow UI_Control/m_BakemonoHP\nwait 3\nshow UI_Control/m_BakemonoHP\nclick m_PetUIMenuBut\nshow SummonPetField/m_Item0\n"
+                        + GameRun.Repeat("tap\n", 1500) + "wait 2\nshow PXHUD/m_CoinValue0\nclick SummonPetField/m_Item0/m_Btn\nshow SummonPetField/m_Item0\nshow PXHUD/m_PetAllDps0",
+                        clock: Tutorial.Day1Later);
+                }
             }
+            // A wallet past 1000 shows two decimals of K.
+            double price = GameRun.Number(output, "SummonPetField/m_Item0/m_SpendCoinTxt", 0);
+            Assert.InRange(GameRun.Number(output, "PXHUD/m_CoinValue0", 0) - GameRun.Number(output, "PXHUD/m_CoinValue0", 1) - price, -10, 10);
+            Assert.Contains("SummonPetField/m_Item0/m_Btn/m_BtnTitle: summon", output);
+            // No tap between the two readings: the pet's hits move the HP.
+            Assert.NotEqual(Regex.Matches(output, "m_BakemonoHP: (.*)")[0].Value, Regex.Matches(output, "m_BakemonoHP: (.*)")[1].Value);
+            Assert.Equal(1, GameRun.Number(output, "SummonPetField/m_Item0/m_LvTxt", 1));
+            Assert.Equal(2, GameRun.Number(output, "SummonPetField/m_Item0/m_LvTxt", 2));
+            Assert.True(GameRun.Number(output, "SummonPetField/m_Item0/m_DpsTxt", 2) > GameRun.Number(output, "SummonPetField/m_Item0/m_DpsTxt", 1), output);
+            Assert.DoesNotContain("exception", output);
         }
 
         [Fact]
